@@ -1,0 +1,98 @@
+using UnityEngine;
+
+/// <summary>
+/// Editor-hidden flag carried as a trait; it serializes as the text "true" or "false" and reads the
+/// same words back.
+/// </summary>
+public class AREditorHider : ComponentPropertySupplierTrait
+{
+    private bool isEditorHidden = false;
+
+    public override ComponentPropertySupplierTrait Clone()
+    {
+        return new AREditorHider(isEditorHidden);
+    }
+
+    public AREditorHider(bool isEditorHidden)
+    {
+        this.isEditorHidden = isEditorHidden;
+    }
+
+    /// <summary>
+    /// The index range and delimiter are not used; only the flag's word is appended.
+    /// </summary>
+    public override void Join(System.Text.StringBuilder sb, int startIndex, int endIndex, StringArraySplitOptions delimiter)
+    {
+        sb.Append(isEditorHidden? "true" : "false");
+    }
+
+    public override int GetHashCode()
+    {
+        return isEditorHidden.GetHashCode();
+    }
+
+    public override bool doesAffectMaterials => true;
+
+    public override bool shouldEditorBeHidden
+    {
+        get { return isEditorHidden; }
+        set { isEditorHidden = value; }
+    }
+
+    public override void resetAllEditorHidden()
+    {
+        isEditorHidden = false;
+    }
+
+    public override string ValueString
+    {
+        get { return isEditorHidden.ToString(); }
+        // Text that bool.TryParse rejects, null included, leaves the current flag unchanged rather
+        // than throwing.
+        set
+        {
+            bool parsed;
+            if (bool.TryParse(value, out parsed))
+            {
+                isEditorHidden = parsed;
+            }
+        }
+    }
+
+    public override ComponentPropertySupplierTrait.ResolvedValue Resolve()
+    {
+        return default(ComponentPropertySupplierTrait.ResolvedValue);
+    }
+
+    /// <summary>
+    /// An unparsable value keeps the field initializer's false.
+    /// </summary>
+    public AREditorHider(string value)
+    {
+        ValueString = value;
+    }
+
+    public override TraitKind Kind
+    {
+        get { return TraitKind.EditorHider; }
+    }
+
+    /// <summary>
+    /// Compares against a boxed bool rather than another AREditorHider, so two hiders with the same
+    /// flag are not equal to each other.
+    /// </summary>
+    public override bool Equals(object obj)
+    {
+        if(obj == null)
+        {
+            return false;
+        }
+
+        if(!(obj is bool))
+        {
+            return false;
+        }
+
+        return isEditorHidden == (bool) obj;
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+namespace CalviTor.Patch.Launcher.Scripts.Core
+{
+    internal sealed class ProgressReporter : UpdaterBase
+    {
+        private string _workingDirectory;
+        private int _lastProgress;
+
+        public void ReportProgress(string read_file, long read_byte, long total_bytes)
+        {
+            // Adds 0.5 then truncates to round: 1049 of 10000 bytes gives 10.
+            var value = (int) ( (double) read_byte / (double) total_bytes * 100D + 0.5 );
+
+            if (_workingDirectory != read_file)
+            {
+                // -1 matches no percentage, so a new file's first step, even 0%, prints.
+                _lastProgress = -1;
+                _workingDirectory = read_file;   
+            }
+
+            if (_lastProgress != value && value % 10 == 0)
+            {
+                _lastProgress = value;
+                Console.WriteLine("{0}: {1}%", _workingDirectory, value);
+            }
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Text;
+using Launcher.Helpers;
+
+namespace Launcher.Core {
+    [Serializable]
+    public class BuildDefinitionEntry : IJSONSerializable {
+
+        public string RelativePath;
+        public long Size;
+        public DateTime LastWriting;
+        public string Hash;
+        public FileAttributes Attributes;
+
+        public BuildDefinitionEntry() {
+        }
+
+        public JSONNode ToJsonNode() {
+
+            JSONObject node = new JSONObject();
+            node.Add("RelativePath", new JSONString(RelativePath));
+            // Size goes through a double, so values above 2^53 bytes can lose precision when
+            // written.
+            node.Add("Size", new JSONNumber((double)Size));
+            // "u" writes the value as is and appends Z without converting to UTC, so local times
+            // must be converted first.
+            node.Add("LastWriting", new JSONString(LastWriting.ToString("u")));
+            node.Add("Hash", new JSONString(Hash));
+            node.Add("Attributes", new JSONNumber((double)(int)Attributes));
+            return node;
+        }
+
+        public void FromJsonNode(JSONNode X) {
+
+            // Missing path and hash become empty strings, while missing Size or Attributes keep
+            // their current values.
+            if (X.HasKey("RelativePath")) { RelativePath = X["RelativePath"].Value; } else { RelativePath = string.Empty; }
+            if (X.HasKey("Size")) { Size = X["Size"].AsLong; }
+            // TryParseExact with "u" only reads the ToJsonNode form, e.g. "2024-01-02 03:04:05Z";
+            // text in any other shape leaves LastWriting at DateTime.MinValue, but a missing key
+            // keeps the current value.
+            if (X.HasKey("LastWriting") && !DateTime.TryParseExact(X["LastWriting"].Value, "u", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal, out LastWriting)) { LastWriting = DateTime.MinValue; }
+            if (X.HasKey("Hash")) { Hash = X["Hash"].Value; } else { Hash = string.Empty; }
+            if (X.HasKey("Attributes")) { Attributes = (FileAttributes)X["Attributes"].AsInt; }
+        }
+
+        public string ToJson() {
+            JSONNode node = ToJsonNode();
+            StringBuilder d = new StringBuilder();
+            node.WriteToStringBuilder(d, 2, 2, JSONTextMode.Indent);
+            return d.ToString();
+        }
+    }
+}

@@ -1,0 +1,391 @@
+using System;
+using System.IO;
+
+internal sealed partial class PatcherUpdater
+{
+    /// <summary>
+    /// Reads the agent stream in a fixed order: header, one version byte, root hash string, Int32
+    /// size, updater bytes, then checksum. Every read is sequential, so reordering any step shifts
+    /// all the reads after it.
+    /// </summary>
+    private void VerifyAgent()
+    {
+        // Once a verification has passed, this flag makes later calls return at once instead of
+        // reading the stream again.
+        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW)
+        {
+            return;
+        }
+        // The header is expected one byte after the start of the stream. Every later read depends
+        // on this starting position.
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1, SeekOrigin.Begin);
+
+        // Reads exactly as many bytes as the expected header and compares them against it before
+        // anything else is trusted.
+        if (!HashHelper.VerifyPrefix(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Header.Length), UpdaterSignature.Header))
+        {
+            throw new PatcherUpdaterException("Update process failed because a file was locked by another process.");
+        }
+
+        // Check agent protocol version
+        var version = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+
+        // Only protocol version 1 is accepted here. Any other value stops the update before the
+        // payload is read.
+        if (version != 1)
+        {
+            throw new PatcherUpdaterException("Update");
+        }
+
+        var updaterRootHash = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
+        // The parsed manifest is stored on the instance and is what GetManifest later returns.
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = ManifestParser.Instance.Parse(updaterRootHash);
+
+        // The payload length comes directly before the payload, so this size decides where the
+        // checksum bytes start.
+        var updaterSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(updaterSize);
+        // The checksum follows the payload. It can only be read once all updaterSize bytes have
+        // been consumed.
+        var bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Checksum.Length);
+
+        if (!HashHelper.VerifyPayload(UpdaterSignature.Checksum, bytes))
+        {
+            throw new PatcherUpdaterException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs");
+        }
+
+        // The flag is set only after all checks pass. If any check throws, the flag stays unset
+        // and the next call verifies again from offset 1.
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
+    }
+
+    /// <summary>
+    /// Verification runs first, so the updater bytes are only returned after VerifyAgent either
+    /// completes or finds the flag already set.
+    /// </summary>
+    public byte[] GetUpdaterBytes()
+    {
+        VerifyAgent();
+
+        return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+    }
+
+    /// <summary>
+    /// The stream is a series of records, each starting with a one-byte key. A progress record
+    /// carries two Int64 values (value, total). A data record carries an Int64 length followed by
+    /// that many bytes, which are handed to onChunk in pieces.
+    /// </summary>
+    public void HandleBundleUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
+    {
+        // The length is captured once, before verification. The loop runs until the position
+        // reaches this value.
+        long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VerifyBundleAgent();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
+        {
+            byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+
+            // Reports the reader position against the total stream length once per record, before
+            // the record body is read.
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("00:00", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+
+            if (key == 24)
+            {
+                long value = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onProgress.Invoke(value, total);
+            }
+            else if (key == 22)
+            {
+                long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long num3 = 1;
+
+                while (num3 < num2)
+                {
+                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, -87L));
+                    // The counter advances by the number of bytes actually returned, not by the
+                    // requested size, because ReadBytes can return fewer bytes near the end of the
+                    // stream.
+                    num3 += buffer.Length;
+                    onChunk.Invoke(buffer);
+                }
+            }
+        }
+    }
+
+    public void HandlePatchUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
+    {
+        long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VerifyPatchAgent();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
+        {
+            byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("HandleBundleUpdate", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+
+            if (key == -6)
+            {
+                long value = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onProgress.Invoke(value, total);
+            }
+            else if (key == 44)
+            {
+                long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long num3 = 1;
+
+                while (num3 < num2)
+                {
+                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 13L));
+                    num3 += buffer.Length;
+                    onChunk.Invoke(buffer);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Verification runs first, so the manifest returned is the one parsed from the root hash
+    /// string during verification.
+    /// </summary>
+    public UpdaterManifest GetManifest()
+    {
+        VerifyManifestAgent();
+
+        return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+    }
+
+    public void HandleRemoteUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
+    {
+        long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VerifyRemoteAgent();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
+        {
+            byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("\nRemote URL => ", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+
+            if (key == -79)
+            {
+                long value = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onProgress.Invoke(value, total);
+            }
+            else if (key == -174)
+            {
+                long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long num3 = 1;
+
+                while (num3 < num2)
+                {
+                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 122L));
+                    num3 += buffer.Length;
+                    onChunk.Invoke(buffer);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Verifies the stream from its current position rather than from a fixed offset, then returns
+    /// the same updater bytes field.
+    /// </summary>
+    public byte[] GetCurrentUpdaterBytes()
+    {
+        VerifyAgentFromCurrent();
+
+        return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+    }
+
+    public void HandleServiceUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
+    {
+        long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VerifyServiceAgent();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
+        {
+            byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("CheckForRemoteServiceAvailability", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+
+            if (key == 56)
+            {
+                long value = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onProgress.Invoke(value, total);
+            }
+            else if (key == 160)
+            {
+                long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long num3 = 1;
+
+                while (num3 < num2)
+                {
+                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, -27L));
+                    num3 += buffer.Length;
+                    onChunk.Invoke(buffer);
+                }
+            }
+        }
+    }
+
+    public void HandleTransferUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
+    {
+        long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VerifyTransferAgent();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
+        {
+            byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("To", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+
+            if (key == 59)
+            {
+                long value = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onProgress.Invoke(value, total);
+            }
+            else if (key == -177)
+            {
+                long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                // Counting starts at zero here, so the pieces handed to onChunk add up to exactly
+                // num2 bytes.
+                long num3 = 0;
+
+                while (num3 < num2)
+                {
+                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 149L));
+                    num3 += buffer.Length;
+                    onChunk.Invoke(buffer);
+                }
+            }
+        }
+    }
+
+    public void HandleChunkUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
+    {
+        long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VerifyChunkAgent();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
+        {
+            byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("HandleBundleUpdate", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+
+            if (key == 97)
+            {
+                long value = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onProgress.Invoke(value, total);
+            }
+            else if (key == -108)
+            {
+                long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long num3 = 1;
+
+                while (num3 < num2)
+                {
+                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 128L));
+                    num3 += buffer.Length;
+                    onChunk.Invoke(buffer);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Uses the same record layout as VerifyAgent, but with the alternate prefix and payload
+    /// checks.
+    /// </summary>
+    private void VerifyAgentFromCurrent()
+    {
+        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW)
+        {
+            return;
+        }
+        // Seeking by 0 relative to Current leaves the position unchanged, so the header is read
+        // from wherever earlier reads stopped.
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Current);
+
+        if (!HashHelper.VerifyPrefixAlt(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Header.Length), UpdaterSignature.Header))
+        {
+            throw new PatcherUpdaterException("StartGame");
+        }
+
+        // Check agent protocol version
+        var version = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+
+        if (version != 1)
+        {
+            throw new PatcherUpdaterException("Chunk size cannot be exceed {0}");
+        }
+
+        var updaterRootHash = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = ManifestParser.Instance.Parse(updaterRootHash);
+
+        var updaterSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(updaterSize);
+        var bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Checksum.Length);
+
+        if (!HashHelper.VerifyPayloadAlt(UpdaterSignature.Checksum, bytes))
+        {
+            throw new PatcherUpdaterException(", Found: ");
+        }
+
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = false;
+    }
+
+    /// <summary>
+    /// Uses the same layout as VerifyAgent, but starts at offset 1 and applies the legacy prefix
+    /// check to both the header and the checksum.
+    /// </summary>
+    private void VerifyLegacyHeader()
+    {
+        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW)
+        {
+            return;
+        }
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1, SeekOrigin.Begin);
+
+        if (!HashHelper.VerifyPrefixLegacy(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Header.Length), UpdaterSignature.Header))
+        {
+            throw new PatcherUpdaterException("\" /grant \"Users\":M");
+        }
+
+        // Check agent protocol version
+        var version = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+
+        // The legacy layout only accepts version 0, unlike the version 1 required by the other
+        // verifiers.
+        if (version != 0)
+        {
+            throw new PatcherUpdaterException("From");
+        }
+
+        var updaterRootHash = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = ManifestParser.Instance.Parse(updaterRootHash);
+
+        var updaterSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(updaterSize);
+        var bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Checksum.Length);
+
+        if (!HashHelper.VerifyPrefixLegacy(UpdaterSignature.Checksum, bytes))
+        {
+            throw new PatcherUpdaterException("Patches");
+        }
+
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = false;
+    }
+
+    public byte[] GetLegacyUpdaterBytes()
+    {
+        VerifyLegacyAgent();
+
+        return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+    }
+}

@@ -1,0 +1,469 @@
+using System;
+using System.IO;
+
+internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWWWVWWVVVWWVWWV
+{
+    /// <summary>
+    /// Each signature accessor runs its own preparation call before returning the same signature
+    /// field. The value returned therefore depends on what that call has read or set.
+    /// </summary>
+    public byte[] Signature
+    {
+        get
+        {
+            WVWWWVWWWWWWWWVWWVWWVWWWWVWWVWVWWWVWVWVVVWVWWVW();
+            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+        }
+    }
+
+    public byte[] SignatureData
+    {
+        get
+        {
+            WVVVWVVVWWVVVWVVVVVWWWWWVVVWWVVVWVVVWWWVVWWVVVV();
+            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+        }
+    }
+
+    public byte[] RawSignature
+    {
+        get
+        {
+            WWVWWWWWVVVWVVWWVVVVWVVVVWVWVVVWWVWVVWVWWVWVVWV();
+            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+        }
+    }
+
+    public byte[] PatchSignature
+    {
+        get
+        {
+            WVVVWVVVWWVVVWVVVVVWWWWWVVVWWVVVWVVVWWWVVWWVVVV();
+            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+        }
+    }
+
+    public byte[] UpdaterSignature
+    {
+        get
+        {
+            VWVVVWWVVWVVVVWWVVVWWWWVVWWWVVWWWVVWWWVVWWVVWWW();
+            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+        }
+    }
+
+    public byte[] SignatureBuffer
+    {
+        get
+        {
+            VVVVWWVVWVWWWVVWWWVWWWVWVVWWWVWWWWVWVWWVWWVWVWV();
+            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+        }
+    }
+
+    public byte[] SignatureValue
+    {
+        get
+        {
+            WWVWWWWWVVVWVVWWVVVVWVVVVWVWVVVWWVWVVWVWWVWVVWV();
+            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+        }
+    }
+
+    public byte[] SignatureContent
+    {
+        get
+        {
+            VWWVWVWVVWWVVVWWWWWVWWVWWVVVWVWVVWWWWVWVWVWVWVV();
+            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+        }
+    }
+
+    /// <summary>
+    /// Each definition accessor runs its own preparation call before returning the same definition
+    /// field. That field stays at its default until the definition text has been parsed.
+    /// </summary>
+    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW Definition
+    {
+        get
+        {
+            WVVWVWVVVWVWVWVWWVVWWWVWVWVWWVWVWVVVWVWVVWWWVWW();
+            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+        }
+    }
+
+    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW BuildDefinition
+    {
+        get
+        {
+            VVVVWVWVVWWWWVWVWVWVWWWWVWWVVWVVWVVVVWVWVVVWWVW();
+            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+        }
+    }
+
+    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW PatchDefinition
+    {
+        get
+        {
+            WVWWVWWWVVVWWVWVVWWWWWVVWVWVWVVWWWWWWWVVVWVVVVW();
+            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+        }
+    }
+
+    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW UpdaterDefinition
+    {
+        get
+        {
+            VVVVWWVVWVWWWVVWWWVWWWVWVVWWWVWWWWVWVWWVWWVWVWV();
+            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+        }
+    }
+
+    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW DefinitionData
+    {
+        get
+        {
+            WVVWWVWWWVVVWWVVWVWWWWWVVWVVVWVVWWWVWWWVVWWVVWV();
+            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+        }
+    }
+
+    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW DefinitionValue
+    {
+        get
+        {
+            VWVWWVWVWWVVVVWWWVVWWVWWWWVWVVVVWWVVVVVWVVWWWWW();
+            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+        }
+    }
+
+    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW CurrentDefinition
+    {
+        get
+        {
+            WWWWWVVWWVWVVWWWVWWVWVWVVWVWVWWWVVVVWWWWVVWWVWW();
+            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+        }
+    }
+
+    /// <summary>
+    /// Checks the definition block once per instance. The flag at the end is set only after every
+    /// check passes, so a failed check leaves it unset and the next call reads again from the
+    /// reader's current position.
+    /// </summary>
+    private void VerifyDefinitionValidity()
+    {
+        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW)
+            return;
+
+        // Skips one byte before the header. Reading the header and the fields after it depends on
+        // the stream sitting at this offset.
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1L, SeekOrigin.Current);
+
+        // Reads exactly as many bytes as the expected header holds, so the comparison below is
+        // always between arrays of equal intended length. A shorter result means the stream ended
+        // early, and the comparison then fails.
+        var header = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length);
+        if (!VWVWWWWVVWWWVWWWVVVWVVVVWWWVVVVVVWVWWVWWVWVVVWW.WVWWWVWVWVVVVVWWVVWVWWVVWWVWWVVWVWVWWWVVWWWVWVW(header, VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
+            throw new VWVWWVWVVWVVWWWVWWVVVWVWVWWWWVVWWVVVWVWVVWVWWWW("No updater definition found. The Launcher cannot be validated or updated.");
+
+        // A single zero byte must follow the header. Any other value stops validation before the
+        // definition text is parsed.
+        if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 0)
+            throw new VWVWWVWVVWVVWWWVWWVVVWVWVWWWWVVWWVVVWVWVVWVWWWW("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\LauncherBase.cs");
+
+        // BinaryReader.ReadString expects a 7-bit encoded length prefix followed by the encoded
+        // text. The field is assigned only after this text is parsed.
+        var definitionText = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = WVVWWVWVVVWWWVVVVVWWWVWVVWWWVWVVWVVWVWVVWVVWWVW.VWWWWWVWVWVVVWVWVVWVWWWWWVWWWWVVVWWWVWVWVVWVVVW.VVWVWWWVVWWWWWVWWVVVVVVVWVVVVVVWVVWWVVVWWVVVVVV(definitionText);
+
+        // The signature is length-prefixed with a 32-bit integer. A negative length makes
+        // BinaryReader.ReadBytes throw. A length past the end of the stream yields a shorter
+        // array.
+        var signatureLength = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        // The signature is stored before the hash is compared. When the hash check below fails,
+        // this field and the definition field already hold the values just read.
+        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(signatureLength);
+
+        // The hash is read with the length of the expected hash and compared against it. A
+        // mismatch throws before the validity flag is set.
+        var givenDefinitionHash = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
+        if (!VWVWWWWVVWWWVWWWVVVWVVVVWWWVVVVVVWVWWVWWVWVVVWW.WWVWWWWWVVVVWWVVWWWVWWWVVVWVWVWVWWWWVWWWWVWWVVV(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, givenDefinitionHash))
+            throw new VWVWWVWVVWVVWWWVWWVVVWVWVWWWWVVWWVVVWVWVVWVWWWW("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs");
+
+        // Set last, so that only a stream that passed the header, marker and hash checks is
+        // treated as validated.
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
+    }
+
+    /// <summary>
+    /// Walks the rest of the stream from the current position to its end. Each record starts with a
+    /// one-byte tag. A target tag is followed by two 64-bit integers passed to onTarget. A content
+    /// tag is followed by a 64-bit size and that many bytes, handed to onChunk in pieces. Bytes
+    /// with any other tag value are consumed and ignored.
+    /// </summary>
+    public void ReadSmallChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
+    {
+        // The length is captured once. The loop ends only when the position lands exactly on it.
+        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        // Called before any record is read, so the reader's position when the loop starts depends
+        // on it.
+        WVWWVWWWVVVWWVWVVWWWWWVVWVWVWVVWWWWWWWVVVWVVVVW();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        {
+            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            // Reports progress after the tag byte is consumed, using the current position against
+            // the total stream length.
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("GetVersionFilePath() => ", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (chunk == 34)
+            {
+                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onTarget(targetStart, targetEnd);
+            }
+            else if (chunk == 19)
+            {
+                // Example: with a size of 500, onChunk receives 199, 199 and 102 bytes.
+                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var processedBytes = 0L;
+                while (processedBytes < chunkSize)
+                {
+                    // The cast to int is safe because the value never exceeds the 199-byte cap.
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 199L));
+                    processedBytes += data.Length;
+                    onChunk(data);
+                }
+            }
+        }
+    }
+
+    public void ReadOffsetChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
+    {
+        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VVWWVWWWVVWWVVWWVWVWVVVWVVVVVVVWVWWWWWWWVWWVVWW();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        {
+            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("]. Found [", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (chunk == -101)
+            {
+                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onTarget(targetStart, targetEnd);
+            }
+            else if (chunk == -155)
+            {
+                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var processedBytes = 1L;
+                while (processedBytes < chunkSize)
+                {
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 77L));
+                    processedBytes += data.Length;
+                    onChunk(data);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Uses the same record layout as ReadSmallChunks, with its own tag values and piece size.
+    /// </summary>
+    public void ReadBuildChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
+    {
+        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        WVWWWVWWVWWWVWWVWVVVVWVWWVWWVWWVWWVWVWVWVWVWWVW();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        {
+            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("GetBuildDefinition", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (chunk == 25)
+            {
+                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onTarget(targetStart, targetEnd);
+            }
+            else if (chunk == 133)
+            {
+                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var processedBytes = 1L;
+                while (processedBytes < chunkSize)
+                {
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, -172L));
+                    processedBytes += data.Length;
+                    onChunk(data);
+                }
+            }
+        }
+    }
+
+    public void ReadStageChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
+    {
+        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VWWVWVWVVWWVVVWWWWWVWWVWWVVVWVWVVWWWWVWVWVWVWVV();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        {
+            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("UnknownStage", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (chunk == -35)
+            {
+                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onTarget(targetStart, targetEnd);
+            }
+            else if (chunk == 52)
+            {
+                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var processedBytes = 1L;
+                while (processedBytes < chunkSize)
+                {
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 112L));
+                    processedBytes += data.Length;
+                    onChunk(data);
+                }
+            }
+        }
+    }
+
+    public void ReadLineChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
+    {
+        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VWVVVWWVVWVVVVWWVVVWWWWVVWWWVVWWWVVWWWVVWWVVWWW();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        {
+            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("\n", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (chunk == -2)
+            {
+                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onTarget(targetStart, targetEnd);
+            }
+            else if (chunk == -81)
+            {
+                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var processedBytes = 0L;
+                while (processedBytes < chunkSize)
+                {
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, -64L));
+                    processedBytes += data.Length;
+                    onChunk(data);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Uses the same record layout as ReadSmallChunks. Content is handed to onChunk in pieces of at
+    /// most 4 MiB (4194304 bytes).
+    /// </summary>
+    public void ReadDeltaDefinition(Action<byte[]> onChunk, Action<long, long> onTarget)
+    {
+        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        WWVVVVVWVWVWVWWVWWWVVVWWVVWVVVWWVWVVVVVVWVWWWWV();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        {
+            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("Applying delta", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (chunk == 96)
+            {
+                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onTarget(targetStart, targetEnd);
+            }
+            else if (chunk == 128)
+            {
+                // Example: with a size of 10,000,000, onChunk receives 4194304, 4194304 and
+                // 1611392 bytes.
+                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var processedBytes = 0L;
+                while (processedBytes < chunkSize)
+                {
+                    // The cap keeps each buffer bounded no matter how large a declared size is,
+                    // and the cast to int stays within range.
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 4194304L));
+                    // The count advances by the actual bytes returned, not by the requested
+                    // amount, so the total handed to onChunk matches the declared size whenever
+                    // the stream holds that many bytes.
+                    processedBytes += data.Length;
+                    onChunk(data);
+                }
+            }
+        }
+    }
+
+    public void ReadDownloadChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
+    {
+        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        VWVVWVVVVVWWVWWVVVVWVVWWVVVVWVWVVVVWVVVVWWWVWVW();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        {
+            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (chunk == -27)
+            {
+                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onTarget(targetStart, targetEnd);
+            }
+            else if (chunk == -88)
+            {
+                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var processedBytes = 1L;
+                while (processedBytes < chunkSize)
+                {
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, -8L));
+                    processedBytes += data.Length;
+                    onChunk(data);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Uses the same record layout as ReadSmallChunks, with pieces of at most 103 bytes.
+    /// </summary>
+    public void ReadRawChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
+    {
+        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        WWVWWVWVVWVWWVVWVWWVWVWWWVWWWVWVWWVVWWVVVVWVVWW();
+
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        {
+            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (chunk == -49)
+            {
+                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                onTarget(targetStart, targetEnd);
+            }
+            else if (chunk == 139)
+            {
+                // Example: with a size of 250, onChunk receives 103, 103 and 44 bytes.
+                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var processedBytes = 0L;
+                while (processedBytes < chunkSize)
+                {
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 103L));
+                    processedBytes += data.Length;
+                    onChunk(data);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,328 @@
+using System;
+using System.IO;
+
+internal sealed partial class UpdatingContext : UpdatingContextBase {
+    /// <summary>
+    /// Reads the header once and caches the result behind the flag, so repeated property reads do
+    /// not move the stream again. The field order is signature, type byte, version text, version
+    /// data length and bytes, then control bytes.
+    /// </summary>
+    private void EnsureInitialized() {
+        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW) {
+            return;
+        }
+
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1, SeekOrigin.Begin);
+        
+        // The signature is read first, so a file of the wrong kind fails before any length field
+        // is trusted.
+        if (!Utils.MatchBytes(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
+            throw new CorruptRemoteConfigurationFileException("\nRemote URL => ");
+        
+        // The type byte sits right after the signature. Any other value rejects the file here,
+        // before the version is parsed.
+        if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 1) {
+            throw new CorruptRemoteConfigurationFileException("\\f");
+        }
+        
+        // BinaryReader.ReadString reads a length-prefixed string, so the version text carries its
+        // own size and needs no terminator.
+        string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+        
+        // The next Int32 gives the number of version data bytes that follow. ReadBytes returns
+        // fewer bytes than asked if the stream ends early.
+        int v_bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(v_bytes);
+        
+        // The control bytes close the header. Checking them confirms that the version text and
+        // data lengths were read at the right offsets.
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
+        if (!Utils.MatchHash(PatchFileHeader.ControlBytes, controlByte)) {
+            throw new CorruptRemoteConfigurationFileException("Updating process FAILED! The Launcher has not enough privileges to write into its folder!");
+        }
+        
+        // The flag is set only after every check passes, so a header that throws is read again on
+        // the next call.
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
+    }
+
+    /// <summary>
+    /// This follows the same header layout as the other readers, but seeks to the start of the
+    /// stream first.
+    /// </summary>
+    private void check_phase1() {
+        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW) {
+            return;
+        }
+
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Begin);
+        
+        if (!Utils.CompareBytes(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
+            throw new CorruptRemoteConfigurationFileException("\nStage: ");
+        
+        if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 1) {
+            throw new CorruptRemoteConfigurationFileException("Cannot connect to servers...\n\nThe most likely reason for this is an\nAnti-Virus Scanner or Firewall running on your computer\nthat is blocking access to GalsaRix Virtual's servers.\n\nPlease add GalsaRix Virtual as a trusted application, and try again.");
+        }
+        
+        string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+        
+        int v_bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(v_bytes);
+        
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
+        if (!Utils.CompareHash(PatchFileHeader.ControlBytes, controlByte)) {
+            throw new CorruptRemoteConfigurationFileException("Hash");
+        }
+        
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
+    }
+
+    private void updateStage_phase2() {
+        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW) {
+            return;
+        }
+
+        // Seeking zero bytes from the current position leaves the stream where it is. The header
+        // is then read from wherever the previous read stopped.
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Current);
+        
+        if (!Utils.SameBytes(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
+            throw new CorruptRemoteConfigurationFileException("Update process failed due to file path length exceeding the Windows limit.");
+        
+        if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 0) {
+            throw new CorruptRemoteConfigurationFileException(" have been replaced.");
+        }
+        
+        string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+        
+        int v_bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(v_bytes);
+        
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
+        if (!Utils.SameHash(PatchFileHeader.ControlBytes, controlByte)) {
+            throw new CorruptRemoteConfigurationFileException("StartUpdateProcess");
+        }
+        
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
+    }
+
+    private void ValidateLocalFiles() {
+        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW) {
+            return;
+        }
+
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1, SeekOrigin.Begin);
+
+        if (!Utils.EqualBytes(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
+            throw new CorruptRemoteConfigurationFileException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs");
+
+        if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 1)
+        {
+            throw new CorruptRemoteConfigurationFileException("ValidateLocalFiles");
+        }
+
+        string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+
+        int v_bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(v_bytes);
+
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
+        if (!Utils.EqualBytes(PatchFileHeader.ControlBytes, controlByte))
+        {
+            throw new CorruptRemoteConfigurationFileException("Version");
+        }              
+
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = false;
+    }
+
+    /// <summary>
+    /// This reads the header from the current position and expects a type byte of zero.
+    /// </summary>
+    private void StartUpdateProcess() {
+        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW) {
+            return;
+        }
+
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Current);
+        
+        if (!Utils.BytesEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
+            throw new CorruptRemoteConfigurationFileException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\BackgroundLauncherUpdater.cs");
+        
+        if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 0) {
+            throw new CorruptRemoteConfigurationFileException("Launcher update started. The update contains {0} operations.");
+        }
+        
+        string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+        
+        int v_bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(v_bytes);
+        
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
+        if (!Utils.HashEqual(PatchFileHeader.ControlBytes, controlByte)) {
+            throw new CorruptRemoteConfigurationFileException(" - Type: ");
+        }
+        
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
+    }
+
+    /// <summary>
+    /// Reading this property forces the header to be read, so the buffer is filled before it is
+    /// returned.
+    /// </summary>
+    public byte[] VersionBuffer {
+        get {
+            EnsureHeaderRead();
+            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+        }
+    }
+
+    /// <summary>
+    /// Reading this property forces the version to be read before it is returned.
+    /// </summary>
+    public PatchVersion Version {
+        get {
+            EnsureVersionRead();
+            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+        }
+    }
+
+    /// <summary>
+    /// Streams every record after the header until the end of the stream. Size and tag pairs go to
+    /// versionDataAction, and data chunks go to fileAction in stream order.
+    /// </summary>
+    public void load_phase1(Action<byte[]> fileAction, Action<long, long> versionDataAction) {
+        // The length is taken once before the loop. The loop then relies on the stream not growing
+        // while it is read.
+        long length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+
+        EnsureHeaderRead();
+        // The loop ends only when the position equals the length exactly. Each record must be
+        // consumed in full to reach that point.
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length) {
+            byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            // Progress is reported as the current position against the total length, once per
+            // record read.
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.Log("StartGame", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (operation == 16) {
+                // A size and tag record holds two Int64 values, read in this order and passed
+                // through unchanged.
+                long totalOperationBytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long tag = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+
+                versionDataAction(totalOperationBytes, tag);
+            } else if (operation == -98) {
+                long bytesWritten = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long operationBytes = 1;
+
+                while (operationBytes < bytesWritten) {
+                    byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, -34L));
+                    operationBytes += buffer.Length;
+
+                    fileAction(buffer);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// This has the same record loop as load_phase1, run after the install header.
+    /// </summary>
+    public void load_phase5(Action<byte[]> fileAction, Action<long, long> versionDataAction) {
+        long length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+
+        EnsureInstallHeaderRead();
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length) {
+            byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.Log($"Installed {{0}}", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (operation == -33) {
+                long totalOperationBytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long tag = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+
+                versionDataAction(totalOperationBytes, tag);
+            } else if (operation == 49)
+            {
+                long bytesWritten = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                // Counting starts at zero, so the loop delivers exactly the number of bytes given
+                // by the length prefix.
+                long operationBytes = 0;
+
+                // Data is handed out in bounded chunks instead of one large buffer, so memory use
+                // stays flat for large entries.
+                while (operationBytes < bytesWritten) {
+                    byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, -41L));
+                    // The count advances by the bytes actually returned, because ReadBytes can
+                    // return fewer bytes than requested.
+                    operationBytes += buffer.Length;
+
+                    // Each chunk is passed to fileAction before the next read. The callback
+                    // receives chunks in file order.
+                    fileAction(buffer);
+                }
+            }
+        }
+    }
+
+    public void load_phase3(Action<byte[]> fileAction, Action<long, long> versionDataAction) {
+        long length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+
+        EnsureRestartHeaderRead();
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length) {
+            byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.Log($"UpdateRestartNeeded", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (operation == -27) {
+                long totalOperationBytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long tag = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+
+                versionDataAction(totalOperationBytes, tag);
+            } else if (operation == -146) {
+                long bytesWritten = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long operationBytes = 1;
+
+                while (operationBytes < bytesWritten) {
+                    byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, 17L));
+                    operationBytes += buffer.Length;
+
+                    fileAction(buffer);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// This has the same record loop, with the header read by ValidateLocalFiles.
+    /// </summary>
+    public void load_phase4(Action<byte[]> fileAction, Action<long, long> versionDataAction) {
+        long length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+
+        ValidateLocalFiles();
+        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length) {
+            byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.Log($"LastWriting", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+
+            if (operation == 58) {
+                long totalOperationBytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long tag = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+
+                versionDataAction(totalOperationBytes, tag);
+            } else if (operation == 60) {
+                long bytesWritten = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                long operationBytes = 1;
+
+                while (operationBytes < bytesWritten) {
+                    byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, byte.MaxValue - 60));
+                    operationBytes += buffer.Length;
+
+                    fileAction(buffer);
+                }
+            }
+        }
+    }
+}

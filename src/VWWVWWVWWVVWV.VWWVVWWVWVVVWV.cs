@@ -1,0 +1,413 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
+{
+    public partial struct VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV
+    {
+        public bool MoveNextA()
+        {
+            // Every MoveNext variant forwards to the wrapped inner walker. This struct adds no
+            // state or checks of its own, and a false result is passed straight back to the
+            // caller.
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWWVVWWVWWVVVVVWVWVVVWVVVWVWWVWWVVWWVWVWWW();
+        }
+
+        public bool MoveNextB()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWWVWVVVVWWVWVVWWWWVWVVVVWWWWWWVVVVWVVWVWWVVWV();
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfA()
+        {
+            // The struct returns itself by value, so the caller gets a copy. Moving that copy on
+            // does not move the original, and the reverse is also true.
+            return this;
+        }
+
+        /// <summary>
+        /// Every GetKey here reads the Key of an inner pair and nothing else. Several of them share
+        /// an inner call, such as GetKeyA and GetKeyB, or GetKeyC and GetKeyD.
+        /// </summary>
+        public string GetKeyA()
+        {
+            // Only the Key of the pair returned by the inner call is handed out. The node half is
+            // dropped, so this walk yields names only.
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVVVVWWVVWWWVVVWVWVVWWVWVVVVVVWVWWVVWWVVVWVV().Key;
+        }
+
+        public string GetKeyB()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVVVVWWVVWWWVVVWVWVVWWVWVVVVVVWVWWVVWWVVVWVV().Key;
+        }
+
+        public bool MoveNextC()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWWWVVVWWWVVVVWWVVWWWWWVVWWWVWWVVVWVVWVWWVVVVWV();
+        }
+
+        public string GetKeyC()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVVVVVVWWVVVVVVWWWWVWVWWVWVVVVVVVVWVVVWVVWWVVV().Key;
+        }
+
+        public string GetKeyD()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVVVVVVWWVVVVVVWWWWVWVWWVWVVVVVVVVWVVVWVVWWVVV().Key;
+        }
+
+        public string CurrentKey
+        {
+            get
+            {
+                // CurrentKey reads the inner current pair as a property rather than through a
+                // method. Its Key is the name at the present position, so it only has meaning
+                // after a successful MoveNext.
+                return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            }
+        }
+
+        public string GetKeyE()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWWWVWVWWVVVVVVWWWWWWWVVWVVVVVWVWVVWWVVVWVWWVV().Key;
+        }
+
+        /// <summary>
+        /// This is the same self-copy as GetSelfA, with the same copy semantics.
+        /// </summary>
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfB()
+        {
+            return this;
+        }
+
+        public string GetKeyF()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVVWVVWVVVWVWWVWWWVVVVVWVWVVVVWWWWWWVVWWVWWVWVW().Key;
+        }
+
+        public bool MoveNextD()
+        {
+            // MoveNextD and MoveNextE call the same inner method as each other.
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WVWWVVWWVVVWWVWVVWWWVWVWVWWWWWVWWVVVVWWVVVVVVVV();
+        }
+
+        public bool MoveNextE()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WVWWVVWWVVVWWVWVVWWWVWVWVWWWWWVWWVVVVWWVVVVVVVV();
+        }
+
+        public string GetKeyG()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVWWVWVVVWVWVVVWVVWWVWWWVWWWWVWVVWVVWVWVVVVV().Key;
+        }
+
+        public string GetKeyH()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWWWVWVWWVVVVVVWWWWWWWVVWVVVVVWVWVVWWVVVWVWWVV().Key;
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfC()
+        {
+            return this;
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfD()
+        {
+            return this;
+        }
+
+        public bool MoveNextF()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWWVWWWWWWWWWVWWVVVVVWWWWVWWVWWWVVWWWVWVVVV();
+        }
+
+        public string GetKeyI()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWWVWVVWVWVWVWVVVWVVVWVWVVWVWWVVVVWVVVWVWVWWVVW().Key;
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfE()
+        {
+            return this;
+        }
+
+        public bool MoveNextG()
+        {
+            // This calls the same inner method as MoveNextA, so the two can be used
+            // interchangeably.
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWWVVWWVWWVVVVVWVWVVVWVVVWVWWVWWVVWWVWVWWW();
+        }
+
+        public string GetKeyJ()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVWWWWVWVVVWWWWVWWVWVWWWWWVWWWWVWWWVWVWVWVVV().Key;
+        }
+
+        public string GetKeyK()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVWWWWVWVVVWWWWVWWVWVWWWWWVWWWWVWWWVWVWVWVVV().Key;
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfF()
+        {
+            return this;
+        }
+
+        public string GetKeyL()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWVVWWVWVWWVVWVWWVWVVVWVVVWWWWVVWVWVWWVWWWVWVV().Key;
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfG()
+        {
+            return this;
+        }
+
+        public string GetKeyM()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVVWVWWVVWVVWVVVWVWVWWWVWVWVWWVVWVVVVWVWWVWVW().Key;
+        }
+
+        public string GetKeyN()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVVWVWWVVWVVWVVVWVWVWWWVWVWVWWVVWVVVVWVWWVWVW().Key;
+        }
+
+        public bool MoveNextH()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVWWWVVWWVWWVWVWWWWWWWWWWVVVWVVWWWWVVWWVWVWVW();
+        }
+
+        public string GetKeyO()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWWVWVWVWWVVWWWVWVWWVWWVWWVWWVVWWVWWVWVWVWWVWWV().Key;
+        }
+
+        public string GetKeyP()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WVVVVVVWVVVVWVVVVWVWVWWWWWWVWWWWWVVVVVVWVVVVVWW().Key;
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfH()
+        {
+            return this;
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfI()
+        {
+            return this;
+        }
+
+        public bool MoveNextI()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WVVWWVVVWWWWWVVVWWVWWVVVWVWWVVWVWWVWWVVWWVVVVVW();
+        }
+
+        public string GetKeyQ()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWVWVVVWWWWVWVWWWVWVWVWVVVVWWVVVWWVWVWWWWVVWWW().Key;
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfJ()
+        {
+            return this;
+        }
+
+        public bool MoveNextJ()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVVWWVWVVWWVVVWVVWWVWWWWWWWVVWVWWVWWVWWVVWWW();
+        }
+
+        public string GetKeyR()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVVWWWVWWWWVWVVWWWWWVWVVWVWVVWVWVWVVWVVVWWVVVV().Key;
+        }
+
+        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfK()
+        {
+            return this;
+        }
+
+        public bool MoveNextK()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVWWVWWVWVWVVVVWVVVVVVVWVWVVWVWVVVWVWVWWVVWW();
+        }
+
+        public string GetKeyS()
+        {
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVVWVVWVVVWVWWVWWWVVVVVWVWVVVVWWWWWWVVWWVWWVWVW().Key;
+        }
+    }
+
+    public partial class WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV : IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>>, IEnumerator, IDisposable, IEnumerable<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>>, IEnumerable
+    {
+        /// <summary>
+        /// This is the node whose entries are walked. It is set only by whatever constructed the
+        /// walker and cleared by Release.
+        /// </summary>
+        private WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW node;
+        private WWWWWVWVVWWVVWVWVVVVVVWWVWVWWVVVWWVVVWWWVVWWWWV enumerator;
+
+        /// <summary>
+        /// All advancing goes to the cursor field, so this walker holds no position of its own.
+        /// Reset and Release are the only places here that replace that field.
+        /// </summary>
+        public bool MoveNextA()
+        {
+            return enumerator.WWWVVVVWVWWVWVWVWVWWVVWWVVVWWVVWWVWVVWVWWVVWWVW();
+        }
+
+        public IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>> CreateEnumeratorA()
+        {
+            // This does the same as GetEnumerator and gives a fresh, independent walker over the
+            // current node.
+            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+        }
+
+        public IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>> GetEnumerator()
+        {
+            // Each call returns a new walker over the same node with its own cursor, so nested or
+            // repeated foreach loops never move each other's position. A walker already being
+            // moved through is not reused here.
+            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+        }
+
+        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentA()
+        {
+            return enumerator.VWWWWVVVVWVVWWVWVWVWWVWWVWWWVVVVVWWWVWVWWVWWWVW();
+        }
+
+        private IEnumerator CreateUntypedEnumeratorA()
+        {
+            // This is the untyped form of the same factory. It also hands out a new walker, never
+            // this instance.
+            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+        }
+
+        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentB()
+        {
+            return enumerator.VWVVVVVVWWVVVVVVWWWWVWVWWVWVVVVVVVVWVVVWVVWWVVV();
+        }
+
+        public bool MoveNextB()
+        {
+            return enumerator.VVVWVWWVWWWVWVVVWVVWVVVVVWWVVWWWVWVWWVWVWWWVVVW();
+        }
+
+        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentC()
+        {
+            return enumerator.VVVWVVWVVVWVWWVWWWVVVVVWVWVVVVWWWWWWVVWWVWWVWVW();
+        }
+
+        public void Reset()
+        {
+            // Reset rebuilds the cursor from the node only when the static check on node and null
+            // returns true. Otherwise the old cursor is kept as it stands, so a reset after
+            // Release does not bring back any entries.
+            if (WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW.VVVVWWVVVWVWWVVWWVWWVVWVWWVWVWWWVVVWVWVVVVVVWVW(node, null))
+            {
+                enumerator = node.WVVVVVWWWWWVWWWVWWWWVWWWWWVVWWWVVWWWVWWWWVWWVVV();
+            }
+        }
+
+        public void Restart()
+        {
+            // This is the same logic as Reset. Keep the two in step, because callers may use
+            // either one to start the walk again.
+            if (WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW.VVVVWWVVVWVWWVVWWVWWVVWVWWVWVWWWVVVWVWVVVVVVWVW(node, null))
+            {
+                enumerator = node.WVVVVVWWWWWVWWWVWWWWVWWWWWVVWWWVVWWWVWWWWVWWVVV();
+            }
+        }
+
+        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentD()
+        {
+            return enumerator.VWVWVVVVWWVVWWWVVVWVWVVWWVWVVVVVVWVWWVVWWVVVWVV();
+        }
+
+        private IEnumerator CreateUntypedEnumeratorB()
+        {
+            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+        }
+
+        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentE()
+        {
+            return enumerator.VVWWVWVWWWVWVVVVVWWVVWVWVWWVVWVVWVVWVWWVWVWWVVW();
+        }
+
+        /// <summary>
+        /// This returns the pair boxed as object, which allocates on every call. The typed getters
+        /// avoid that.
+        /// </summary>
+        private object GetBoxedCurrentA()
+        {
+            return enumerator.VVWWVWVWWWVWVVVVVWWVVWVWVWWVVWVVWVVWVWWVWVWWVVW();
+        }
+
+        public IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>> CreateEnumeratorB()
+        {
+            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+        }
+
+        private object GetBoxedCurrentB()
+        {
+            return enumerator.WVVWWWWVVWVVWVWVWVVVVVWWWVVVWVWVWWWVVVWVWWVVWWW();
+        }
+
+        private IEnumerator CreateUntypedEnumeratorC()
+        {
+            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+        }
+
+        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentF()
+        {
+            return enumerator.VWVVVVVWVVWWVVWWWVWVVVVWWVVWWVVVVVWWWVVWVVWVWVW();
+        }
+
+        /// <summary>
+        /// The non-generic Current reads a property on the cursor, while the typed getters call
+        /// methods. Both must stay tied to the same cursor field so that generic and non-generic
+        /// callers see the same entry.
+        /// </summary>
+        object IEnumerator.Current
+        {
+            get
+            {
+                return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
+            }
+        }
+
+        public bool MoveNextC()
+        {
+            return enumerator.WWVVWWWWVWWVVWVWVVVWVVWVWWVWVWWVVWVWWVWVWVVWVVW();
+        }
+
+        private object GetBoxedCurrentC()
+        {
+            return enumerator.VVWWVVWVVVVWVWVWVWWWWVVVVWVWVVWVVVVVVWWWWVWWWVW();
+        }
+
+        public void Release()
+        {
+            // Release drops the node reference so this walker no longer holds the node alive. Any
+            // walker created afterwards through GetEnumerator or the Create methods is built with
+            // a null node.
+            node = null;
+            // The cursor is set back to its default value at the same time. This keeps it from
+            // going on reading entries of the node that was just released. After this, MoveNext
+            // and Current run against that default cursor.
+            enumerator = default(WWWWWVWVVWWVVWVWVVVVVVWWVWVWWVVVWWVVVWWWVVWWWWV);
+        }
+
+        public IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>> CreateEnumeratorC()
+        {
+            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+        }
+
+        private IEnumerator CreateUntypedEnumeratorD()
+        {
+            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+        }
+    }
+}

@@ -61,8 +61,7 @@ public sealed class VersionFactory : IVersionFactory
     }
 
     /// <summary>
-    /// Parse, ParseExact and ParseLenient each forward unchanged to the matching static method on
-    /// Version.
+    /// Parse, ParseExact and ParseLenient each forward unchanged to the static Version.Parse.
     /// </summary>
     public IVersion Parse(string text)
     {
@@ -71,11 +70,11 @@ public sealed class VersionFactory : IVersionFactory
 
     public IVersion ParseExact(string text)
     {
-        return Launcher.Core.Versioning.Version.ParseExact(text);
+        return Launcher.Core.Versioning.Version.Parse(text);
     }
 
     public IVersion ParseLenient(string text)
     {
-        return Launcher.Core.Versioning.Version.ParseLenient(text);
+        return Launcher.Core.Versioning.Version.Parse(text);
     }
 }

@@ -78,7 +78,10 @@ public class ProgressTracker
             {
                 current = Max;
             } 
-            current = value;
+            else
+            {
+                current = value;
+            }
         }
     }
     public void Add5(System.Int64 amount) {

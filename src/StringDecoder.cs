@@ -1,11 +1,9 @@
 using UnityEngine;
-using TMPro;
 using System;
 using System.Text;
 using System.IO.Compression;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 using ICSharpCode.SharpZipLib.Zip;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Each routine XORs data in place with key, cycling through the key with a fixed period, then

@@ -41,13 +41,13 @@ public static class UpdateErrorHandler
 
         // Checked before the generic disk-full test so that, when the required and available sizes
         // are known, they reach the user.
-        var notEnoughSpace = FindExceptionOfType(ex, e => e is InsufficientDownloadSpaceException) as InsufficientDownloadSpaceException;
+        var notEnoughSpace = FindExceptionOfType(ex, e => e is NotEnoughDiskSpaceException) as NotEnoughDiskSpaceException;
         if (notEnoughSpace != null)
         {
             friendlyMessage = new UpdateErrorMessages(
                 "Not Enough Disk Space",
-                "There isn't enough free disk space to complete the update.\n\nRequired: " + FormatBytes(notEnoughSpace.RequiredBytes)
-                + "\nAvailable: " + FormatBytes(notEnoughSpace.AvailableBytes)
+                "There isn't enough free disk space to complete the update.\n\nRequired: " + FormatBytes(notEnoughSpace.RequiredSpace)
+                + "\nAvailable: " + FormatBytes(notEnoughSpace.AvailableSpace)
                 + "\n\nPlease free up some disk space and try again.",
                 "Update process failed due to insufficient disk space.");
             return true;

@@ -1,10 +1,10 @@
-public class WorkerPoolSpeedMonitor : SpeedMonitor {
+public class WorkerPoolSpeedMonitor : CalviTor.Patch.Launcher.Launcher {
     private readonly WorkerPool _pool;
 
-    public override string SpeedText {
+    public override string CurrentDownloadSpeed {
         get {
             // The worker count is read fresh on each access, so the text changes as tasks finish.
-            return UnitFormatter.Format(Speed, 2) + string.Format("/s on {0} workers", (object)_pool.CompletedWorkerCount);
+            return CalviTor.Patch.Launcher.FormatUtility.FormatSizeDecimal(DownloadSpeed, 2) + string.Format("/s on {0} workers", (object)_pool.CompletedWorkerCount);
         }
     }
 

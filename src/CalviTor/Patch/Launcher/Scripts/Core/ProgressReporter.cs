@@ -2,7 +2,7 @@ using System;
 
 namespace CalviTor.Patch.Launcher.Scripts.Core
 {
-    internal sealed class ProgressReporter : UpdaterBase
+    internal sealed class ProgressReporter : IProgressReporter
     {
         private string _workingDirectory;
         private int _lastProgress;

@@ -1,0 +1,6 @@
+namespace CalviTor.Patch.Launcher
+{
+    public class LauncherBase
+    {
+    }
+}

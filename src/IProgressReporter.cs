@@ -1,0 +1,4 @@
+public interface IProgressReporter
+{
+    void ReportProgress(string operation, long currentPosition, long total);
+}

@@ -1,0 +1,8 @@
+namespace Launcher.Core.Versioning
+{
+    public interface IDataSerializable
+    {
+        ISerializedData Serialize();
+        void Deserialize(ISerializedData data);
+    }
+}

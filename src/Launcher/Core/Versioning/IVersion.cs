@@ -1,0 +1,6 @@
+namespace Launcher.Core.Versioning
+{
+    public interface IVersion
+    {
+    }
+}

@@ -1,0 +1,4 @@
+public interface WorkerPool
+{
+    int CompletedWorkerCount { get; }
+}

@@ -8,7 +8,7 @@ using System.Linq;
 /// FileStream or the FileHelper, DirectoryHelper and PathUtility helpers; several members are
 /// aliases that make the same call.
 /// </summary>
-public class Bridge : AudioReader
+public class Bridge : IFileSystem
 {
     public FilePath Combine(string first, string second)
     {

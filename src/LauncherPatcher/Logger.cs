@@ -19,13 +19,13 @@ namespace LauncherPatcher
 
             // The log path is turned into a FilePath rooted at its own directory, so the folder to
             // create can be read back from it on the next line.
-            FilePath logFile = new FilePath(_fileSystem.GetDirectoryPath((FilePath)logFilePath).FullPath, logFilePath);
+            FilePath logFile = new FilePath(_fileSystem.GetDirectory((FilePath)logFilePath).FullPath, logFilePath);
             _fileSystem.CreateDirectory((FilePath)logFile.DirectoryPath);
 
             // FileShare.ReadWrite lets other processes read or write the log while this writer
             // holds it open; Append keeps earlier runs' lines.
             _writer = new StreamWriter(
-                _fileSystem.GetFileStream(logFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite)
+                _fileSystem.Open(logFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite)
             );
 
             // Each WriteLine reaches the file at once, so lines already logged survive a crash

@@ -33,9 +33,9 @@ namespace CalviTor.Patch.Launcher
         {
             get
             {
-                // When the offset equals the reported length, there is nothing left to read, so an
+                // When the response reports no bytes left to come, there is nothing to read, so an
                 // empty stream is returned instead of opening the response body.
-                if (_resumeOffset == _contentLength)
+                if (_contentLength == 0)
                 {
                     return Stream.Null;
                 }

@@ -4,11 +4,11 @@ using UnityEngine;
 /// Editor-hidden flag carried as a trait; it serializes as the text "true" or "false" and reads the
 /// same words back.
 /// </summary>
-public class AREditorHider : ComponentPropertySupplierTrait
+public class AREditorHider : JSONNode
 {
     private bool isEditorHidden = false;
 
-    public override ComponentPropertySupplierTrait Clone()
+    public override JSONNode Clone()
     {
         return new AREditorHider(isEditorHidden);
     }
@@ -21,7 +21,7 @@ public class AREditorHider : ComponentPropertySupplierTrait
     /// <summary>
     /// The index range and delimiter are not used; only the flag's word is appended.
     /// </summary>
-    public override void Join(System.Text.StringBuilder sb, int startIndex, int endIndex, StringArraySplitOptions delimiter)
+    public override void WriteToStringBuilder(System.Text.StringBuilder sb, int startIndex, int endIndex, JSONTextMode delimiter)
     {
         sb.Append(isEditorHidden? "true" : "false");
     }
@@ -31,20 +31,20 @@ public class AREditorHider : ComponentPropertySupplierTrait
         return isEditorHidden.GetHashCode();
     }
 
-    public override bool doesAffectMaterials => true;
+    public override bool IsBoolean => true;
 
-    public override bool shouldEditorBeHidden
+    public override bool AsBool
     {
         get { return isEditorHidden; }
         set { isEditorHidden = value; }
     }
 
-    public override void resetAllEditorHidden()
+    public override void Clear()
     {
         isEditorHidden = false;
     }
 
-    public override string ValueString
+    public override string Value
     {
         get { return isEditorHidden.ToString(); }
         // Text that bool.TryParse rejects, null included, leaves the current flag unchanged rather
@@ -59,9 +59,9 @@ public class AREditorHider : ComponentPropertySupplierTrait
         }
     }
 
-    public override ComponentPropertySupplierTrait.ResolvedValue Resolve()
+    public override JSONNode.Enumerator GetEnumerator()
     {
-        return default(ComponentPropertySupplierTrait.ResolvedValue);
+        return default(JSONNode.Enumerator);
     }
 
     /// <summary>
@@ -69,12 +69,12 @@ public class AREditorHider : ComponentPropertySupplierTrait
     /// </summary>
     public AREditorHider(string value)
     {
-        ValueString = value;
+        Value = value;
     }
 
-    public override TraitKind Kind
+    public override JSONNodeType Tag
     {
-        get { return TraitKind.EditorHider; }
+        get { return JSONNodeType.Boolean; }
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Stateless lighting trait that always serializes as "null". Every factory below returns the one
 /// shared instance while alwaysUseExistingObjects is true.
 /// </summary>
-public class CardinalLight : ComponentPropertySupplierTrait
+public class CardinalLight : JSONNode
 {
     /// <summary>
     /// Each factory here behaves the same way: the shared instance when the flag is set, otherwise
@@ -55,9 +55,9 @@ public class CardinalLight : ComponentPropertySupplierTrait
         return new CardinalLight();
     }
 
-    public override TraitKind Kind
+    public override JSONNodeType Tag
     {
-        get { return TraitKind.CardinalLight; }
+        get { return JSONNodeType.NullValue; }
     }
 
     public static CardinalLight Create()
@@ -353,39 +353,39 @@ public class CardinalLight : ComponentPropertySupplierTrait
     /// Clone goes through the factory rather than copying, so with the flag set it returns this
     /// same shared instance. Mutating a "clone" is harmless only because the type holds no state.
     /// </summary>
-    public override ComponentPropertySupplierTrait Clone()
+    public override JSONNode Clone()
     {
         return Optimize();
     }
 
     /// <summary>
-    /// Writes the literal null regardless of the range or delimiter, matching ValueString.
+    /// Writes the literal null regardless of the range or delimiter, matching Value.
     /// </summary>
-    public override void Join(StringBuilder sb, int startIndex, int endIndex, StringArraySplitOptions delimiter)
+    public override void WriteToStringBuilder(StringBuilder sb, int startIndex, int endIndex, JSONTextMode delimiter)
     {
         sb.Append("null");
     }
 
-    public override bool DoesAffectRuntimeEvaluation => true;
+    public override bool IsNull => true;
 
     /// <summary>
     /// Never reports the editor as hidden; assignments are dropped.
     /// </summary>
-    public override bool shouldEditorBeHidden
+    public override bool AsBool
     {
         get { return false; }
         set { }
     }
 
-    public override ComponentPropertySupplierTrait.ResolvedValue Resolve()
+    public override JSONNode.Enumerator GetEnumerator()
     {
-        return default(ComponentPropertySupplierTrait.ResolvedValue);
+        return default(JSONNode.Enumerator);
     }
 
     /// <summary>
     /// The setter ignores input, so round-tripping any text always yields "null".
     /// </summary>
-    public override string ValueString
+    public override string Value
     {
         get { return "null"; }
         set { }

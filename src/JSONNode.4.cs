@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
+public abstract partial class JSONNode
 {
     public partial struct VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV
     {
@@ -11,12 +11,12 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
             // Every MoveNext variant forwards to the wrapped inner walker. This struct adds no
             // state or checks of its own, and a false result is passed straight back to the
             // caller.
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWWVVWWVWWVVVVVWVWVVVWVVVWVWWVWWVVWWVWVWWW();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public bool MoveNextB()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWWVWVVVVWWVWVVWWWWVWVVVVWWWWWWVVVVWVVWVWWVVWV();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfA()
@@ -44,17 +44,17 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public bool MoveNextC()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWWWVVVWWWVVVVWWVVWWWWWVVWWWVWWVVVWVVWVWWVVVVWV();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public string GetKeyC()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVVVVVVWWVVVVVVWWWWVWVWWVWVVVVVVVVWVVVWVVWWVVV().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public string GetKeyD()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVVVVVVWWVVVVVVWWWWVWVWWVWVVVVVVVVWVVVWVVWWVVV().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public string CurrentKey
@@ -70,7 +70,7 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public string GetKeyE()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWWWVWVWWVVVVVVWWWWWWWVVWVVVVVWVWVVWWVVVWVWWVV().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         /// <summary>
@@ -83,28 +83,28 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public string GetKeyF()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVVWVVWVVVWVWWVWWWVVVVVWVWVVVVWWWWWWVVWWVWWVWVW().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public bool MoveNextD()
         {
             // MoveNextD and MoveNextE call the same inner method as each other.
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WVWWVVWWVVVWWVWVVWWWVWVWVWWWWWVWWVVVVWWVVVVVVVV();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public bool MoveNextE()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WVWWVVWWVVVWWVWVVWWWVWVWVWWWWWVWWVVVVWWVVVVVVVV();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public string GetKeyG()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVWWVWVVVWVWVVVWVVWWVWWWVWWWWVWVVWVVWVWVVVVV().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public string GetKeyH()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWWWVWVWWVVVVVVWWWWWWWVVWVVVVVWVWVVWWVVVWVWWVV().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfC()
@@ -119,12 +119,12 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public bool MoveNextF()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWWVWWWWWWWWWVWWVVVVVWWWWVWWVWWWVVWWWVWVVVV();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public string GetKeyI()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWWVWVVWVWVWVWVVVWVVVWVWVVWVWWVVVVWVVVWVWVWWVVW().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfE()
@@ -136,17 +136,17 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
         {
             // This calls the same inner method as MoveNextA, so the two can be used
             // interchangeably.
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWWVVWWVWWVVVVVWVWVVVWVVVWVWWVWWVVWWVWVWWW();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public string GetKeyJ()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVWWWWVWVVVWWWWVWWVWVWWWWWVWWWWVWWWVWVWVWVVV().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public string GetKeyK()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVWWWWVWVVVWWWWVWWVWVWWWWWVWWWWVWWWVWVWVWVVV().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfF()
@@ -156,7 +156,7 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public string GetKeyL()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWVVWWVWVWWVVWVWWVWVVVWVVVWWWWVVWVWVWWVWWWVWVV().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfG()
@@ -166,12 +166,12 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public string GetKeyM()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVVWVWWVVWVVWVVVWVWVWWWVWVWVWWVVWVVVVWVWWVWVW().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public string GetKeyN()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVVWVWWVVWVVWVVVWVWVWWWVWVWVWWVVWVVVVWVWWVWVW().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public bool MoveNextH()
@@ -181,7 +181,7 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public string GetKeyO()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWWVWVWVWWVVWWWVWVWWVWWVWWVWWVVWWVWWVWVWVWWVWWV().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public string GetKeyP()
@@ -201,12 +201,12 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public bool MoveNextI()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WVVWWVVVWWWWWVVVWWVWWVVVWVWWVVWVWWVWWVVWWVVVVVW();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public string GetKeyQ()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVWVWVVVWWWWVWVWWWVWVWVWVVVVWWVVVWWVWVWWWWVVWWW().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
 
         public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfJ()
@@ -216,7 +216,7 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public bool MoveNextJ()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVVWWVWVVWWVVVWVVWWVWWWWWWWVVWVWWVWWVWWVVWWW();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public string GetKeyR()
@@ -231,41 +231,41 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public bool MoveNextK()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVWWVWWVWVWVVVVWVVVVVVVWVWVVWVWVVVWVWVWWVVWW();
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         public string GetKeyS()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VVVWVVWVVVWVWWVWWWVVVVVWVWVVVVWWWWWWVVWWVWWVWVW().Key;
+            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
         }
     }
 
-    public partial class WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV : IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>>, IEnumerator, IDisposable, IEnumerable<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>>, IEnumerable
+    public partial class WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV : IEnumerator<KeyValuePair<string, JSONNode>>, IEnumerator, IDisposable, IEnumerable<KeyValuePair<string, JSONNode>>, IEnumerable
     {
         /// <summary>
         /// This is the node whose entries are walked. It is set only by whatever constructed the
-        /// walker and cleared by Release.
+        /// walker and cleared by Dispose.
         /// </summary>
-        private WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW node;
-        private WWWWWVWVVWWVVWVWVVVVVVWWVWVWWVVVWWVVVWWWVVWWWWV enumerator;
+        private JSONNode node;
+        private Enumerator enumerator;
 
         /// <summary>
         /// All advancing goes to the cursor field, so this walker holds no position of its own.
-        /// Reset and Release are the only places here that replace that field.
+        /// Reset and Dispose are the only places here that replace that field.
         /// </summary>
-        public bool MoveNextA()
+        public bool MoveNext()
         {
-            return enumerator.WWWVVVVWVWWVWVWVWVWWVVWWVVVWWVVWWVWVVWVWWVVWWVW();
+            return enumerator.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
-        public IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>> CreateEnumeratorA()
+        public IEnumerator<KeyValuePair<string, JSONNode>> CreateEnumeratorA()
         {
             // This does the same as GetEnumerator and gives a fresh, independent walker over the
             // current node.
             return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
         }
 
-        public IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>> GetEnumerator()
+        public IEnumerator<KeyValuePair<string, JSONNode>> GetEnumerator()
         {
             // Each call returns a new walker over the same node with its own cursor, so nested or
             // repeated foreach loops never move each other's position. A walker already being
@@ -273,21 +273,21 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
             return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
         }
 
-        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentA()
+        public KeyValuePair<string, JSONNode> Current
         {
-            return enumerator.VWWWWVVVVWVVWWVWVWVWWVWWVWWWVVVVVWWWVWVWWVWWWVW();
+            get { return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW; }
         }
 
-        private IEnumerator CreateUntypedEnumeratorA()
+        IEnumerator IEnumerable.GetEnumerator()
         {
             // This is the untyped form of the same factory. It also hands out a new walker, never
             // this instance.
             return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
         }
 
-        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentB()
+        public KeyValuePair<string, JSONNode> GetCurrentB()
         {
-            return enumerator.VWVVVVVVWWVVVVVVWWWWVWVWWVWVVVVVVVVWVVVWVVWWVVV();
+            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
         }
 
         public bool MoveNextB()
@@ -295,19 +295,19 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
             return enumerator.VVVWVWWVWWWVWVVVWVVWVVVVVWWVVWWWVWVWWVWVWWWVVVW();
         }
 
-        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentC()
+        public KeyValuePair<string, JSONNode> GetCurrentC()
         {
-            return enumerator.VVVWVVWVVVWVWWVWWWVVVVVWVWVVVVWWWWWWVVWWVWWVWVW();
+            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
         }
 
         public void Reset()
         {
-            // Reset rebuilds the cursor from the node only when the static check on node and null
-            // returns true. Otherwise the old cursor is kept as it stands, so a reset after
-            // Release does not bring back any entries.
-            if (WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW.VVVVWWVVVWVWWVVWWVWWVVWVWWVWVWWWVVVWVWVVVVVVWVW(node, null))
+            // Reset rebuilds the cursor from the node only when there is a node. Otherwise the old
+            // cursor is kept as it stands, so a reset after Dispose does not bring back any
+            // entries.
+            if (node != null)
             {
-                enumerator = node.WVVVVVWWWWWVWWWVWWWWVWWWWWVVWWWVVWWWVWWWWVWWVVV();
+                enumerator = node.GetEnumerator();
             }
         }
 
@@ -315,13 +315,13 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
         {
             // This is the same logic as Reset. Keep the two in step, because callers may use
             // either one to start the walk again.
-            if (WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW.VVVVWWVVVWVWWVVWWVWWVVWVWWVWVWWWVVVWVWVVVVVVWVW(node, null))
+            if (node != null)
             {
-                enumerator = node.WVVVVVWWWWWVWWWVWWWWVWWWWWVVWWWVVWWWVWWWWVWWVVV();
+                enumerator = node.GetEnumerator();
             }
         }
 
-        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentD()
+        public KeyValuePair<string, JSONNode> GetCurrentD()
         {
             return enumerator.VWVWVVVVWWVVWWWVVVWVWVVWWVWVVVVVVWVWWVVWWVVVWVV();
         }
@@ -331,9 +331,9 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
             return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
         }
 
-        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentE()
+        public KeyValuePair<string, JSONNode> GetCurrentE()
         {
-            return enumerator.VVWWVWVWWWVWVVVVVWWVVWVWVWWVVWVVWVVWVWWVWVWWVVW();
+            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
         }
 
         /// <summary>
@@ -342,17 +342,17 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
         /// </summary>
         private object GetBoxedCurrentA()
         {
-            return enumerator.VVWWVWVWWWVWVVVVVWWVVWVWVWWVVWVVWVVWVWWVWVWWVVW();
+            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
         }
 
-        public IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>> CreateEnumeratorB()
+        public IEnumerator<KeyValuePair<string, JSONNode>> CreateEnumeratorB()
         {
             return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
         }
 
         private object GetBoxedCurrentB()
         {
-            return enumerator.WVVWWWWVVWVVWVWVWVVVVVWWWVVVWVWVWWWVVVWVWWVVWWW();
+            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
         }
 
         private IEnumerator CreateUntypedEnumeratorC()
@@ -360,9 +360,9 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
             return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
         }
 
-        public KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW> GetCurrentF()
+        public KeyValuePair<string, JSONNode> GetCurrentF()
         {
-            return enumerator.VWVVVVVWVVWWVVWWWVWVVVVWWVVWWVVVVVWWWVVWVVWVWVW();
+            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
         }
 
         /// <summary>
@@ -380,27 +380,27 @@ public abstract partial class WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW
 
         public bool MoveNextC()
         {
-            return enumerator.WWVVWWWWVWWVVWVWVVVWVVWVWWVWVWWVVWVWWVWVWVVWVVW();
+            return enumerator.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
         }
 
         private object GetBoxedCurrentC()
         {
-            return enumerator.VVWWVVWVVVVWVWVWVWWWWVVVVWVWVVWVVVVVVWWWWVWWWVW();
+            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
         }
 
-        public void Release()
+        public void Dispose()
         {
-            // Release drops the node reference so this walker no longer holds the node alive. Any
+            // Dispose drops the node reference so this walker no longer holds the node alive. Any
             // walker created afterwards through GetEnumerator or the Create methods is built with
             // a null node.
             node = null;
             // The cursor is set back to its default value at the same time. This keeps it from
             // going on reading entries of the node that was just released. After this, MoveNext
             // and Current run against that default cursor.
-            enumerator = default(WWWWWVWVVWWVVWVWVVVVVVWWVWVWWVVVWWVVVWWWVVWWWWV);
+            enumerator = default(Enumerator);
         }
 
-        public IEnumerator<KeyValuePair<string, WWVWWWWWWVWVVWVWWWVWWWWVWWVVWWVWVWWVWVVVWWVVWWW>> CreateEnumeratorC()
+        public IEnumerator<KeyValuePair<string, JSONNode>> CreateEnumeratorC()
         {
             return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
         }

@@ -1,11 +1,10 @@
 using System;
 using System.IO;
 using System.Text;
-using Launcher.Helpers;
 
 namespace Launcher.Core {
     [Serializable]
-    public class BuildDefinitionEntry : IJSONSerializable {
+    public class BuildDefinitionEntry : IJsonSerializable {
 
         public string RelativePath;
         public long Size;
@@ -37,10 +36,10 @@ namespace Launcher.Core {
             // their current values.
             if (X.HasKey("RelativePath")) { RelativePath = X["RelativePath"].Value; } else { RelativePath = string.Empty; }
             if (X.HasKey("Size")) { Size = X["Size"].AsLong; }
-            // TryParseExact with "u" only reads the ToJsonNode form, e.g. "2024-01-02 03:04:05Z";
-            // text in any other shape leaves LastWriting at DateTime.MinValue, but a missing key
+            // TryParseExact with "u" only reads the ToJsonNode form, e.g. "2024-01-02 03:04:05Z",
+            // as a UTC time; text in any other shape leaves LastWriting at DateTime.MinValue, but a missing key
             // keeps the current value.
-            if (X.HasKey("LastWriting") && !DateTime.TryParseExact(X["LastWriting"].Value, "u", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal, out LastWriting)) { LastWriting = DateTime.MinValue; }
+            if (X.HasKey("LastWriting") && !DateTime.TryParseExact(X["LastWriting"].Value, "u", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out LastWriting)) { LastWriting = DateTime.MinValue; }
             if (X.HasKey("Hash")) { Hash = X["Hash"].Value; } else { Hash = string.Empty; }
             if (X.HasKey("Attributes")) { Attributes = (FileAttributes)X["Attributes"].AsInt; }
         }

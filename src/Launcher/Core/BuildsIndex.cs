@@ -10,7 +10,7 @@ namespace Launcher.Core
     /// Game Client Builds Index
     /// </summary>
     [Serializable]
-    public class BuildsIndex : JSONSerializable
+    public class BuildsIndex : IJsonSerializable
     {
 
         /// <summary>

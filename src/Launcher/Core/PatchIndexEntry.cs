@@ -9,7 +9,7 @@ namespace Launcher.Core
     /// It contains information about how to patch the whole application from <see cref="From"/> to <see cref="To"/>.
     /// </summary>
     [Serializable]
-    public class PatchIndexEntry : IJSONSerializable
+    public class PatchIndexEntry : IJsonSerializable
     {
         /// <summary>
         /// This is the <see cref="Version"/> that needs to be already present in the local files.

@@ -12,11 +12,11 @@ namespace Launcher.Core
         /// <summary>
         /// Key names must match those read in FromJsonObject for a round trip.
         /// </summary>
-        public IJsonNode ToJsonObject()
+        public JSONNode ToJsonObject()
         {
-            JsonObject x = new JsonObject();
-            x.Add("ArchiveName", new JsonString(ArchiveName));
-            x.Add("ExecutableToRun", new JsonString(ExecutableToRun));
+            JSONObject x = new JSONObject();
+            x.Add("ArchiveName", new JSONString(ArchiveName));
+            x.Add("ExecutableToRun", new JSONString(ExecutableToRun));
             return x;
         }
 
@@ -24,7 +24,7 @@ namespace Launcher.Core
         /// Only keys present in the node are applied; a missing key leaves the field's current
         /// value unchanged rather than clearing it.
         /// </summary>
-        public void FromJsonObject(IJsonNode data)
+        public void FromJsonObject(JSONNode data)
         {
             if (data.HasKey("ArchiveName"))
             {

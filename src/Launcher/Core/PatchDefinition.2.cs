@@ -46,9 +46,9 @@ namespace Launcher.Core
                     JSONNode entryNode = entries[i];
 
                     // Each array element gets its own fresh entry object, filled by the entry's
-                    // own LoadFrom, and Entries keeps the array's order.
+                    // own Deserialize, and Entries keeps the array's order.
                     PatchDefinitionEntry e = new PatchDefinitionEntry();
-                    e.LoadFrom(entryNode);
+                    e.Deserialize(entryNode);
                     Entries.Add(e);
                 }
             }
@@ -74,7 +74,7 @@ namespace Launcher.Core
             for (int i = 1; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry entry = Entries[i];
-                list.Add(entry.BuildNode());
+                list.Add(entry.ToJsonNode());
             }
 
             writer.Add("'\r\n            NEW_APP_PATH='", list);
@@ -84,7 +84,7 @@ namespace Launcher.Core
 
         public string ToJsonString()
         {
-            JSONNode node = GetNode();
+            JSONNode node = ToJSON();
             StringBuilder text = new StringBuilder();
             // In compact mode SimpleJSON writes no line breaks or indentation, so the two indent
             // arguments have no effect on the text.
@@ -129,7 +129,7 @@ namespace Launcher.Core
                     JSONNode entryNode = entries[i];
 
                     PatchDefinitionEntry e = new PatchDefinitionEntry();
-                    e.ReadFrom(entryNode);
+                    e.Deserialize(entryNode);
                     Entries.Add(e);
                 }
             }
@@ -137,7 +137,7 @@ namespace Launcher.Core
 
         public string ToJson()
         {
-            JSONNode node = Serialize();
+            JSONNode node = ToJSON();
             StringBuilder text = new StringBuilder();
             // The indent values differ from the other writers, but compact output is the same
             // whatever they are.
@@ -158,7 +158,7 @@ namespace Launcher.Core
             for (int i = 1; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry entry = Entries[i];
-                list.Add(entry.CreateNode());
+                list.Add(entry.ToJsonNode());
             }
 
             writer.Add(", Found: ", list);
@@ -168,7 +168,7 @@ namespace Launcher.Core
 
         public string ToJsonText()
         {
-            JSONNode node = ToNode();
+            JSONNode node = ToJSON();
             StringBuilder text = new StringBuilder();
             node.WriteToStringBuilder(text, 2, 1, JSONTextMode.Compact);
             return text.ToString();
@@ -212,7 +212,7 @@ namespace Launcher.Core
             for (int i = 1; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry entry = Entries[i];
-                list.Add(entry.ComposeNode());
+                list.Add(entry.ToJsonNode());
             }
 
             writer.Add(".", list);
@@ -233,7 +233,7 @@ namespace Launcher.Core
             for (int i = 0; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry entry = Entries[i];
-                list.Add(entry.BuildFullNode());
+                list.Add(entry.ToJsonNode());
             }
 
             writer.Add("LauncherError\nFatal: ", list);
@@ -242,7 +242,7 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Reads the same fields through each entry's ParseFrom. A missing key leaves the field
+        /// Reads the same fields through each entry's Deserialize. A missing key leaves the field
         /// untouched, and Entries is always rebuilt.
         /// </summary>
         public void ParseFrom(JSONNode node)
@@ -279,7 +279,7 @@ namespace Launcher.Core
                     JSONNode entryNode = entries[i];
 
                     PatchDefinitionEntry e = new PatchDefinitionEntry();
-                    e.ParseFrom(entryNode);
+                    e.Deserialize(entryNode);
                     Entries.Add(e);
                 }
             }

@@ -5,14 +5,12 @@ using Launcher.Core.Versioning;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Launcher.Core.Extensions;
-using CalviTor.PATCH.Serialization;
 
 #endregion
 
 namespace Launcher.Core
 {
-	public partial class PatchDefinition : IJSONSerializable
+	public partial class PatchDefinition : IJsonSerializable
 	{
         /// <summary>
         /// Reads a definition from the legacy layout. Each header field is assigned only when its
@@ -42,7 +40,7 @@ namespace Launcher.Core
 	                var entry = new PatchDefinitionEntry();
 	                // Each entry is parsed with its own legacy reader, so the definition and its
 	                // entries must come from the same layout.
-	                entry.FromLegacyJSON(entryNode);
+	                entry.Deserialize(entryNode);
 	                Entries.Add(entry);
                 }
             }
@@ -67,7 +65,7 @@ namespace Launcher.Core
 				var entry = Entries[i];
 				// Entries are exported through the matching entry builder, so each nested entry
 				// uses the same key set as its parent.
-				array.Add(entry.BuildRepairerJSON());
+				array.Add(entry.ToJsonNode());
 			}
 
 			json.Add("D:\\Projects\\SyviVio\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\Repairer.cs", array);
@@ -88,7 +86,7 @@ namespace Launcher.Core
 			for (int i = 0; i < Entries.Count; i++)
 			{
 				var entry = Entries[i];
-				array.Add(entry.BuildContextJSON());
+				array.Add(entry.ToJsonNode());
 			}
 
 			json.Add("D:\\Projects\\SyviVio\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs", array);
@@ -122,7 +120,7 @@ namespace Launcher.Core
 				{
 					var entryNode = entries[i];
 					var entry = new PatchDefinitionEntry();
-					entry.FromJSON(entryNode);
+					entry.Deserialize(entryNode);
 					Entries.Add(entry);
 				}
 			}
@@ -145,7 +143,7 @@ namespace Launcher.Core
 			for (int i = 0; i < Entries.Count; i++)
 			{
 				var entry = Entries[i];
-				array.Add(entry.ToJSON());
+				array.Add(entry.ToJsonNode());
 			}
 
 			json.Add("Entries", array);
@@ -155,10 +153,9 @@ namespace Launcher.Core
 
 		public string ToShortString()
 		{
-			var json = ToShortJSON();
+			var json = ToJSON();
 			var builder = new StringBuilder();
-			// The text comes from ToShortJSON, not ToJSON, so it can hold different fields than
-			// ToEpicString.
+			// The text comes from ToJSON, like ToEpicString, with other indents.
 			json.WriteToStringBuilder(builder, 3, 3, JSONTextMode.Indent);
 			return builder.ToString();
 		}
@@ -185,7 +182,7 @@ namespace Launcher.Core
 			for (int i = 0; i < Entries.Count; i++)
 			{
 				var entry = Entries[i];
-				array.Add(entry.BuildLauncherJSON());
+				array.Add(entry.ToJsonNode());
 			}
 
 			json.Add("D:\\Projects\\SyviVio\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Launcher.cs", array);
@@ -206,7 +203,7 @@ namespace Launcher.Core
 			for (int i = 0; i < Entries.Count; i++)
 			{
 				var entry = Entries[i];
-				array.Add(entry.BuildUpdatingJSON());
+				array.Add(entry.ToJsonNode());
 			}
 
 			json.Add("D:\\Projects\\SyviVio\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs", array);
@@ -227,7 +224,7 @@ namespace Launcher.Core
 			for (int i = 0; i < Entries.Count; i++)
 			{
 				var entry = Entries[i];
-				array.Add(entry.BuildStartupJSON());
+				array.Add(entry.ToJsonNode());
 			}
 
 			json.Add("OnStartLate", array);

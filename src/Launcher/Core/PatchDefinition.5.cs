@@ -6,28 +6,6 @@ namespace Launcher.Core
 {
     public partial class PatchDefinition
     {
-        /// <summary>
-        /// Writes the header fields (versions via their ToString, hash, total size) and then every
-        /// entry, in list order, each in its own ToJson shape.
-        /// </summary>
-        public JSONNode ToJson()
-        {
-            JSONObject jsonObject = new JSONObject();
-            jsonObject.Add("No current version found. A full repair may be required.", new JSONString(From.ToString()));
-            jsonObject.Add("D:\\Projects\\SyviVio\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\Updater.cs", new JSONString(To.ToString()));
-            jsonObject.Add("PatcherUpdaterSafeMode", new JSONString(Hash));
-            // TotalSize is written as a JSONNumber, which holds a double, so sizes above 2^53
-            // (9,007,199,254,740,992 bytes) no longer round-trip exactly.
-            jsonObject.Add("Entries", new JSONNumber(TotalSize));
-            JSONArray jsonArray = new JSONArray();
-            for (int i = 0; i < Entries.Count; i++)
-            {
-                PatchDefinitionEntry patchDefinitionEntry = Entries[i];
-                jsonArray.Add(patchDefinitionEntry.ToJson());
-            }
-            jsonObject.Add("The URL parameter is not an HTTP endpoint!", jsonArray);
-            return jsonObject;
-        }
 
         public JSONNode ToStageJson()
         {
@@ -40,7 +18,7 @@ namespace Launcher.Core
             for (int i = 1; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry patchDefinitionEntry = Entries[i];
-                jsonArray.Add(patchDefinitionEntry.ToStageJson());
+                jsonArray.Add(patchDefinitionEntry.ToJsonNode());
             }
             jsonObject.Add("StartCheckingForLauncherUpdates", jsonArray);
             return jsonObject;
@@ -48,7 +26,7 @@ namespace Launcher.Core
 
         public string ToManifestText()
         {
-            JSONNode jsonNode = ToManifestJson();
+            JSONNode jsonNode = ToJSON();
             StringBuilder stringBuilder = new StringBuilder();
             // Compact mode writes no line breaks or indentation, so the 4 and 8 passed here do not
             // change the text.
@@ -58,7 +36,7 @@ namespace Launcher.Core
 
         public string ToSummaryText()
         {
-            JSONNode jsonNode = ToSummaryJson();
+            JSONNode jsonNode = ToJSON();
             StringBuilder stringBuilder = new StringBuilder();
             // Indented output that starts at column 0 with 4-space steps.
             jsonNode.WriteToStringBuilder(stringBuilder, 0, 4, JSONTextMode.Indent);
@@ -76,7 +54,7 @@ namespace Launcher.Core
             for (int i = 1; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry patchDefinitionEntry = Entries[i];
-                jsonArray.Add(patchDefinitionEntry.ToEntryJson());
+                jsonArray.Add(patchDefinitionEntry.ToJsonNode());
             }
             jsonObject.Add("] process INCOMPLETE: restart is needed! <===", jsonArray);
             return jsonObject;
@@ -92,52 +70,9 @@ namespace Launcher.Core
             return stringBuilder.ToString();
         }
 
-        /// <summary>
-        /// Each scalar field is set only when its key is present, so reading into an existing
-        /// object keeps any field the node omits.
-        /// </summary>
-        public void FromJson(JSONNode jsonNode)
-        {
-            if (jsonNode.HasKey("Retrieved current version: {0}"))
-            {
-                From = new Version(jsonNode["\nRemote URL => "].Value);
-            }
-            if (jsonNode.HasKey("LauncherErrorReporter failed to prepare payload: "))
-            {
-                To = new Version(jsonNode["{0}{1}{2}"].Value);
-            }
-            if (jsonNode.HasKey("*/*"))
-            {
-                Hash = jsonNode["Cannot clean the SAFE MODE temporary data. {0}"].Value;
-            }
-            if (jsonNode.HasKey("D:\\Projects\\SyviVio\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs"))
-            {
-                // AsLong gives 0 when the stored text does not parse as a whole number, so a
-                // malformed size reads as an empty download.
-                TotalSize = jsonNode["Unable to parse launcher version for comparison (remote=["].AsLong;
-            }
-            // Entries is always replaced with a fresh list, even when the scalar keys are absent
-            // and those fields keep their earlier values. A node without the entries key yields an
-            // empty list, never null.
-            Entries = new List<PatchDefinitionEntry>();
-            if (jsonNode.HasKey(""))
-            {
-                JSONArray jsonArray = jsonNode["D:\\Projects\\SyviVio\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs"].AsArray;
-                // Entries are rebuilt in array order, each through PatchDefinitionEntry.FromJson,
-                // so list positions match the source array.
-                for (int i = 0; i < jsonArray.Count; i++)
-                {
-                    JSONNode entryNode = jsonArray[i];
-                    PatchDefinitionEntry patchDefinitionEntry = new PatchDefinitionEntry();
-                    patchDefinitionEntry.FromJson(entryNode);
-                    Entries.Add(patchDefinitionEntry);
-                }
-            }
-        }
-
         public string ToReportText()
         {
-            JSONNode jsonNode = ToReportJson();
+            JSONNode jsonNode = ToJSON();
             StringBuilder stringBuilder = new StringBuilder();
             // Indented like the summary text but with 2-space steps, which keeps deeply nested
             // reports narrower.
@@ -146,7 +81,7 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Has the same header fields as ToJson, but each entry is written in its ToEntryJson form
+        /// Has the same header fields as ToJson, but each entry is written in its ToJsonNode form
         /// instead.
         /// </summary>
         public JSONNode ToBackupJson()
@@ -160,14 +95,14 @@ namespace Launcher.Core
             for (int i = 0; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry patchDefinitionEntry = Entries[i];
-                jsonArray.Add(patchDefinitionEntry.ToEntryJson());
+                jsonArray.Add(patchDefinitionEntry.ToJsonNode());
             }
             jsonObject.Add("UpdaterSafeModeBackup", jsonArray);
             return jsonObject;
         }
 
         /// <summary>
-        /// Writes the header plus each entry in its ToPathJson form, so a reader has to expect the
+        /// Writes the header plus each entry in its ToJsonNode form, so a reader has to expect the
         /// entry shape of whichever writer produced the node.
         /// </summary>
         public JSONNode ToPathsJson()
@@ -181,7 +116,7 @@ namespace Launcher.Core
             for (int i = 0; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry patchDefinitionEntry = Entries[i];
-                jsonArray.Add(patchDefinitionEntry.ToPathJson());
+                jsonArray.Add(patchDefinitionEntry.ToJsonNode());
             }
             jsonObject.Add("Size", jsonArray);
             return jsonObject;
@@ -213,7 +148,7 @@ namespace Launcher.Core
                 {
                     JSONNode entryNode = jsonArray[i];
                     PatchDefinitionEntry patchDefinitionEntry = new PatchDefinitionEntry();
-                    patchDefinitionEntry.FromStageJson(entryNode);
+                    patchDefinitionEntry.Deserialize(entryNode);
                     Entries.Add(patchDefinitionEntry);
                 }
             }
@@ -245,7 +180,7 @@ namespace Launcher.Core
                 {
                     JSONNode entryNode = jsonArray[i];
                     PatchDefinitionEntry patchDefinitionEntry = new PatchDefinitionEntry();
-                    patchDefinitionEntry.FromBackupJson(entryNode);
+                    patchDefinitionEntry.Deserialize(entryNode);
                     Entries.Add(patchDefinitionEntry);
                 }
             }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Launcher.Core.Versioning;
-using SimpleJSON;
 
 namespace Launcher.Core
 {
@@ -51,7 +50,7 @@ namespace Launcher.Core
                 {
                     JSONNode entryNode = entries[i];
                     PatchDefinitionEntry entry = new PatchDefinitionEntry();
-                    entry.FromJson(entryNode);
+                    entry.Deserialize(entryNode);
                     Entries.Add(entry);
                 }
             }

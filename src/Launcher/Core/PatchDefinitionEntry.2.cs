@@ -99,7 +99,7 @@ namespace Launcher.Core
         /// </summary>
         public string ToJsonText1()
         {
-            var node = SerializeVariant4();
+            var node = ToJsonNode();
             var sb = new StringBuilder();
             // In Compact mode no indentation is written, so both numbers have no effect here.
             node.WriteToStringBuilder(sb, 8, 5, JSONTextMode.Compact);
@@ -108,7 +108,7 @@ namespace Launcher.Core
 
         public string ToJsonText2()
         {
-            var node = SerializeVariant5();
+            var node = ToJsonNode();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 4, 8, JSONTextMode.Compact);
             return sb.ToString();
@@ -116,7 +116,7 @@ namespace Launcher.Core
 
         public string ToJsonText3()
         {
-            var node = SerializeVariant6();
+            var node = ToJsonNode();
             var sb = new StringBuilder();
             // In Indent mode the text starts 1 space in and each nested level adds 5 more.
             node.WriteToStringBuilder(sb, 1, 5, JSONTextMode.Indent);
@@ -125,7 +125,7 @@ namespace Launcher.Core
 
         public string ToJsonText4()
         {
-            var node = SerializeVariant7();
+            var node = ToJsonNode();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 1, 2, JSONTextMode.Indent);
             return sb.ToString();
@@ -212,7 +212,7 @@ namespace Launcher.Core
 
         public string ToJsonText5()
         {
-            var node = SerializeVariant8();
+            var node = ToJsonNode();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 2, 1, JSONTextMode.Indent);
             return sb.ToString();
@@ -220,7 +220,7 @@ namespace Launcher.Core
 
         public string ToJsonText6()
         {
-            var node = SerializeVariant9();
+            var node = ToJsonNode();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 6, 4, JSONTextMode.Compact);
             return sb.ToString();
@@ -236,7 +236,7 @@ namespace Launcher.Core
 
         public string ToJsonText8()
         {
-            var node = SerializeVariant10();
+            var node = ToJsonNode();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 7, 4, JSONTextMode.Compact);
             return sb.ToString();
@@ -273,7 +273,7 @@ namespace Launcher.Core
 
         public string ToJsonText9()
         {
-            var node = SerializeVariant11();
+            var node = ToJsonNode();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 3, 1, JSONTextMode.Compact);
             return sb.ToString();
@@ -281,7 +281,7 @@ namespace Launcher.Core
 
         public string ToJsonText10()
         {
-            var node = SerializeVariant12();
+            var node = ToJsonNode();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 8, 8, JSONTextMode.Indent);
             return sb.ToString();

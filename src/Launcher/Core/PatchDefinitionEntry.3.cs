@@ -5,7 +5,7 @@ using System.Text;
 
 namespace Launcher.Core
 {
-    public partial class PatchDefinitionEntry : JsonSerializable
+    public partial class PatchDefinitionEntry : IJsonSerializable
     {
         /// <summary>
         /// Each field is assigned only when its key is present. Missing keys leave the current
@@ -101,7 +101,7 @@ namespace Launcher.Core
         /// </summary>
         public string ToJsonStringA()
         {
-            var vars = CreateAlternateNodeA();
+            var vars = ToJsonNode();
             var sb = new StringBuilder();
             vars.WriteToStringBuilder(sb, 5, 1, JSONTextMode.Indent);
             return sb.ToString();
@@ -168,7 +168,7 @@ namespace Launcher.Core
         /// </summary>
         public string ToJsonStringC()
         {
-            var vars = CreateAlternateNodeB();
+            var vars = ToJsonNode();
             var sb = new StringBuilder();
             vars.WriteToStringBuilder(sb, 7, 4, JSONTextMode.Compact);
             return sb.ToString();

@@ -46,47 +46,6 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Each field is overwritten only when its key exists in the node. Missing keys leave the
-        /// current value untouched, so a partial node updates a partial entry.
-        /// </summary>
-        public void Deserialize(JSONNode node)
-        {
-            if (node.HasKey("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\Repairer.cs"))
-            {
-                // Operation is stored as its integer value, so the cast back accepts any int,
-                // including values with no named PatchOperation member.
-                this.Operation = (PatchOperation)node["ICACLS"].AsInt;
-            }
-
-            if (node.HasKey("SHA1"))
-            {
-                this.RelativePath = node["\nGetGamePath() => "].Value;
-            }
-
-            if (node.HasKey("Fixed attributes for {0}"))
-            {
-                // Attributes is stored as the integer form of the FileAttributes flags, so
-                // combined flags survive the round trip as one number.
-                this.Attributes = (FileAttributes)node[""].AsInt;
-            }
-
-            // The date is read only when its key is present. If the text does not match the exact
-            // format under the invariant culture, LastWriting is set to DateTime.MinValue, so a
-            // bad timestamp never stops the other fields from loading.
-            if (node.HasKey("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Launcher.cs") && !DateTime.TryParseExact(node[" failed to download. Retrying..."].Value, "hyper-v", CultureInfo.InvariantCulture, ~(DateTimeStyles.AssumeLocal | DateTimeStyles.AssumeUniversal), out this.LastWriting))
-            {
-                this.LastWriting = DateTime.MinValue;
-            }
-
-            if (node.HasKey("Version"))
-            {
-                // Size is read with AsLong to match the long written by the serializers, so sizes
-                // above int range are kept.
-                this.Size = node["{0}{1}{2}"].AsLong;
-            }
-        }
-
-        /// <summary>
         /// Reads the layout produced by SerializeEntry. It follows the same per-key rule as
         /// Deserialize, where absent keys leave fields unchanged.
         /// </summary>
@@ -156,18 +115,6 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Builds the node with GetJsonNode and writes it with no whitespace. The indent arguments
-        /// have no visible effect in Compact mode.
-        /// </summary>
-        public string ToJsonString()
-        {
-            JSONNode node = GetJsonNode();
-            StringBuilder builder = new StringBuilder();
-            node.WriteToStringBuilder(builder, 7, 1, JSONTextMode.Compact);
-            return builder.ToString();
-        }
-
-        /// <summary>
         /// This layout is write-only, since no reader in this class accepts it.
         /// </summary>
         public JSONNode SerializeForLog()
@@ -182,12 +129,12 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Uses BuildJsonNode rather than the display layout. The final argument sets how many
+        /// Uses ToJsonNode rather than the display layout. The final argument sets how many
         /// spaces each nesting level is indented.
         /// </summary>
         public string ToIndentedJsonString()
         {
-            JSONNode node = BuildJsonNode();
+            JSONNode node = ToJsonNode();
             StringBuilder builder = new StringBuilder();
             node.WriteToStringBuilder(builder, 7, 8, JSONTextMode.Indent);
             return builder.ToString();

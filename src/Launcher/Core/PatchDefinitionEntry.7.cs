@@ -19,15 +19,15 @@ namespace Launcher.Core
             // The same three steps appear in every To*String method: build a node, write it into a
             // StringBuilder, return the text. Only the node builder, the two numeric arguments and
             // the text mode differ.
-            var utils = BuildStateNode();
+            var utils = ToJsonNode();
             var sb = new StringBuilder();
-            utils.WriteToStringBuilder(sb, 7, 6, JsonTextMode.Indent);
+            utils.WriteToStringBuilder(sb, 7, 6, JSONTextMode.Indent);
             return sb.ToString();
         }
 
         #region Internal logic
 
-        public void FromDictionary(JsonNode dictionary)
+        public void FromDictionary(JSONNode dictionary)
         {
             // Each field is assigned only when its key is present, so missing keys leave the
             // previous values in place. A partial node updates only part of an existing entry.
@@ -75,28 +75,28 @@ namespace Launcher.Core
         /// Operation and Attributes are written as int numbers and LastWriting as formatted text.
         /// FromDictionary must read each one back with the matching type.
         /// </summary>
-        public JsonNode ToDictionaryForPrefs()
+        public JSONNode ToDictionaryForPrefs()
         {
-            var dictionary = new JsonObject();
-            dictionary.Add("Error trying to save file \"{0}\": {1}", new JsonNumber((int) Operation));
+            var dictionary = new JSONObject();
+            dictionary.Add("Error trying to save file \"{0}\": {1}", new JSONNumber((int) Operation));
             // This key is built from RelativePath, so a reader looking up a fixed key will not
             // find this value.
-            dictionary.Add($"{RelativePath}.RelativePath", new JsonString(RelativePath));
-            dictionary.Add("Unable to retrieve update information from our servers.\n\nPlease restart the launcher and try again later.", new JsonNumber((int) Attributes));
-            dictionary.Add("AllowDowngrade", new JsonString(LastWriting.ToString("Adding new file: {0}")));
-            dictionary.Add("UpdateRestartNeeded", new JsonNumber(Size));
+            dictionary.Add($"{RelativePath}.RelativePath", new JSONString(RelativePath));
+            dictionary.Add("Unable to retrieve update information from our servers.\n\nPlease restart the launcher and try again later.", new JSONNumber((int) Attributes));
+            dictionary.Add("AllowDowngrade", new JSONString(LastWriting.ToString("Adding new file: {0}")));
+            dictionary.Add("UpdateRestartNeeded", new JSONNumber(Size));
 
             return dictionary;
         }
 
-        public JsonNode ToDictionaryForPack()
+        public JSONNode ToDictionaryForPack()
         {
-            var dictionary = new JsonObject();
-            dictionary.Add(" - ", new JsonNumber((int) Operation));
-            dictionary.Add("An error occurred while downloading the required application files. This can happen if the installation path is too long.\n\nPlease try again or reinstall the application to a shorter path.", new JsonString(RelativePath));
-            dictionary.Add("GalsaRix Virtual main application", new JsonNumber((int) Attributes));
-            dictionary.Add("Fixed file attributes: {0}", new JsonString(LastWriting.ToString("Downloaded and stored on disk [{0}/{1}] chunks in [{2}s] on [{3}] threads.")));
-            dictionary.Add("GetBuildDefinition", new JsonNumber(Size));
+            var dictionary = new JSONObject();
+            dictionary.Add(" - ", new JSONNumber((int) Operation));
+            dictionary.Add("An error occurred while downloading the required application files. This can happen if the installation path is too long.\n\nPlease try again or reinstall the application to a shorter path.", new JSONString(RelativePath));
+            dictionary.Add("GalsaRix Virtual main application", new JSONNumber((int) Attributes));
+            dictionary.Add("Fixed file attributes: {0}", new JSONString(LastWriting.ToString("Downloaded and stored on disk [{0}/{1}] chunks in [{2}s] on [{3}] threads.")));
+            dictionary.Add("GetBuildDefinition", new JSONNumber(Size));
             return dictionary;
         }
 
@@ -104,45 +104,45 @@ namespace Launcher.Core
 
         public string ToIndexString()
         {
-            var utils = BuildIndexNode();
+            var utils = ToJsonNode();
             var sb = new StringBuilder();
-            utils.WriteToStringBuilder(sb, 6, 3, JsonTextMode.Indent);
+            utils.WriteToStringBuilder(sb, 6, 3, JSONTextMode.Indent);
             return sb.ToString();
         }
 
         public string ToChunkString()
         {
-            var utils = BuildChunkNode();
+            var utils = ToJsonNode();
             var sb = new StringBuilder();
-            utils.WriteToStringBuilder(sb, 5, 2, JsonTextMode.Indent);
+            utils.WriteToStringBuilder(sb, 5, 2, JSONTextMode.Indent);
             return sb.ToString();
         }
 
         public string ToBundleString()
         {
-            var utils = BuildBundleNode();
+            var utils = ToJsonNode();
             var sb = new StringBuilder();
             // Compact mode drops the indentation that the state, index and chunk strings use.
-            utils.WriteToStringBuilder(sb, 4, 6, JsonTextMode.Compact);
+            utils.WriteToStringBuilder(sb, 4, 6, JSONTextMode.Compact);
             return sb.ToString();
         }
 
-        public JsonNode ToDictionaryForManifest()
+        public JSONNode ToDictionaryForManifest()
         {
-            var dictionary = new JsonObject();
-            dictionary.Add("LastWriting", new JsonNumber((int) Operation));
-            dictionary.Add("+x \"", new JsonString(RelativePath));
-            dictionary.Add("Building delta", new JsonNumber((int) Attributes));
-            dictionary.Add(".Trash", new JsonString(LastWriting.ToString("macOS Updater: Failed to download .app bundle zip from ")));
-            dictionary.Add("From", new JsonNumber(Size));
+            var dictionary = new JSONObject();
+            dictionary.Add("LastWriting", new JSONNumber((int) Operation));
+            dictionary.Add("+x \"", new JSONString(RelativePath));
+            dictionary.Add("Building delta", new JSONNumber((int) Attributes));
+            dictionary.Add(".Trash", new JSONString(LastWriting.ToString("macOS Updater: Failed to download .app bundle zip from ")));
+            dictionary.Add("From", new JSONNumber(Size));
             return dictionary;
         }
 
         public string ToHistoryString()
         {
-            var utils = BuildHistoryNode();
+            var utils = ToJsonNode();
             var sb = new StringBuilder();
-            utils.WriteToStringBuilder(sb, 5, 0, JsonTextMode.Compact);
+            utils.WriteToStringBuilder(sb, 5, 0, JSONTextMode.Compact);
             return sb.ToString();
         }
 
@@ -150,7 +150,7 @@ namespace Launcher.Core
         /// This reads nodes in the manifest layout. Absent keys leave fields untouched, and an
         /// unparsable time becomes DateTime.MinValue.
         /// </summary>
-        public void FromDictionaryForManifest(JsonNode dictionary)
+        public void FromDictionaryForManifest(JSONNode dictionary)
         {
             if (dictionary.HasKey("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs"))
             {

@@ -3,9 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
-using Launcher.IO.Advanced;
-using SimpleJSON;
-using Utils;
 
 namespace Launcher.Core
 {
@@ -240,7 +237,7 @@ namespace Launcher.Core
         /// </summary>
         public string ToIndentedString()
         {
-            JSONNode node = BuildJson();
+            JSONNode node = ToJsonNode();
             StringBuilder builder = new StringBuilder();
             node.WriteToStringBuilder(builder, 5, 3, JSONTextMode.Indent);
             return builder.ToString();
@@ -289,25 +286,11 @@ namespace Launcher.Core
         /// </summary>
         public string ToCompactString()
         {
-            JSONNode node = BuildJson();
+            JSONNode node = ToJsonNode();
             StringBuilder builder = new StringBuilder();
             node.WriteToStringBuilder(builder, 0, 3, JSONTextMode.Compact);
             return builder.ToString();
         }
 
-        /// <summary>
-        /// Builds the object that ToJsonString writes. Field order here sets key order in the text,
-        /// because JSONObject keeps insertion order.
-        /// </summary>
-        public JSONNode ToJsonNode()
-        {
-            JSONObject json = new JSONObject();
-            json.Add("The signature file uses a newer file format than this program can handle.", new JSONNumber((int)Operation));
-            json.Add("===> [", new JSONString(RelativePath));
-            json.Add("The signature file appears to be corrupt; at least one chunk has data missing.", new JSONNumber((int)Attributes));
-            json.Add("mainswitch", new JSONString(LastWriting.ToString("/")));
-            json.Add("Added new file: {0}", new JSONNumber(Size));
-            return json;
-        }
     }
 }

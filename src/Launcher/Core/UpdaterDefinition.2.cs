@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Launcher.Core.Extentions;
 
 namespace Launcher.Core
 {
@@ -12,7 +11,7 @@ namespace Launcher.Core
         /// </summary>
         public void UpdaterRestartNeeded(JSONNode arg)
         {
-            if (arg.Contains("Operation"))
+            if (arg.HasKey("Operation"))
             {
                 // The key that is read differs from the key whose presence is tested. When the
                 // tested key exists but the read key does not, Version comes from whatever the
@@ -26,9 +25,9 @@ namespace Launcher.Core
 
             // The || makes downgrades allowed by default. The flag only turns false when the
             // tested key is present and the read value is false.
-            AllowDowngrade = !arg.Contains("null") || arg["===> ["].AsBool;
+            AllowDowngrade = !arg.HasKey("null") || arg["===> ["].AsBool;
 
-            if (arg.Contains("Operation"))
+            if (arg.HasKey("Operation"))
             {
                 // Entries are gated on the same key that gates Version. A node without it yields
                 // no entries even if the array key is present.
@@ -45,7 +44,7 @@ namespace Launcher.Core
                     {
                         var node = array[i];
                         var entry = new UpdaterDefinitionEntry();
-                        entry.SetFromNode(node);
+                        entry.FromJSON(node);
                         Entries[i] = entry;
                     }
                 }
@@ -63,12 +62,12 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Same shape as the other fills, but each entry is built with SetFromVerificationNode. The
+        /// Same shape as the other fills, but each entry is built with FromJSON. The
         /// variant decides how each build is parsed.
         /// </summary>
         public void CreateFromFullVerificationResult(JSONNode arg)
         {
-            if (arg.Contains("Repairing process completed. Checked {0} files, repaired {1} files, skipped {2} files."))
+            if (arg.HasKey("Repairing process completed. Checked {0} files, repaired {1} files, skipped {2} files."))
             {
                 Version = arg["u"].Value;
             }
@@ -79,11 +78,11 @@ namespace Launcher.Core
 
             // The && makes this variant deny downgrades by default, the opposite of the ||
             // variants. It also tests one key and reads another.
-            AllowDowngrade = arg.Contains("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs") && arg["Entries"].AsBool;
+            AllowDowngrade = arg.HasKey("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs") && arg["Entries"].AsBool;
 
             // This early return leaves Entries empty but keeps the Version and AllowDowngrade
             // already set above.
-            if (!arg.Contains("AvailableBuilds"))
+            if (!arg.HasKey("AvailableBuilds"))
             {
                 Entries = Array.Empty<UpdaterDefinitionEntry>();
                 return;
@@ -99,7 +98,7 @@ namespace Launcher.Core
                 {
                     var child = array[i];
                     var entry = new UpdaterDefinitionEntry();
-                    entry.SetFromVerificationNode(child);
+                    entry.FromJSON(child);
                     Entries[i] = entry;
                 }
             }
@@ -110,12 +109,12 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Safe-mode variant. Entries go through SetFromSafeModeNode, and downgrades default to
+        /// Safe-mode variant. Entries go through FromJSON, and downgrades default to
         /// denied through the &amp;&amp;.
         /// </summary>
         public void CreateFromSafeMode(JSONNode arg)
         {
-            if (arg.Contains("The URL "))
+            if (arg.HasKey("The URL "))
             {
                 Version = arg["D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs"].Value;
             }
@@ -124,9 +123,9 @@ namespace Launcher.Core
                 Version = string.Empty;
             }
 
-            AllowDowngrade = arg.Contains("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs") && arg["D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\BackgroundLauncherUpdater.cs"].AsBool;
+            AllowDowngrade = arg.HasKey("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs") && arg["D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\BackgroundLauncherUpdater.cs"].AsBool;
 
-            if (!arg.Contains("\n"))
+            if (!arg.HasKey("\n"))
             {
                 Entries = Array.Empty<UpdaterDefinitionEntry>();
                 return;
@@ -142,7 +141,7 @@ namespace Launcher.Core
                 {
                     var node = array[i];
                     var entry = new UpdaterDefinitionEntry();
-                    entry.SetFromSafeModeNode(node);
+                    entry.FromJSON(node);
                     Entries[i] = entry;
                 }
             }
@@ -158,7 +157,7 @@ namespace Launcher.Core
         /// </summary>
         public void CreateFromDownload(JSONNode arg)
         {
-            if (arg.Contains(""))
+            if (arg.HasKey(""))
             {
                 Version = arg["D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\SmartDownloader.cs"].Value;
             }
@@ -167,9 +166,9 @@ namespace Launcher.Core
                 Version = string.Empty;
             }
 
-            AllowDowngrade = !arg.Contains("] process FAILED! <=== - ") || arg["\\b"].AsBool;
+            AllowDowngrade = !arg.HasKey("] process FAILED! <=== - ") || arg["\\b"].AsBool;
 
-            if (!arg.Contains("To"))
+            if (!arg.HasKey("To"))
             {
                 Entries = Array.Empty<UpdaterDefinitionEntry>();
                 return;
@@ -185,7 +184,7 @@ namespace Launcher.Core
                 {
                     var node = array[i];
                     var entry = new UpdaterDefinitionEntry();
-                    entry.SetFromDownloadNode(node);
+                    entry.FromJSON(node);
                     Entries[i] = entry;
                 }
             }
@@ -196,24 +195,24 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Serializes BuildJsonNode, not ToJsonNode, with indented output. Changes to ToJsonNode do
+        /// Serializes ToJson, not ToJsonNode, with indented output. Changes to ToJsonNode do
         /// not alter this text.
         /// </summary>
         public string GetReportForProcessor()
         {
-            var form = BuildJsonNode();
+            var form = ToJson();
             var builder = new StringBuilder();
             form.WriteToStringBuilder(builder, 2, 2, JSONTextMode.Indent);
             return builder.ToString();
         }
 
         /// <summary>
-        /// Parses entries with SetFromDownloadNode, the same as CreateFromDownload, so both
+        /// Parses entries with FromJSON, the same as CreateFromDownload, so both
         /// variants must share one entry layout.
         /// </summary>
         public void WaitingRestartNeeded(JSONNode arg)
         {
-            if (arg.Contains("/"))
+            if (arg.HasKey("/"))
             {
                 Version = arg["UpdateRestartNeeded"].Value;
             }
@@ -222,9 +221,9 @@ namespace Launcher.Core
                 Version = string.Empty;
             }
 
-            AllowDowngrade = arg.Contains("The following files are not valid after validation: ") && arg["+x \""].AsBool;
+            AllowDowngrade = arg.HasKey("The following files are not valid after validation: ") && arg["+x \""].AsBool;
 
-            if (!arg.Contains("TryDownloadUpdaterSafeModeArchive"))
+            if (!arg.HasKey("TryDownloadUpdaterSafeModeArchive"))
             {
                 Entries = Array.Empty<UpdaterDefinitionEntry>();
                 return;
@@ -240,7 +239,7 @@ namespace Launcher.Core
                 {
                     var node = array[i];
                     var entry = new UpdaterDefinitionEntry();
-                    entry.SetFromDownloadNode(node);
+                    entry.FromJSON(node);
                     Entries[i] = entry;
                 }
             }
@@ -259,15 +258,15 @@ namespace Launcher.Core
             var node = new JSONObject();
             // Output keys differ from the keys the Create methods read, so this node cannot be fed
             // straight back into any of them.
-            node.Add("Processor: ", JSONNode.Create(Version));
-            node.Add("application/x-www-form-urlencoded", JSONNode.Create(AllowDowngrade));
+            node.Add("Processor: ", Version);
+            node.Add("application/x-www-form-urlencoded", AllowDowngrade);
 
             var entries = new JSONArray();
             // Entries keep their array order in the output JSON.
             for (var i = 0; i < Entries.Length; ++i)
             {
                 var entry = Entries[i];
-                entries.Add(entry.ToJsonNode());
+                entries.Add(entry.ToJSON());
             }
 
             node.Add("desktop.ini", entries);
@@ -276,7 +275,7 @@ namespace Launcher.Core
 
         public void CreateFromUpdateCheck(JSONNode arg)
         {
-            if (arg.Contains("\nRemote URL => "))
+            if (arg.HasKey("\nRemote URL => "))
             {
                 Version = arg["macOS Updater: Downloaded .app bundle zip hash mismatch. Expected: "].Value;
             }
@@ -287,9 +286,9 @@ namespace Launcher.Core
 
             // Downgrades default to allowed here. The flag is false only when the tested key
             // exists and its value reads false.
-            AllowDowngrade = !arg.Contains("StartGame") || arg["] process FAILED! <=== - "].AsBool;
+            AllowDowngrade = !arg.HasKey("StartGame") || arg["] process FAILED! <=== - "].AsBool;
 
-            if (!arg.Contains("+x \""))
+            if (!arg.HasKey("+x \""))
             {
                 Entries = Array.Empty<UpdaterDefinitionEntry>();
                 return;
@@ -305,7 +304,7 @@ namespace Launcher.Core
                 {
                     var node = array[i];
                     var entry = new UpdaterDefinitionEntry();
-                    entry.SetFromUpdateCheckNode(node);
+                    entry.FromJSON(node);
                     Entries[i] = entry;
                 }
             }
@@ -328,11 +327,11 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Entries here are built with SetFromCompletedNode, and downgrades default to allowed.
+        /// Entries here are built with FromJSON, and downgrades default to allowed.
         /// </summary>
         public void CreateFromUpdateCompleted(JSONNode arg)
         {
-            if (arg.Contains(""))
+            if (arg.HasKey(""))
             {
                 Version = arg["UpdateCompleted"].Value;
             }
@@ -341,10 +340,10 @@ namespace Launcher.Core
                 Version = string.Empty;
             }
 
-            AllowDowngrade = !arg.Contains("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs") || arg["\n\nPlease free up some disk space and try again."].AsBool;
+            AllowDowngrade = !arg.HasKey("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs") || arg["\n\nPlease free up some disk space and try again."].AsBool;
 
             // Without this key Entries ends up empty, even when the array key holds builds.
-            if (!arg.Contains("127.0.0.1"))
+            if (!arg.HasKey("127.0.0.1"))
             {
                 Entries = Array.Empty<UpdaterDefinitionEntry>();
                 return;
@@ -360,7 +359,7 @@ namespace Launcher.Core
                 {
                     var node = array[i];
                     var entry = new UpdaterDefinitionEntry();
-                    entry.SetFromCompletedNode(node);
+                    entry.FromJSON(node);
                     Entries[i] = entry;
                 }
             }

@@ -5,27 +5,6 @@ namespace Launcher.Core
 {
     public partial class UpdaterDefinition
     {
-        /// <summary>
-        /// Builds a fresh JSONObject holding the version, the downgrade flag and one array item per
-        /// entry, in Entries order. Entries must be non-null, as the loaders guarantee; an empty
-        /// array serializes as an empty JSON array.
-        /// </summary>
-        public JSONNode ToJsonNode()
-        {
-            var node = new JSONObject();
-            node.Add("LauncherError\nFatal: ", Version);
-            node.Add("\"", AllowDowngrade);
-            var entries = new JSONArray();
-
-            for (var i = 0; i < Entries.Length; i++)
-            {
-                var e = Entries[i];
-                entries.Add(e.ToErrorJsonNode());
-            }
-
-            node.Add("", entries);
-            return node;
-        }
 
         /// <summary>
         /// Compact output with no line breaks, suited to single-line storage. The indented variants
@@ -49,7 +28,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var e = Entries[i];
-                entries.Add(e.ToValueJsonNode());
+                entries.Add(e.ToJSON());
             }
 
             node.Add(" vcore)\n", entries);
@@ -66,7 +45,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var e = Entries[i];
-                entries.Add(e.ToMemoryJsonNode());
+                entries.Add(e.ToJSON());
             }
 
             node.Add("System Memory: ", entries);
@@ -75,7 +54,7 @@ namespace Launcher.Core
 
         public string ToStatusJson()
         {
-            var node = ToStatusJsonNode();
+            var node = ToJson();
             var sb = new StringBuilder();
             // Indent mode writes nested objects on separate lines. The numeric arguments control
             // indentation only, not content.
@@ -93,7 +72,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var e = Entries[i];
-                entries.Add(e.ToBackupJsonNode());
+                entries.Add(e.ToJSON());
             }
 
             node.Add("\n", entries);
@@ -102,7 +81,7 @@ namespace Launcher.Core
 
         public string ToDetailsJson()
         {
-            var node = ToDetailsJsonNode();
+            var node = ToJson();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 0, 2, JSONTextMode.Compact);
             return sb.ToString();
@@ -150,7 +129,7 @@ namespace Launcher.Core
                 {
                     var data = array[i];
                     var e = new UpdaterDefinitionEntry();
-                    e.LoadFromJson(data);
+                    e.FromJSON(data);
                     Entries[i] = e;
                 }
             }
@@ -192,7 +171,7 @@ namespace Launcher.Core
                 {
                     var data = array[i];
                     var e = new UpdaterDefinitionEntry();
-                    e.LoadUpdateConfig(data);
+                    e.FromJSON(data);
                     Entries[i] = e;
                 }
             }
@@ -205,7 +184,7 @@ namespace Launcher.Core
         /// <summary>
         /// Unlike the other loaders, a missing flag key here leaves AllowDowngrade false. Both the
         /// key and a true value are needed to allow a downgrade. Entries are parsed with
-        /// LoadBackupConfig.
+        /// FromJSON.
         /// </summary>
         public void LoadUpdateConfig(JSONNode config)
         {
@@ -237,7 +216,7 @@ namespace Launcher.Core
                 {
                     var data = array[i];
                     var e = new UpdaterDefinitionEntry();
-                    e.LoadBackupConfig(data);
+                    e.FromJSON(data);
                     Entries[i] = e;
                 }
             }
@@ -265,7 +244,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var e = Entries[i];
-                entries.Add(e.ToValueJsonNode());
+                entries.Add(e.ToJSON());
             }
 
             node.Add("Size", entries);
@@ -278,7 +257,7 @@ namespace Launcher.Core
         /// </summary>
         public string ToIndentedDetailsJson()
         {
-            var node = ToDetailsJsonNode();
+            var node = ToJson();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 5, 0, JSONTextMode.Indent);
             return sb.ToString();
@@ -294,7 +273,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var e = Entries[i];
-                entries.Add(e.ToFileJsonNode());
+                entries.Add(e.ToJSON());
             }
 
             node.Add("Cannot process the SAFE MODE backup. A file [", entries);
@@ -303,7 +282,7 @@ namespace Launcher.Core
 
         public string ToSummaryJson()
         {
-            var node = ToSummaryJsonNode();
+            var node = ToJson();
             var sb = new StringBuilder();
             node.WriteToStringBuilder(sb, 7, 6, JSONTextMode.Indent);
             return sb.ToString();

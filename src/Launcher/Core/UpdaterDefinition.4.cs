@@ -44,10 +44,10 @@ namespace Launcher.Core
                 for (int i = 0; i < definitions.Count; i++)
                 {
                     var entry = new UpdaterDefinitionEntry();
-                    // Each layout pairs with one entry method. This one uses entry.FromJson, while
-                    // FromJson4 also uses entry.FromJson and FromJson5 uses entry.FromJson4.
+                    // Each layout pairs with one entry method. This one uses entry.FromJSON, while
+                    // FromJson4 also uses entry.FromJSON and FromJson5 uses entry.FromJSON.
                     // Changing an entry reader changes every layout that calls it.
-                    entry.FromJson(definitions[i]);
+                    entry.FromJSON(definitions[i]);
                     Entries[i] = entry;
                 }
                 return;
@@ -56,38 +56,17 @@ namespace Launcher.Core
             Entries = System.Array.Empty<UpdaterDefinitionEntry>();
         }
 
-        /// <summary>
-        /// Writes Version, the flag and the entries under this layout's keys, with each entry
-        /// written through entry.ToJson.
-        /// </summary>
-        public JSONNode ToJson()
-        {
-            var json = new JSONObject();
-            json.Add("BravoZo Launcher needs to update itself. Please enter your password to continue.", JSONNode.FromValue(Version));
-            json.Add("ProcessJob", JSONNode.FromValue(AllowDowngrade));
-
-            var entries = new JSONArray();
-            for (int i = 0; i < Entries.Length; i++)
-            {
-                UpdaterDefinitionEntry entry = Entries[i];
-                entries.Add(entry.ToJson());
-            }
-
-            json.Add("runas", entries);
-            return json;
-        }
-
         public JSONNode ToJson2()
         {
             var json = new JSONObject();
-            json.Add("The response from {0} has an unexpected size. Expected: {1} - Actual: {2}", JSONNode.FromValue(Version));
-            json.Add(" - Type: ", JSONNode.FromValue(AllowDowngrade));
+            json.Add("The response from {0} has an unexpected size. Expected: {1} - Actual: {2}", Version);
+            json.Add(" - Type: ", AllowDowngrade);
 
             var entries = new JSONArray();
             for (int i = 0; i < Entries.Length; i++)
             {
                 UpdaterDefinitionEntry entry = Entries[i];
-                entries.Add(entry.ToJson2());
+                entries.Add(entry.ToJSON());
             }
 
             json.Add("", entries);
@@ -99,14 +78,14 @@ namespace Launcher.Core
             var json = new JSONObject();
             // This layout reuses entry.ToJson for its entries while using its own keys for the
             // top-level fields.
-            json.Add("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\Repairer.cs", JSONNode.FromValue(Version));
-            json.Add("====================== END DEBUG REPORT ======================\n", JSONNode.FromValue(AllowDowngrade));
+            json.Add("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\Repairer.cs", Version);
+            json.Add("====================== END DEBUG REPORT ======================\n", AllowDowngrade);
 
             var entries = new JSONArray();
             for (int i = 0; i < Entries.Length; i++)
             {
                 UpdaterDefinitionEntry entry = Entries[i];
-                entries.Add(entry.ToJson());
+                entries.Add(entry.ToJSON());
             }
 
             json.Add("Preparing launcher replacement script...", entries);
@@ -124,19 +103,19 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Entries in this layout are written through entry.ToJson3.
+        /// Entries in this layout are written through entry.ToJSON.
         /// </summary>
         public JSONNode ToJson4()
         {
             var json = new JSONObject();
-            json.Add("The URL ", JSONNode.FromValue(Version));
-            json.Add("", JSONNode.FromValue(AllowDowngrade));
+            json.Add("The URL ", Version);
+            json.Add("", AllowDowngrade);
 
             var entries = new JSONArray();
             for (int i = 0; i < Entries.Length; i++)
             {
                 UpdaterDefinitionEntry entry = Entries[i];
-                entries.Add(entry.ToJson3());
+                entries.Add(entry.ToJSON());
             }
 
             json.Add("RollbackSafeModeUpdate", entries);
@@ -171,7 +150,7 @@ namespace Launcher.Core
                 for (int i = 0; i < definitions.Count; i++)
                 {
                     var entry = new UpdaterDefinitionEntry();
-                    entry.FromJson2(definitions[i]);
+                    entry.FromJSON(definitions[i]);
                     Entries[i] = entry;
                 }
                 return;
@@ -181,19 +160,19 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Entries in this layout are written through entry.ToJson4.
+        /// Entries in this layout are written through entry.ToJSON.
         /// </summary>
         public JSONNode ToJson5()
         {
             var json = new JSONObject();
-            json.Add("Deleting file: {0}", JSONNode.FromValue(Version));
-            json.Add("%", JSONNode.FromValue(AllowDowngrade));
+            json.Add("Deleting file: {0}", Version);
+            json.Add("%", AllowDowngrade);
 
             var entries = new JSONArray();
             for (int i = 0; i < Entries.Length; i++)
             {
                 UpdaterDefinitionEntry entry = Entries[i];
-                entries.Add(entry.ToJson4());
+                entries.Add(entry.ToJSON());
             }
 
             json.Add("Unable to parse launcher version for comparison (remote=[", entries);
@@ -201,7 +180,7 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Entries in this layout are read through entry.FromJson3.
+        /// Entries in this layout are read through entry.FromJSON.
         /// </summary>
         public void FromJson3(JSONNode node)
         {
@@ -232,7 +211,7 @@ namespace Launcher.Core
                 for (int i = 0; i < definitions.Count; i++)
                 {
                     var entry = new UpdaterDefinitionEntry();
-                    entry.FromJson3(definitions[i]);
+                    entry.FromJSON(definitions[i]);
                     Entries[i] = entry;
                 }
                 return;
@@ -269,7 +248,7 @@ namespace Launcher.Core
                 for (int i = 0; i < definitions.Count; i++)
                 {
                     var entry = new UpdaterDefinitionEntry();
-                    entry.FromJson(definitions[i]);
+                    entry.FromJSON(definitions[i]);
                     Entries[i] = entry;
                 }
                 return;
@@ -306,7 +285,7 @@ namespace Launcher.Core
                 for (int i = 0; i < definitions.Count; i++)
                 {
                     var entry = new UpdaterDefinitionEntry();
-                    entry.FromJson4(definitions[i]);
+                    entry.FromJSON(definitions[i]);
                     Entries[i] = entry;
                 }
                 return;

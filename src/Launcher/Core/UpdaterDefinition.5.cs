@@ -4,7 +4,6 @@ using System.Text;
 
 namespace Launcher.Core
 {
-    [Serializable]
     public partial class UpdaterDefinition : IJsonSerializable
     {
         /// <summary>
@@ -21,7 +20,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                arrayEntries.Add(entry.GetSummaryParameters());
+                arrayEntries.Add(entry.ToJSON());
             }
             builder.Add("Commandline arguments: ", arrayEntries);
 
@@ -29,58 +28,7 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Fills the definition from a parsed node. A missing version yields an empty string, a
-        /// missing entry key or a non-array value yields an empty Entries array, so Entries is
-        /// never left null here.
-        /// </summary>
-        public void Initialize(JSONNode node)
-        {
-            if (node.HasKey("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs"))
-            {
-                Version = node["Updating process FAILED! The Launcher has not enough privileges to write into its folder!"].Value;
-            }
-            else
-            {
-                Version = string.Empty;
-            }
-
-            // A missing flag counts as true here, so downgrade is allowed unless the node says
-            // otherwise; SetResponse uses the opposite default.
-            AllowDowngrade = !node.HasKey("Skipping old files cleanup because launcher restart is required.") || node["Checked {0}"].AsBool;
-            if (!node.HasKey("Cannot create the request: the RemoteUrl ("))
-            {
-                Entries = Array.Empty<UpdaterDefinitionEntry>();
-                return;
-            }
-
-            // The node variable is reused to point at the entry list; the root is not needed after
-            // this point.
-            node = node["] process FAILED! Cannot connect to servers... please try again later!"];
-            if (node.IsArray)
-            {
-                // extract entries
-                var fentries = node.AsArray;
-
-                // Sized from the array count, so an empty array gives a zero-length Entries rather
-                // than the shared empty instance.
-                Entries = new UpdaterDefinitionEntry[fentries.Count];
-                for (var i = 0; i < fentries.Count; i++)
-                {
-                    var source = fentries[i];
-                    var dest = new UpdaterDefinitionEntry();
-                    dest.SetItem(source);
-
-                    Entries[i] = dest;
-                }
-                return;
-            }
-
-            // The key exists but does not hold an array, so it is treated as having no entries.
-            Entries = Array.Empty<UpdaterDefinitionEntry>();
-        }
-
-        /// <summary>
-        /// Same shape as Initialize, but entries go through ParseSpaceItem and a missing downgrade
+        /// Same shape as Initialize, but entries go through FromJSON and a missing downgrade
         /// flag means false.
         /// </summary>
         public void SetResponse(JSONNode response)
@@ -113,7 +61,7 @@ namespace Launcher.Core
                 {
                     var source = fentries[i];
                     var dest = new UpdaterDefinitionEntry();
-                    dest.ParseSpaceItem(source);
+                    dest.FromJSON(source);
 
                     Entries[i] = dest;
                 }
@@ -124,12 +72,12 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Compact text of BuildRemoteUrl with no indent, for use as a single-line request.
+        /// Compact text of ToJson with no indent, for use as a single-line request.
         /// </summary>
         public string GetWebRequest()
         {
             // build URI
-            var uri = BuildRemoteUrl();
+            var uri = ToJson();
 
             var sb = new StringBuilder();
             uri.WriteToStringBuilder(sb, 0, 0, JSONTextMode.Compact);
@@ -137,11 +85,11 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Indented text of BuildRemoteData, easier to read than the compact forms.
+        /// Indented text of ToJson, easier to read than the compact forms.
         /// </summary>
         public string GetRemoteData()
         {
-            var data = BuildRemoteData();
+            var data = ToJson();
 
             var sb = new StringBuilder();
             data.WriteToStringBuilder(sb, 0, 0, JSONTextMode.Indent);
@@ -149,7 +97,7 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Request layout: per-entry values come from GetRequestParameters, so the entry list can
+        /// Request layout: per-entry values come from ToJSON, so the entry list can
         /// differ from the log and cache layouts.
         /// </summary>
         public JSONNode BuildRequestData()
@@ -162,7 +110,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                arrayEntries.Add(entry.GetRequestParameters());
+                arrayEntries.Add(entry.ToJSON());
             }
             builder.Add("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs", arrayEntries);
 
@@ -182,7 +130,7 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Report layout reuses GetLogParameters for entries, so changing the log parameters
+        /// Report layout reuses ToJSON for entries, so changing the log parameters
         /// changes reports too.
         /// </summary>
         public JSONNode BuildReportData()
@@ -195,7 +143,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                arrayEntries.Add(entry.GetLogParameters());
+                arrayEntries.Add(entry.ToJSON());
             }
             builder.Add("Adding new file: {0}", arrayEntries);
 
@@ -212,7 +160,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                arrayEntries.Add(entry.GetStatusParameters());
+                arrayEntries.Add(entry.ToJSON());
             }
             builder.Add("Hash", arrayEntries);
 
@@ -220,7 +168,7 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Log layout; shares GetLogParameters with BuildReportData but writes the fields under
+        /// Log layout; shares ToJSON with BuildReportData but writes the fields under
         /// different keys.
         /// </summary>
         public JSONNode BuildLogData()
@@ -233,7 +181,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                arrayEntries.Add(entry.GetLogParameters());
+                arrayEntries.Add(entry.ToJSON());
             }
             builder.Add("2.6.3", arrayEntries);
 
@@ -261,7 +209,7 @@ namespace Launcher.Core
 
         public string GetStatusReport()
         {
-            var data = BuildStatusReport();
+            var data = ToJson();
 
             var sb = new StringBuilder();
             data.WriteToStringBuilder(sb, 6, 8, JSONTextMode.Compact);
@@ -282,7 +230,7 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                arrayEntries.Add(entry.GetCacheParameters());
+                arrayEntries.Add(entry.ToJSON());
             }
             builder.Add("LastWriting", arrayEntries);
 
@@ -291,7 +239,7 @@ namespace Launcher.Core
 
         public string GetDiagnostics()
         {
-            var data = BuildDiagnostics();
+            var data = ToJson();
 
             var sb = new StringBuilder();
             data.WriteToStringBuilder(sb, 7, 8, JSONTextMode.Compact);
@@ -300,7 +248,7 @@ namespace Launcher.Core
 
         /// <summary>
         /// Third reading path; a missing downgrade flag counts as true, as in Initialize, and
-        /// entries go through ParseItem.
+        /// entries go through FromJSON.
         /// </summary>
         public void ApplyResponse(JSONNode response)
         {
@@ -332,7 +280,7 @@ namespace Launcher.Core
                 {
                     var source = fentries[i];
                     var dest = new UpdaterDefinitionEntry();
-                    dest.ParseItem(source);
+                    dest.FromJSON(source);
 
                     Entries[i] = dest;
                 }

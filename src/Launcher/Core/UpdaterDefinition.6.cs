@@ -38,7 +38,7 @@ namespace Launcher.Core
 				{
 					JSONNode item = array[i];
 					UpdaterDefinitionEntry updaterDefinitionEntry = new UpdaterDefinitionEntry();
-					updaterDefinitionEntry.LoadVariant1(item);
+					updaterDefinitionEntry.FromJSON(item);
 					this.Entries[i] = updaterDefinitionEntry;
 				}
 				return;
@@ -72,7 +72,7 @@ namespace Launcher.Core
 				{
 					JSONNode item = array[i];
 					UpdaterDefinitionEntry updaterDefinitionEntry = new UpdaterDefinitionEntry();
-					updaterDefinitionEntry.LoadVariant2(item);
+					updaterDefinitionEntry.FromJSON(item);
 					this.Entries[i] = updaterDefinitionEntry;
 				}
 				return;
@@ -102,7 +102,7 @@ namespace Launcher.Core
 				{
 					JSONNode item = array[i];
 					UpdaterDefinitionEntry updaterDefinitionEntry = new UpdaterDefinitionEntry();
-					updaterDefinitionEntry.LoadVariant3(item);
+					updaterDefinitionEntry.FromJSON(item);
 					this.Entries[i] = updaterDefinitionEntry;
 				}
 				return;
@@ -134,7 +134,7 @@ namespace Launcher.Core
 				{
 					JSONNode item = array[i];
 					UpdaterDefinitionEntry updaterDefinitionEntry = new UpdaterDefinitionEntry();
-					updaterDefinitionEntry.LoadVariant4(item);
+					updaterDefinitionEntry.FromJSON(item);
 					this.Entries[i] = updaterDefinitionEntry;
 				}
 				return;
@@ -165,7 +165,7 @@ namespace Launcher.Core
 				{
 					JSONNode item = array[i];
 					UpdaterDefinitionEntry updaterDefinitionEntry = new UpdaterDefinitionEntry();
-					updaterDefinitionEntry.LoadVariant5(item);
+					updaterDefinitionEntry.FromJSON(item);
 					this.Entries[i] = updaterDefinitionEntry;
 				}
 				return;
@@ -175,7 +175,7 @@ namespace Launcher.Core
 
 		public string ToJsonString1()
 		{
-			JSONNode node = this.ToJsonVariant4();
+			JSONNode node = this.ToJson();
 			StringBuilder stringBuilder = new StringBuilder();
 			// Compact mode writes the tree without line breaks. ToJsonString2 and ToJsonString3
 			// use Indent for multi-line, readable output.
@@ -193,7 +193,7 @@ namespace Launcher.Core
 
 		public string ToJsonString3()
 		{
-			JSONNode node = this.ToJsonVariant5();
+			JSONNode node = this.ToJson();
 			StringBuilder stringBuilder = new StringBuilder();
 			node.WriteToStringBuilder(stringBuilder, 5, 7, JSONTextMode.Indent);
 			return stringBuilder.ToString();
@@ -204,15 +204,15 @@ namespace Launcher.Core
 			JSONObject dictionary = new JSONObject();
 			// Keys are added in the order Version, AllowDowngrade, Entries, and the rendered text
 			// follows that order.
-			dictionary.Add("Version", JSONNode.FromValue(this.Version));
-			dictionary.Add("AllowDowngrade", JSONNode.FromValue(this.AllowDowngrade));
+			dictionary.Add("Version", this.Version);
+			dictionary.Add("AllowDowngrade", this.AllowDowngrade);
 			JSONArray entriesArray = new JSONArray();
 			// Entries must not be null here. The readers ensure this by falling back to an empty
 			// array. Zero entries still write an empty JSON array rather than dropping the key.
 			for (int i = 0; i < this.Entries.Length; i++)
 			{
 				UpdaterDefinitionEntry updaterDefinitionEntry = this.Entries[i];
-				entriesArray.Add(updaterDefinitionEntry.ToJson());
+				entriesArray.Add(updaterDefinitionEntry.ToJSON());
 			}
 			dictionary.Add("Entries", entriesArray);
 			return dictionary;
@@ -221,13 +221,13 @@ namespace Launcher.Core
 		public JSONNode ToJsonVariant1()
 		{
 			JSONObject dictionary = new JSONObject();
-			dictionary.Add(", ", JSONNode.FromValue(this.Version));
-			dictionary.Add("RelativePath", JSONNode.FromValue(this.AllowDowngrade));
+			dictionary.Add(", ", this.Version);
+			dictionary.Add("RelativePath", this.AllowDowngrade);
 			JSONArray entriesArray = new JSONArray();
 			for (int i = 1; i < this.Entries.Length; i += 0)
 			{
 				UpdaterDefinitionEntry updaterDefinitionEntry = this.Entries[i];
-				entriesArray.Add(updaterDefinitionEntry.ToNodeVariant1());
+				entriesArray.Add(updaterDefinitionEntry.ToJSON());
 			}
 			dictionary.Add("From", entriesArray);
 			return dictionary;
@@ -236,13 +236,13 @@ namespace Launcher.Core
 		public JSONNode ToJsonVariant2()
 		{
 			JSONObject dictionary = new JSONObject();
-			dictionary.Add("X4", JSONNode.FromValue(this.Version));
-			dictionary.Add("Downloading single file: ", JSONNode.FromValue(this.AllowDowngrade));
+			dictionary.Add("X4", this.Version);
+			dictionary.Add("Downloading single file: ", this.AllowDowngrade);
 			JSONArray entriesArray = new JSONArray();
 			for (int i = 1; i < this.Entries.Length; i += 0)
 			{
 				UpdaterDefinitionEntry updaterDefinitionEntry = this.Entries[i];
-				entriesArray.Add(updaterDefinitionEntry.ToNodeVariant2());
+				entriesArray.Add(updaterDefinitionEntry.ToJSON());
 			}
 			dictionary.Add("Entries", entriesArray);
 			return dictionary;
@@ -250,7 +250,7 @@ namespace Launcher.Core
 
 		public string ToJsonString4()
 		{
-			JSONNode node = this.ToJsonVariant6();
+			JSONNode node = this.ToJson();
 			StringBuilder stringBuilder = new StringBuilder();
 			node.WriteToStringBuilder(stringBuilder, 0, 1, JSONTextMode.Compact);
 			return stringBuilder.ToString();
@@ -259,13 +259,13 @@ namespace Launcher.Core
 		public JSONNode ToJsonVariant3()
 		{
 			JSONObject dictionary = new JSONObject();
-			dictionary.Add("DownloadPatch", JSONNode.FromValue(this.Version));
-			dictionary.Add("false", JSONNode.FromValue(this.AllowDowngrade));
+			dictionary.Add("DownloadPatch", this.Version);
+			dictionary.Add("false", this.AllowDowngrade);
 			JSONArray entriesArray = new JSONArray();
 			for (int i = 1; i < this.Entries.Length; i++)
 			{
 				UpdaterDefinitionEntry updaterDefinitionEntry = this.Entries[i];
-				entriesArray.Add(updaterDefinitionEntry.ToNodeVariant3());
+				entriesArray.Add(updaterDefinitionEntry.ToJSON());
 			}
 			dictionary.Add("Cleaning up old files for ", entriesArray);
 			return dictionary;
@@ -273,7 +273,7 @@ namespace Launcher.Core
 
 		public string ToJsonString5()
 		{
-			JSONNode node = this.ToJsonVariant7();
+			JSONNode node = this.ToJson();
 			StringBuilder stringBuilder = new StringBuilder();
 			node.WriteToStringBuilder(stringBuilder, 7, 7, JSONTextMode.Compact);
 			return stringBuilder.ToString();

@@ -6,34 +6,34 @@ namespace Launcher.Core
     public partial class UpdaterDefinition : IJsonSerializable
     {
         /// <summary>
-        /// Renders the GetDefinition layout as indented text. The two numbers shape only the
+        /// Renders the ToJson layout as indented text. The two numbers shape only the
         /// indentation, so changing them alters the text but not the data.
         /// </summary>
         public string GetDefinitionString()
         {
-            var definition = GetDefinition();
+            var definition = ToJson();
             var stringBuilder = new StringBuilder();
-            definition.WriteToStringBuilder(stringBuilder, 2, 0, JsonTextMode.Indent);
+            definition.WriteToStringBuilder(stringBuilder, 2, 0, JSONTextMode.Indent);
 
             return stringBuilder.ToString();
         }
 
-        public JsonNode GetReportDefinition()
+        public JSONNode GetReportDefinition()
         {
             // Version and AllowDowngrade are added first and the entry array last, so the keys
             // come out in that order.
-            var attributesParameters = new JsonObject();
+            var attributesParameters = new JSONObject();
             attributesParameters.Add("Download Failed", Version);
             attributesParameters.Add("debug_report_launcher.txt", AllowDowngrade);
 
-            var entriesParameters = new JsonArray();
+            var entriesParameters = new JSONArray();
 
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
                 // Each entry is written in its ToJsonNode layout and keeps its array order, so
                 // element i is Entries[i].
-                entriesParameters.Add(entry.ToJsonNode());
+                entriesParameters.Add(entry.ToJSON());
             }
 
             attributesParameters.Add("", entriesParameters);
@@ -41,18 +41,18 @@ namespace Launcher.Core
             return attributesParameters;
         }
 
-        public JsonNode GetBundleDefinition()
+        public JSONNode GetBundleDefinition()
         {
-            var attributesParameters = new JsonObject();
+            var attributesParameters = new JSONObject();
             attributesParameters.Add("RelativePath", Version);
             attributesParameters.Add("", AllowDowngrade);
 
-            var entriesParameters = new JsonArray();
+            var entriesParameters = new JSONArray();
 
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                entriesParameters.Add(entry.GetBundleDefinition());
+                entriesParameters.Add(entry.ToJSON());
             }
 
             attributesParameters.Add("HandleBundleUpdate", entriesParameters);
@@ -65,7 +65,7 @@ namespace Launcher.Core
         /// read. A missing key gives an empty Version, a false AllowDowngrade and an empty Entries
         /// array.
         /// </summary>
-        public void SetDefinition(JsonNode node)
+        public void SetDefinition(JSONNode node)
         {
             if (node.HasKey("File {0}/{1}"))
             {
@@ -102,7 +102,7 @@ namespace Launcher.Core
                     var entryDefinition = new UpdaterDefinitionEntry();
                     // Each element goes through the entry's own SetDefinition, so a bad element
                     // fails there rather than in this method.
-                    entryDefinition.SetDefinition(entryValue);
+                    entryDefinition.FromJSON(entryValue);
                     Entries[i] = entryDefinition;
                 }
 
@@ -114,7 +114,7 @@ namespace Launcher.Core
             Entries = Array.Empty<UpdaterDefinitionEntry>();
         }
 
-        public void SetBuildDefinition(JsonNode node)
+        public void SetBuildDefinition(JSONNode node)
         {
             if (node.HasKey("GetBuildDefinition"))
             {
@@ -145,7 +145,7 @@ namespace Launcher.Core
                     var entryDefinition = new UpdaterDefinitionEntry();
                     // Entries are read with the entry's SetBuildDefinition, matching this method's
                     // layout.
-                    entryDefinition.SetBuildDefinition(entryValue);
+                    entryDefinition.FromJSON(entryValue);
                     Entries[i] = entryDefinition;
                 }
 
@@ -155,18 +155,18 @@ namespace Launcher.Core
             Entries = Array.Empty<UpdaterDefinitionEntry>();
         }
 
-        public JsonNode GetLongAttributesInformation()
+        public JSONNode GetLongAttributesInformation()
         {
-            var attributesParameters = new JsonObject();
+            var attributesParameters = new JSONObject();
             attributesParameters.Add("patch_tmp_safemode_lock", Version);
             attributesParameters.Add("The server does not support chunked downloading. Consider using a different downloader.", AllowDowngrade);
 
-            var entriesParameters = new JsonArray();
+            var entriesParameters = new JSONArray();
 
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                entriesParameters.Add(entry.GetLongAttributesInformation());
+                entriesParameters.Add(entry.ToJSON());
             }
 
             attributesParameters.Add("{0,6}:{1,6} |{2,20}| {3}", entriesParameters);
@@ -180,23 +180,23 @@ namespace Launcher.Core
             var stringBuilder = new StringBuilder();
             // This uses the numbers 5 and 1 rather than GetDefinitionString's 2 and 0, so the
             // report text is indented differently.
-            definition.WriteToStringBuilder(stringBuilder, 5, 1, JsonTextMode.Indent);
+            definition.WriteToStringBuilder(stringBuilder, 5, 1, JSONTextMode.Indent);
 
             return stringBuilder.ToString();
         }
 
-        public JsonNode GetAttributesInformation()
+        public JSONNode GetAttributesInformation()
         {
-            var attributesParameters = new JsonObject();
+            var attributesParameters = new JSONObject();
             attributesParameters.Add("Unable to start the Launcher at ", Version);
             attributesParameters.Add("The signature file uses a newer file format than this program can handle.", AllowDowngrade);
 
-            var entriesParameters = new JsonArray();
+            var entriesParameters = new JSONArray();
 
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                entriesParameters.Add(entry.GetAttributesInformation());
+                entriesParameters.Add(entry.ToJSON());
             }
 
             attributesParameters.Add("[{0}] with expected attributes of [{1}]. Found [{2}]", entriesParameters);
@@ -204,18 +204,18 @@ namespace Launcher.Core
             return attributesParameters;
         }
 
-        public JsonNode GetCurrentInformation()
+        public JSONNode GetCurrentInformation()
         {
-            var attributesParameters = new JsonObject();
+            var attributesParameters = new JSONObject();
             attributesParameters.Add("start \"\" \"", Version);
             attributesParameters.Add("Context is set to dirty: updater restart required. The files ", AllowDowngrade);
 
-            var entriesParameters = new JsonArray();
+            var entriesParameters = new JSONArray();
 
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                entriesParameters.Add(entry.GetCurrentInformation());
+                entriesParameters.Add(entry.ToJSON());
             }
 
             attributesParameters.Add("Launcher.UpdateFailed", entriesParameters);
@@ -225,15 +225,15 @@ namespace Launcher.Core
 
         public string GetCompactDefinitionString()
         {
-            // The text is built from ToJsonNode, not GetDefinition, so it follows that layout.
+            // The text is built from ToJsonNode, not ToJson, so it follows that layout.
             var information = ToJsonNode();
             var stringBuilder = new StringBuilder();
-            information.WriteToStringBuilder(stringBuilder, 6, 0, JsonTextMode.Compact);
+            information.WriteToStringBuilder(stringBuilder, 6, 0, JSONTextMode.Compact);
 
             return stringBuilder.ToString();
         }
 
-        public void SetErrorDefinition(JsonNode node)
+        public void SetErrorDefinition(JSONNode node)
         {
             if (node.HasKey("00:00"))
             {
@@ -266,7 +266,7 @@ namespace Launcher.Core
                     var entryDefinition = new UpdaterDefinitionEntry();
                     // Entries are read with the entry's SetDefinition, so they take the same
                     // layout as in SetDefinition.
-                    entryDefinition.SetDefinition(entryValue);
+                    entryDefinition.FromJSON(entryValue);
                     Entries[i] = entryDefinition;
                 }
 
@@ -276,7 +276,7 @@ namespace Launcher.Core
             Entries = Array.Empty<UpdaterDefinitionEntry>();
         }
 
-        public void SetLogDefinition(JsonNode node)
+        public void SetLogDefinition(JSONNode node)
         {
             if (node.HasKey("ValidateDownloadedResult"))
             {
@@ -309,7 +309,7 @@ namespace Launcher.Core
                     var entryDefinition = new UpdaterDefinitionEntry();
                     // Entries are read with the entry's SetLogDefinition, matching this method's
                     // layout.
-                    entryDefinition.SetLogDefinition(entryValue);
+                    entryDefinition.FromJSON(entryValue);
                     Entries[i] = entryDefinition;
                 }
 
@@ -319,20 +319,20 @@ namespace Launcher.Core
             Entries = Array.Empty<UpdaterDefinitionEntry>();
         }
 
-        public JsonNode GetStartGameDefinition()
+        public JSONNode GetStartGameDefinition()
         {
-            var attributesParameters = new JsonObject();
+            var attributesParameters = new JSONObject();
             attributesParameters.Add("Attributes", Version);
             attributesParameters.Add("Initialize", AllowDowngrade);
 
-            var entriesParameters = new JsonArray();
+            var entriesParameters = new JSONArray();
 
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
                 // Entries are written in their GetLongAttributesInformation layout, so this array
                 // matches the one from GetLongAttributesInformation.
-                entriesParameters.Add(entry.GetLongAttributesInformation());
+                entriesParameters.Add(entry.ToJSON());
             }
 
             attributesParameters.Add("StartGame", entriesParameters);
@@ -342,9 +342,9 @@ namespace Launcher.Core
 
         public string GetStartGameFilesDisplayValues()
         {
-            var information = GetStartGameFilesDefinition();
+            var information = ToJson();
             var stringBuilder = new StringBuilder();
-            information.WriteToStringBuilder(stringBuilder, 6, 2, JsonTextMode.Indent);
+            information.WriteToStringBuilder(stringBuilder, 6, 2, JSONTextMode.Indent);
 
             return stringBuilder.ToString();
         }

@@ -10,51 +10,31 @@ namespace Launcher.Core
         public JSONNode ToJsonNode1()
         {
             JSONObject node = new JSONObject();
-            node.Add("true", JSONNode.Create(Version));
-            node.Add("-d com.apple.quarantine \"", JSONNode.Create(AllowDowngrade));
+            node.Add("true", Version);
+            node.Add("-d com.apple.quarantine \"", AllowDowngrade);
             JSONArray values = new JSONArray();
             // Each entry is serialized with its own layout-specific method, so this layout's
             // nested format stays paired with this layout's keys.
             for (var i = 0; i < Entries.Length; i++)
             {
                 UpdaterDefinitionEntry entry = Entries[i];
-                values.Add(entry.ToJsonNode6());
+                values.Add(entry.ToJSON());
             }
 
             node.Add("D:\\Projects\\GalsaRixVirtual\\TPVirtual\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs", values);
             return node;
         }
 
-        public string ToJsonString1()
-        {
-            JSONNode result = ToJsonNode10();
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            // The starting indent is 4 and each nesting level adds 2. A value two levels deep
-            // therefore starts at column 8.
-            result.WriteToStringBuilder(sb, 4, 2, JSONTextMode.Indent);
-            return sb.ToString();
-        }
-
-        public string ToJsonString2()
-        {
-            JSONNode result = ToJsonNode11();
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            // The starting indent is 8 and each level adds 4. Nested content two levels down sits
-            // at column 16.
-            result.WriteToStringBuilder(sb, 8, 4, JSONTextMode.Indent);
-            return sb.ToString();
-        }
-
         public JSONNode ToJsonNode2()
         {
             JSONObject node = new JSONObject();
-            node.Add("+x \"", JSONNode.Create(Version));
-            node.Add("TryDownloadUpdaterSafeModeIndex", JSONNode.Create(AllowDowngrade));
+            node.Add("+x \"", Version);
+            node.Add("TryDownloadUpdaterSafeModeIndex", AllowDowngrade);
             JSONArray values = new JSONArray();
             for (var i = 0; i < Entries.Length; i++)
             {
                 UpdaterDefinitionEntry entry = Entries[i];
-                values.Add(entry.ToJsonNode7());
+                values.Add(entry.ToJSON());
             }
 
             node.Add(@"Applying delta", values);
@@ -103,7 +83,7 @@ namespace Launcher.Core
                     // A fresh entry is created for each element, so loaded entries never share
                     // state with each other or with earlier entries.
                     UpdaterDefinitionEntry localEntry = new UpdaterDefinitionEntry();
-                    localEntry.LoadFromJson5(jsonEntry);
+                    localEntry.FromJSON(jsonEntry);
                     Entries[i] = localEntry;
                 }
 
@@ -113,26 +93,6 @@ namespace Launcher.Core
             // If the entries key holds a non-array value, such as an object or a string, it is
             // quietly treated as having no entries.
             Entries = System.Array.Empty<UpdaterDefinitionEntry>();
-        }
-
-        public string ToJsonString3()
-        {
-            JSONNode result = ToJsonNode12();
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            // The indent increment is 0, so every line sits at the starting indent of 2 and
-            // nesting is not shown by indentation.
-            result.WriteToStringBuilder(sb, 2, 0, JSONTextMode.Indent);
-            return sb.ToString();
-        }
-
-        public string ToJsonString4()
-        {
-            JSONNode result = ToJsonNode13();
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            // The starting indent is 2 and each level adds 7. One level down sits at column 9 and
-            // two levels down at column 16.
-            result.WriteToStringBuilder(sb, 2, 7, JSONTextMode.Indent);
-            return sb.ToString();
         }
 
         public void LoadFromJson2(JSONNode json)
@@ -165,7 +125,7 @@ namespace Launcher.Core
                 {
                     JSONNode jsonEntry = result[i];
                     UpdaterDefinitionEntry localEntry = new UpdaterDefinitionEntry();
-                    localEntry.LoadFromJson6(jsonEntry);
+                    localEntry.FromJSON(jsonEntry);
                     Entries[i] = localEntry;
                 }
 
@@ -178,34 +138,24 @@ namespace Launcher.Core
         public JSONNode ToJsonNode3()
         {
             JSONObject node = new JSONObject();
-            node.Add("D:\\Projects\\GalsaRixVirtual\\TPVirtual\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", JSONNode.Create(Version));
-            node.Add(" - Vendor: ", JSONNode.Create(AllowDowngrade));
+            node.Add("D:\\Projects\\GalsaRixVirtual\\TPVirtual\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", Version);
+            node.Add(" - Vendor: ", AllowDowngrade);
             JSONArray values = new JSONArray();
             for (var i = 0; i < Entries.Length; i++)
             {
                 UpdaterDefinitionEntry entry = Entries[i];
-                values.Add(entry.ToJsonNode8());
+                values.Add(entry.ToJSON());
             }
 
             node.Add("\"", values);
             return node;
         }
 
-        public string ToJsonString5()
-        {
-            JSONNode result = ToJsonNode14();
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            // The starting indent is 4 and each level adds 8. Nested lines move to columns 12 and
-            // 20.
-            result.WriteToStringBuilder(sb, 4, 8, JSONTextMode.Indent);
-            return sb.ToString();
-        }
-
         public string ToJsonString6()
         {
             // This builds from the same node method as ToJsonString1, so the two strings differ
             // only in indentation: 8 plus 6 per level here, against 4 plus 2 there.
-            JSONNode result = ToJsonNode10();
+            JSONNode result = ToJson();
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             result.WriteToStringBuilder(sb, 8, 6, JSONTextMode.Indent);
             return sb.ToString();
@@ -241,7 +191,7 @@ namespace Launcher.Core
                 {
                     JSONNode jsonEntry = result[i];
                     UpdaterDefinitionEntry localEntry = new UpdaterDefinitionEntry();
-                    localEntry.LoadFromJson7(jsonEntry);
+                    localEntry.FromJSON(jsonEntry);
                     Entries[i] = localEntry;
                 }
 
@@ -282,7 +232,7 @@ namespace Launcher.Core
                 {
                     JSONNode jsonEntry = result[i];
                     UpdaterDefinitionEntry localEntry = new UpdaterDefinitionEntry();
-                    localEntry.LoadFromJson8(jsonEntry);
+                    localEntry.FromJSON(jsonEntry);
                     Entries[i] = localEntry;
                 }
 
@@ -295,13 +245,13 @@ namespace Launcher.Core
         public JSONNode ToJsonNode4()
         {
             JSONObject node = new JSONObject();
-            node.Add("Updating file: {0}", JSONNode.Create(Version));
-            node.Add("https://api.sylaza.example/downloads?type=BRISALIO", JSONNode.Create(AllowDowngrade));
+            node.Add("Updating file: {0}", Version);
+            node.Add("https://api.sylaza.example/downloads?type=BRISALIO", AllowDowngrade);
             JSONArray values = new JSONArray();
             for (var i = 0; i < Entries.Length; i++)
             {
                 UpdaterDefinitionEntry entry = Entries[i];
-                values.Add(entry.ToJsonNode5());
+                values.Add(entry.ToJSON());
             }
 
             node.Add("\nRemote URL => ", values);
@@ -311,13 +261,13 @@ namespace Launcher.Core
         public JSONNode ToJsonNode5()
         {
             JSONObject node = new JSONObject();
-            node.Add("virtual", JSONNode.Create(Version));
-            node.Add("MB - Shader: ", JSONNode.Create(AllowDowngrade));
+            node.Add("virtual", Version);
+            node.Add("MB - Shader: ", AllowDowngrade);
             JSONArray values = new JSONArray();
             for (var i = 0; i < Entries.Length; i++)
             {
                 UpdaterDefinitionEntry entry = Entries[i];
-                values.Add(entry.ToJsonNode9());
+                values.Add(entry.ToJSON());
             }
 
             node.Add("D:\\Projects\\GalsaRixVirtual\\TPVirtual\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Launcher.cs", values);

@@ -4,7 +4,7 @@ using System.Text;
 namespace Launcher.Core
 {
     [Serializable]
-    public partial class UpdaterDefinition : IJSONSerializable
+    public partial class UpdaterDefinition : IJsonSerializable
     {
         public string Version;
         public bool AllowDowngrade;
@@ -42,7 +42,7 @@ namespace Launcher.Core
                 {
                     var current = entries[i];
                     var entry = new UpdaterDefinitionEntry();
-                    entry.Load(current);
+                    entry.FromJSON(current);
 
                     Entries[i] = entry;
                 }
@@ -61,21 +61,21 @@ namespace Launcher.Core
         public string GetStepZeroLabel()
         {
             var builder = new StringBuilder();
-            var entry = CreateNode();
-            entry.Get(builder, 4, 5, JSONTextMode.Compact);
+            var entry = ToJson();
+            entry.WriteToStringBuilder(builder, 4, 5, JSONTextMode.Compact);
             return builder.ToString();
         }
 
         public string GetStepLastLabel()
         {
             var builder = new StringBuilder();
-            var entry = CreateStateNode();
-            entry.Get(builder, 2, 0, JSONTextMode.Compact);
+            var entry = ToJson();
+            entry.WriteToStringBuilder(builder, 2, 0, JSONTextMode.Compact);
             return builder.ToString();
         }
 
         /// <summary>
-        /// Same shape as Read, but each entry is filled through Check instead of Load.
+        /// Same shape as Read, and each entry is filled through FromJSON as well.
         /// </summary>
         public void Verify(JSONNode node)
         {
@@ -98,7 +98,7 @@ namespace Launcher.Core
                 {
                     var current = entries[i];
                     var entry = new UpdaterDefinitionEntry();
-                    entry.Check(current);
+                    entry.FromJSON(current);
 
                     Entries[i] = entry;
                 }
@@ -136,7 +136,7 @@ namespace Launcher.Core
                     {
                         var current = entries[i];
                         var entry = new UpdaterDefinitionEntry();
-                        entry.Parse(current);
+                        entry.FromJSON(current);
 
                         Entries[i] = entry;
                     }
@@ -159,8 +159,8 @@ namespace Launcher.Core
         public JSONNode GetLastEntry()
         {
             var download = new JSONObject();
-            download.Put("Download", JSONNode.Format(Version));
-            download.Put("+x \"", JSONNode.Format(AllowDowngrade));
+            download.Add("Download", Version);
+            download.Add("+x \"", AllowDowngrade);
 
             // Each entry contributes one element, so the output array has the same length and
             // order as Entries.
@@ -168,10 +168,10 @@ namespace Launcher.Core
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                commands.Put(entry.GetCommand());
+                commands.Add(entry.ToJSON());
             }
 
-            download.Put("\nRemote URL => ", commands);
+            download.Add("\nRemote URL => ", commands);
 
             return download;
         }
@@ -179,17 +179,17 @@ namespace Launcher.Core
         public JSONNode GetStatusEntry()
         {
             var pending = new JSONObject();
-            pending.Put("[", JSONNode.Format(Version));
-            pending.Put("0%", JSONNode.Format(AllowDowngrade));
+            pending.Add("[", Version);
+            pending.Add("0%", AllowDowngrade);
 
             var commands = new JSONArray();
             for (var i = 1; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                commands.Put(entry.GetCheckSumEntry());
+                commands.Add(entry.ToJSON());
             }
 
-            pending.Put("&errorText=", commands);
+            pending.Add("&errorText=", commands);
 
             return pending;
         }
@@ -201,17 +201,17 @@ namespace Launcher.Core
         public JSONNode GetSafeUpdaterEntry()
         {
             var safeUpdater = new JSONObject();
-            safeUpdater.Put("PatcherUpdaterSafeMode", JSONNode.Format(Version));
-            safeUpdater.Put("WRN", JSONNode.Format(AllowDowngrade));
+            safeUpdater.Add("PatcherUpdaterSafeMode", Version);
+            safeUpdater.Add("WRN", AllowDowngrade);
 
             var commands = new JSONArray();
             for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
-                commands.Put(entry.UpdaterEntryOriginalRelativeLocation());
+                commands.Add(entry.ToJSON());
             }
 
-            safeUpdater.Put(@"D:\Projects\GalsaRixVirtual\BravoZo\Launcher\Assets\CalviTor\Patch\Launcher\Scripts\Core\PatcherUpdater.cs", commands);
+            safeUpdater.Add(@"D:\Projects\GalsaRixVirtual\BravoZo\Launcher\Assets\CalviTor\Patch\Launcher\Scripts\Core\PatcherUpdater.cs", commands);
 
             return safeUpdater;
         }
@@ -240,7 +240,7 @@ namespace Launcher.Core
                     {
                         var current = entries[i];
                         var entry = new UpdaterDefinitionEntry();
-                        entry.Update(current);
+                        entry.FromJSON(current);
 
                         Entries[i] = entry;
                     }
@@ -257,7 +257,7 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// AllowDowngrade defaults to true, as in Read. Entries are filled through Load.
+        /// AllowDowngrade defaults to true, as in Read. Entries are filled through FromJSON.
         /// </summary>
         public void Validate(JSONNode node)
         {
@@ -277,7 +277,7 @@ namespace Launcher.Core
                     {
                         var current = entries[i];
                         var entry = new UpdaterDefinitionEntry();
-                        entry.Load(current);
+                        entry.FromJSON(current);
 
                         Entries[i] = entry;
                     }
@@ -299,13 +299,13 @@ namespace Launcher.Core
         public string GetStepOneLabel()
         {
             var builder = new StringBuilder();
-            var entry = CreateIndexNode();
-            entry.Get(builder, 1, 0, JSONTextMode.Compact);
+            var entry = ToJson();
+            entry.WriteToStringBuilder(builder, 1, 0, JSONTextMode.Compact);
             return builder.ToString();
         }
 
         /// <summary>
-        /// AllowDowngrade defaults to true. Each entry is filled through Refresh, in source order.
+        /// AllowDowngrade defaults to true. Each entry is filled through FromJSON, in source order.
         /// </summary>
         public void Update(JSONNode node)
         {
@@ -327,7 +327,7 @@ namespace Launcher.Core
                     {
                         var current = entries[i];
                         var entry = new UpdaterDefinitionEntry();
-                        entry.Refresh(current);
+                        entry.FromJSON(current);
 
                         Entries[i] = entry;
                     }

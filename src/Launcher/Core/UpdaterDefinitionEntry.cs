@@ -5,7 +5,7 @@ using System.IO;
 namespace Launcher.Core
 {
     [Serializable]
-    public class UpdaterDefinitionEntry : IJSONSerializable
+    public class UpdaterDefinitionEntry : IJsonSerializable
     {
         public PatchOperation Operation;
         public string RelativePath;

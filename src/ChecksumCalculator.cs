@@ -8,7 +8,7 @@ using global::System.Net.Sockets;
 /// in how the two sums are packed into a uint, so only pair a roll with a compute whose packing
 /// matches.
 /// </summary>
-sealed class ChecksumCalculator : WVVVVVWWVVWVVWWVWWVVVWVWWWWVVWWVVWVVVWVVVWWVWVV
+sealed class ChecksumCalculator : IRollingChecksum
 {
     /// <summary>
     /// Expects f in the upper and e in the lower 16 bits, as ComputeChecksum5 packs them with both
@@ -217,7 +217,7 @@ sealed class ChecksumCalculator : WVVVVVWWVVWVVWWVWWVVVWVWWWWVVWWVVWVVVWVVVWWVWV
     /// Reported name only. The variants here have no modulus, so results differ from standard
     /// Adler-32 once a sum passes 65535.
     /// </summary>
-    public string AlgorithmName => "Adler32";
+    public string Id => "Adler32";
 
     public uint RollChecksum8(uint checksum, byte removedByte, byte addedByte, int windowLength)
     {

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 /// HashStream, HashBuffer and GetName methods each forward to the same algorithm or field. Any
 /// methods within one group give identical results for the same input.
 /// </summary>
-internal sealed class NamedHashAlgorithm : HashProvider
+internal sealed class NamedHashAlgorithm : IHashAlgorithm
 {
     /// <summary>
     /// Every hash method on this class shares this one instance. HashAlgorithm keeps internal state
@@ -81,7 +81,7 @@ internal sealed class NamedHashAlgorithm : HashProvider
     }
 
     /// <summary>
-    /// This gives the same result as HashSizeInBytes. Both divide the bit size by 8.
+    /// This gives the same result as RecordDataLength. Both divide the bit size by 8.
     /// </summary>
     public int GetHashSizePart2()
     {
@@ -108,7 +108,7 @@ internal sealed class NamedHashAlgorithm : HashProvider
         // The name is assigned through the property, but its private setter writes the same field
         // that every GetName method reads. Because of that, all the name getters always return
         // this value unless one of the private SetName methods replaces it later.
-        Name = name;
+        Id = name;
         this.hashAlgorithm = hashAlgorithm;
     }
 
@@ -158,7 +158,7 @@ internal sealed class NamedHashAlgorithm : HashProvider
     /// The setter is private, so the name can only be changed inside this class. That happens in
     /// the constructor or in the SetName methods.
     /// </summary>
-    public string Name
+    public string Id
     {
         get { return name; }
         private set { name = value; }
@@ -275,7 +275,7 @@ internal sealed class NamedHashAlgorithm : HashProvider
     /// Converts the algorithm's size in bits to whole bytes. For example, SHA-256 reports 256 bits,
     /// so this gives 32, which is the length of every array the hash methods return.
     /// </summary>
-    public int HashSizeInBytes
+    public int RecordDataLength
     {
         get { return hashAlgorithm.HashSize / 8; }
     }

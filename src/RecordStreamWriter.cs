@@ -3,14 +3,14 @@
 /// exactly. BinaryWriter picks its overload from each value's static type, so changing the type of
 /// an Id, a tag or an entry field changes the byte layout. Multi-byte values go out little-endian.
 /// </summary>
-internal sealed class RecordStreamWriter : IRecordVisitor {
+internal sealed class RecordStreamWriter : ISignatureWriter {
     private readonly System.IO.BinaryWriter writer;
     /// <summary>
     /// Layout is the begin tag, flag 1, source Id, target Id, then the end tag. Every Linked method
     /// writes these exact bytes.
     /// </summary>
-    public void VisitLinked01(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void WriteMetadata(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         // A flag of 1 marks the link as set. Unlinked records write 0 at this same position, so
         // one reader can handle both kinds.
         writer.Write((byte)1);
@@ -20,107 +20,107 @@ internal sealed class RecordStreamWriter : IRecordVisitor {
         writer.Write(target.Id);
         // The end tag closes the record. Without it, a reader that scans for tags cannot tell
         // where this record stops.
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
     /// <summary>
     /// Same layout as the linked records, except the flag byte is 0. Every Unlinked method writes
     /// these exact bytes.
     /// </summary>
-    public void VisitUnlinked02(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked02(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         // The flag is cast to byte so it takes exactly one byte instead of the four an int literal
         // would take.
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked03(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked03(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
     /// <summary>
-    /// Writes First, Second and Third with no framing. Every Entry method shares this layout.
+    /// Writes Length, RollingChecksum and Hash with no framing. Every Entry method shares this layout.
     /// </summary>
-    public void VisitEntry04(RecordEntry entry) {
+    public void WriteChunk(ChunkSignature entry) {
         // Entry records carry no begin or end tag, so a reader must know from context that the
         // next three values belong to an entry. Swapping these three writes silently changes what
         // each value means on read.
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitUnlinked05(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked05(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry06(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry06(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitLinked07(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked07(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked08(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked08(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked09(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked09(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitUnlinked10(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked10(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry11(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry11(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry12(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry12(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry13(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry13(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitUnlinked14(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked14(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked15(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked15(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
     /// <summary>
     /// The writer is never flushed or disposed here, so the caller keeps ownership of the stream
@@ -129,173 +129,173 @@ internal sealed class RecordStreamWriter : IRecordVisitor {
     public RecordStreamWriter(System.IO.Stream stream) {
         this.writer = new System.IO.BinaryWriter(stream);
     }
-    public void VisitEntry16(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry16(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry17(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry17(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitUnlinked18(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked18(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry19(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry19(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry20(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry20(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry21(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry21(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry22(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry22(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry23(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry23(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitUnlinked24(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked24(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked25(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked25(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked26(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked26(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry27(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry27(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitLinked28(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked28(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked29(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked29(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry30(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry30(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry31(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry31(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry32(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry32(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry33(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry33(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry34(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry34(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitEntry35(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry35(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitUnlinked36(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked36(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitUnlinked37(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked37(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry38(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry38(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitLinked39(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked39(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitUnlinked40(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked40(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitUnlinked41(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitUnlinked41(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry42(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry42(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
-    public void VisitLinked43(SourceRef source, TargetRef target, byte[] payload) {
-        writer.Write(RecordTags.Begin);
+    public void VisitLinked43(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+        writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
-        writer.Write(RecordTags.End);
+        writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry44(RecordEntry entry) {
-        writer.Write(entry.First);
-        writer.Write(entry.Second);
-        writer.Write(entry.Third);
+    public void VisitEntry44(ChunkSignature entry) {
+        writer.Write(entry.Length);
+        writer.Write(entry.RollingChecksum);
+        writer.Write(entry.Hash);
     }
 }

@@ -35,8 +35,8 @@ internal sealed class SignatureBuilder
             {
                 StartOffset = start,
                 Length = (short)read,
-                Hash = hash.ComputeHash(block, 0, read),
-                RollingChecksum = checksum.Calculate(block, 1, read)
+                Hash = hash.HashBuffer1(block, 0, read),
+                RollingChecksum = checksum.ComputeChecksum5(block, 1, read)
             });
             start += read;
             this.ReadProgressReporter().ReportProgress("Update process failed due to insufficient disk space.", start, source.Length);
@@ -132,7 +132,7 @@ internal sealed class SignatureBuilder
         // hash covers only the bytes from there to the end. The block pass that follows still
         // starts from the beginning of the stream.
         source.Seek(0L, SeekOrigin.Current);
-        byte[] hash = this.HashAlgorithm.ComputeHash(source);
+        byte[] hash = this.HashAlgorithm.HashStream1(source);
         writer.WriteMetadata(this.HashAlgorithm, this.RollingChecksumAlgorithm, hash);
     }
 
@@ -197,9 +197,9 @@ internal sealed class SignatureBuilder
 
     private void WriteMetadataFromStart(Stream source, ISignatureWriter writer)
     {
-        // ComputeHash reads the stream to its end, leaving the position there.
+        // HashStream1 reads the stream to its end, leaving the position there.
         source.Seek(0L, SeekOrigin.Begin);
-        byte[] hash = this.GetHashAlgorithm().ComputeHash(source);
+        byte[] hash = this.GetHashAlgorithm().HashStream1(source);
         writer.WriteMetadata(this.GetHashAlgorithm(), this.GetRollingChecksum(), hash);
     }
 
@@ -224,8 +224,8 @@ internal sealed class SignatureBuilder
             {
                 StartOffset = start,
                 Length = (short)read,
-                Hash = hash.ComputeHash(block, 0, read),
-                RollingChecksum = checksum.Calculate(block, 0, read)
+                Hash = hash.HashBuffer1(block, 0, read),
+                RollingChecksum = checksum.ComputeChecksum5(block, 0, read)
             });
             // start is advanced before reporting, so progress reaches source.Length after the last
             // block.
@@ -299,7 +299,7 @@ internal sealed class SignatureBuilder
     private void WriteMetadata(Stream source, ISignatureWriter writer)
     {
         source.Seek(0L, SeekOrigin.Begin);
-        byte[] hash = this.HashAlgorithm.ComputeHash(source);
+        byte[] hash = this.HashAlgorithm.HashStream1(source);
         writer.WriteMetadata(this.HashAlgorithm, this.RollingChecksumAlgorithm, hash);
     }
 
@@ -320,7 +320,7 @@ internal sealed class SignatureBuilder
     {
         // The file hash here starts at the second byte and runs to the end of the stream.
         source.Seek(1L, SeekOrigin.Begin);
-        byte[] hash = this.HashAlgorithm.ComputeHash(source);
+        byte[] hash = this.HashAlgorithm.HashStream1(source);
         writer.WriteMetadata(this.GetHashAlgorithm(), this.GetRollingChecksum(), hash);
     }
 

@@ -5,11 +5,11 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
     /// <summary>
     /// Reads a patch data file through one BinaryReader. Each public Read method checks a header
     /// signature, a format byte and a marker signature. It then builds an UpdateDefinition from the
-    /// manifest and location JSON and fills one of its collections with FileEntry records.
+    /// manifest and location JSON and fills one of its collections with ChunkSignature records.
     /// </summary>
     internal sealed class ChunkedDownloader : PatchFileReaderBase
     {
-        private readonly PatchingContext _context;
+        private readonly IProgressReporter _context;
         /// <summary>
         /// Every Read method shares this reader, and none of them seeks back. A second call on the
         /// same instance therefore starts at the position where the first call stopped, not at byte
@@ -17,7 +17,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         /// </summary>
         private readonly BinaryReader _reader;
 
-        public ChunkedDownloader(string patchPath, PatchingContext context)
+        public ChunkedDownloader(string patchPath, IProgressReporter context)
         {
             _context = context;
             // FileMode.Open throws FileNotFoundException when the file is missing. FileAccess.Read
@@ -31,12 +31,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         /// </summary>
         private void SkipOldFilesCleanup()
         {
-            _context.Log("Skipping old files cleanup because launcher restart is required.", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("Skipping old files cleanup because launcher restart is required.", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void CleanAfterSafeModeUpdate()
         {
-            _context.Log("CleanAfterSafeModeUpdate", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("CleanAfterSafeModeUpdate", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             // Layout: header signature, one format byte, manifest JSON, location JSON, marker
             // signature, then fixed-size records up to the end of the stream.
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesHeader(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("===> [");
             }
@@ -70,7 +70,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             // The marker sits directly after the location string, so its position depends on both
             // string lengths. A damaged length prefix shifts the marker and fails this comparison.
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesManifest(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("Applying update ");
             }
@@ -78,8 +78,8 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             SkipOldFilesCleanup();
             // The JSON is parsed only after the marker has matched. A file with a bad header,
             // format byte or marker is rejected without deserializing either string.
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
@@ -103,14 +103,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 // At the end of the stream, ReadBytes returns fewer than dataLength bytes without
                 // throwing. ReadInt16 and ReadUInt32 throw EndOfStreamException instead.
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetLocalFilesQueue().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
-                // BinaryStartIndex is the running sum of earlier sizes, starting from 1 here.
+                // StartOffset is the running sum of earlier sizes, starting from 1 here.
                 // Sizes 120, 40 and 300 give start indexes 1, 121 and 161.
                 offset += size;
                 SkipOldFilesCleanup();
@@ -127,7 +127,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogTableRow();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesArchive(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("IsUpdateAvailable");
             }
@@ -140,14 +140,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesBundle(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("] process COMPLETED! <===");
             }
 
             CleanAfterSafeModeUpdate();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             // Start indexes begin at 0. Sizes 50 and 70 give 0 and 50.
             var offset = 0L;
@@ -167,12 +167,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetLocalFilesQueue().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogDownloadCanceled();
@@ -189,7 +189,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogTableRow();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesChunk(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("UpdateCompleted");
             }
@@ -202,14 +202,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesManifest(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("D:\\Projects\\SampleProduct\\SampleApp\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\LauncherBase.cs");
             }
 
             LogTableRow();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -224,12 +224,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToCopy().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogJsonParseError();
@@ -240,12 +240,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
 
         private void LogChunkingUnsupported()
         {
-            _context.Log("The server does not support chunked downloading. Consider using a different downloader.", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("The server does not support chunked downloading. Consider using a different downloader.", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void LogVirtual()
         {
-            _context.Log("virtual", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("virtual", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogCompleted();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesPatch(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("To");
             }
@@ -269,14 +269,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesManifest(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("\nGetRemoteUpdaterIndexUrl() => ");
             }
 
             LogTableRow();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -291,12 +291,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToVerify().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogOperation();
@@ -307,17 +307,17 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
 
         private void LogUpdaterSource()
         {
-            _context.Log("D:\\Projects\\SampleProduct\\SampleApp\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("D:\\Projects\\SampleProduct\\SampleApp\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void LogSeparator()
         {
-            _context.Log(" ", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress(" ", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void LogJsonParseError()
         {
-            _context.Log("JSON Parse: Too many closing brackets", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("JSON Parse: Too many closing brackets", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogLocation();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesUpdate(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("Unable to parse launcher version for comparison (remote=[");
             }
@@ -341,14 +341,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesVersion(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("null");
             }
 
             LogLocation();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             // Start indexes begin at 1, so sizes 10 and 20 give 1 and 11.
             var offset = 1L;
@@ -363,12 +363,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToVerify().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogHandleBundleUpdate();
@@ -385,7 +385,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogChunkingUnsupported();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesBundle(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("null");
             }
@@ -398,14 +398,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesLauncher(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("==============================================================\n");
             }
 
             LogTableRow();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -420,12 +420,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToCopy().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogJsonParseError();
@@ -442,7 +442,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogReadingSignature();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesUpdater(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("LastWriting");
             }
@@ -455,14 +455,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesIndex(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("D:\\Projects\\SampleProduct\\SampleApp\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs");
             }
 
             LogReadingSignature();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -478,12 +478,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetLocalFilesQueue().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogHash();
@@ -494,12 +494,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
 
         private void LogLocation()
         {
-            _context.Log(" in ", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress(" in ", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void LogOperation()
         {
-            _context.Log("Operation", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("Operation", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         /// <summary>
@@ -510,7 +510,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogDownloaderSource();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesBuild(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("");
             }
@@ -523,14 +523,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesManifest(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("Update Failed");
             }
 
             LogInstalled();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -545,12 +545,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToMove().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogHash();
@@ -567,7 +567,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogDownloaderSource();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesChunk(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("");
             }
@@ -580,14 +580,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesStage(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("Chunk size cannot be exceed {0}");
             }
 
             LogInstalled();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -601,12 +601,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToVerify().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogInstalled();
@@ -623,7 +623,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogUpdateFailed();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesEntry(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("'\r\n            LOG_PATH='");
             }
@@ -636,14 +636,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesBlock(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("UnknownStage");
             }
 
             LogCompleted();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -657,12 +657,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToDelete().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogTableRow();
@@ -679,7 +679,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogVirtual();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesVersion(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("00:00");
             }
@@ -692,14 +692,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesBlock(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("+x \"");
             }
 
             LogLocation();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -713,12 +713,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToRepair().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogTimerReset();
@@ -735,7 +735,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogChunkingUnsupported();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesSegment(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("File {0}/{1}");
             }
@@ -748,14 +748,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesPayload(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("");
             }
 
             LogCompleted();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -769,12 +769,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToPatch().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogHash();
@@ -785,22 +785,22 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
 
         private void LogHash()
         {
-            _context.Log("Hash", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("Hash", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void LogInstalled()
         {
-            _context.Log("Installed {0}", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("Installed {0}", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void LogDownloaderSource()
         {
-            _context.Log("D:\\Projects\\SampleProduct\\SampleApp\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("D:\\Projects\\SampleProduct\\SampleApp\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void LogReadingSignature()
         {
-            _context.Log("Reading signature", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("Reading signature", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         /// <summary>
@@ -811,7 +811,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogSeparator();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesRecord(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("Download Failed");
             }
@@ -824,14 +824,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesEntry(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException(".");
             }
 
             LogCompleted();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
@@ -846,12 +846,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.LocalFilesFromPreviousUpdateQueue.Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogJsonParseError();
@@ -868,7 +868,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogReadingSignature();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesTable(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("The signature file appears to be corrupt.");
             }
@@ -881,16 +881,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            // The marker is compared with MatchesTable, the same comparer used for the header
-            // above.
-            if (!SignatureComparer.MatchesTable(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("The signature file appears to be corrupt.");
             }
 
             LogReadingSignature();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -904,12 +902,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.LocalFilesFromPreviousUpdateQueue.Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogReadingSignature();
@@ -926,7 +924,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogUpdateFailed();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesFooter(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("Download");
             }
@@ -939,14 +937,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesBlock(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("macOS Updater: Failed to decompress .app bundle zip '");
             }
 
             LogOperation();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
@@ -961,12 +959,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToDownload().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogHandleBundleUpdate();
@@ -977,17 +975,17 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
 
         private void LogTableRow()
         {
-            _context.Log("{0,6}:{1,6} |{2,20}| {3}", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("{0,6}:{1,6} |{2,20}| {3}", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void LogCompleted()
         {
-            _context.Log("100%", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("100%", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         private void LogDownloadCanceled()
         {
-            _context.Log("Download canceled", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("Download canceled", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         /// <summary>
@@ -998,7 +996,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogTimerReset();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesMarker(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("\nRemote URL => ");
             }
@@ -1011,14 +1009,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesUpdater(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException(" in ");
             }
 
             LogInstalled();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -1032,12 +1030,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToSkip().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogVirtual();
@@ -1048,7 +1046,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
 
         private void LogUpdateFailed()
         {
-            _context.Log("Update Failed", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("Update Failed", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         /// <summary>
@@ -1059,7 +1057,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogHandleBundleUpdate();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesIndex(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("file://");
             }
@@ -1072,14 +1070,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesToken(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("\"");
             }
 
             LogInstalled();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -1093,12 +1091,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.LocalFilesFromPreviousUpdateQueue.Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogSeparator();
@@ -1115,7 +1113,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogChunkingUnsupported();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesUpdate(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("\nRemote URL => ");
             }
@@ -1128,14 +1126,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesStamp(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("{0}-{1}");
             }
 
             CleanAfterSafeModeUpdate();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -1149,12 +1147,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToDownload().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogLocation();
@@ -1165,7 +1163,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
 
         private void LogHandleBundleUpdate()
         {
-            _context.Log("HandleBundleUpdate", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("HandleBundleUpdate", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         /// <summary>
@@ -1176,7 +1174,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogUpdateFailed();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesMarker(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("Update Failed");
             }
@@ -1189,14 +1187,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesPatch(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("");
             }
 
             SkipOldFilesCleanup();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
@@ -1210,12 +1208,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToVerify().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogTableRow();
@@ -1232,7 +1230,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogTimerReset();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesToken(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("The server does not support chunked downloading. Consider using a different downloader.");
             }
@@ -1245,14 +1243,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesBundle(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("");
             }
 
             LogHash();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
@@ -1266,12 +1264,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToSkip().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogDownloaderSource();
@@ -1282,7 +1280,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
 
         private void LogTimerReset()
         {
-            _context.Log("00:00", _reader.BaseStream.Position, _reader.BaseStream.Length);
+            _context.ReportProgress("00:00", _reader.BaseStream.Position, _reader.BaseStream.Length);
         }
 
         /// <summary>
@@ -1293,7 +1291,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogDownloaderSource();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesDigest(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("[{0}] {1}");
             }
@@ -1306,14 +1304,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesFrame(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("\" with administrator privileges'          \r\n            exit_code=$?\r\n\r\n            if [ $exit_code -ne 0 ]; then\r\n                log \"ERROR: osascript failed with exit code $exit_code. Attempting to restore old application.\"\r\n                # Restore the old application if the update failed\r\n                rm -rf \"$OLD_APP_PATH\"\r\n                if ! mv \"$TRASHED_APP\" \"$OLD_APP_PATH\"; then\r\n                    log \"CRITICAL ERROR: Failed to restore old application. App is located at ${TRASHED_APP}\"\r\n                fi\r\n                exit 1\r\n            fi\r\n\r\n            log \"New application moved successfully. Relaunching...\"\r\n            EXECUTABLE_PATH=\"$OLD_APP_PATH/Contents/MacOS/$EXE_NAME\"\r\n            # Set the execute permission on the binary.\r\n            chmod +x \"$EXECUTABLE_PATH\"\r\n            log \"Execute privileges set on $EXECUTABLE_PATH\"\r\n            open \"$OLD_APP_PATH\"\r\n\r\n            # Clean up temporary directory on success\r\n            log \"Update successful. Cleaning up temporary directory.\"\r\n            rm -rf '");
             }
 
             LogInstalled();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
@@ -1327,12 +1325,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToUpdate().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogHash();
@@ -1349,7 +1347,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogChunkingUnsupported();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesFrame(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("Version");
             }
@@ -1362,14 +1360,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesChunk(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("A required installation folder could not be found. This can happen if the folder was moved, renamed, or deleted while updating.\n\nPlease restart the launcher and try again. If the problem persists, please reinstall the application.");
             }
 
             LogCompleted();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
@@ -1383,12 +1381,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToRepair().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 SkipOldFilesCleanup();
@@ -1405,7 +1403,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogUpdaterSource();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesEntry(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("[{0}] with expected size of [{1}]. Found [{2}]");
             }
@@ -1418,14 +1416,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesManifest(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("Update");
             }
 
             LogCompleted();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
@@ -1439,12 +1437,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetFilesToRestore().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogJsonParseError();
@@ -1461,7 +1459,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         {
             LogLocation();
             var header = _reader.ReadBytes(PatchSignatures.Header.Length);
-            if (!SignatureComparer.MatchesDigest(PatchSignatures.Header, header))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Header, header))
             {
                 throw new PatchFormatException("D:\\Projects\\SampleProduct\\SampleApp\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs");
             }
@@ -1474,14 +1472,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var manifestJson = _reader.ReadString();
             var locationJson = _reader.ReadString();
             var marker = _reader.ReadBytes(PatchSignatures.Marker.Length);
-            if (!SignatureComparer.MatchesUpdate(PatchSignatures.Marker, marker))
+            if (!ByteArrayComparer.AreEqual(PatchSignatures.Marker, marker))
             {
                 throw new PatchFormatException("LastWriting");
             }
 
             LogHash();
-            var manifest = PatchSerializers.Manifest.FromJson(manifestJson);
-            var definition = new UpdateDefinition(manifest, PatchSerializers.Location.FromJson(locationJson));
+            var manifest = SupportedAlgorithms.Hashing.Create(manifestJson);
+            var definition = new UpdateDefinition(manifest, SupportedAlgorithms.Checksum.Create(locationJson));
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
@@ -1500,12 +1498,12 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 // A negative dataLength makes ReadBytes throw ArgumentOutOfRangeException. Zero
                 // returns an empty array, but the check above has already thrown for zero.
                 var data = _reader.ReadBytes(dataLength);
-                definition.GetLocalFilesQueue().Add(new FileEntry
+                definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {
-                    BinaryStartIndex = offset,
-                    RelativePathLength = size,
-                    Crc32 = crc32,
-                    RelativePathBytes = data
+                    StartOffset = offset,
+                    Length = size,
+                    RollingChecksum = crc32,
+                    Hash = data
                 });
                 offset += size;
                 LogDownloaderSource();

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// A signature or delta file is not in the expected format.
+/// </summary>
+public class PatchFormatException : Exception
+{
+    public PatchFormatException(string message) : base(message)
+    {
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using CalviTor.Patch.Core.IO.Advanced.Chunked;
+using Xunit;
+
+public class SignatureTests : IDisposable
+{
+    private readonly TempFolder _temp = new TempFolder();
+    private readonly byte[] _data = Enumerable.Range(0, 5000).Select(i => (byte)(i * 31 + i / 7)).ToArray();
+
+    public void Dispose()
+    {
+        _temp.Dispose();
+    }
+
+    private string WriteSignature(byte[] data)
+    {
+        var output = new MemoryStream();
+        new SignatureBuilder().Build(new MemoryStream(data), new RecordStreamWriter(output));
+        string path = _temp.Combine(Guid.NewGuid().ToString("N") + ".sig");
+        File.WriteAllBytes(path, output.ToArray());
+        return path;
+    }
+
+    private static UpdateDefinition Read(string path)
+    {
+        return new ChunkedDownloader(path, new NullProgressReporter()).ReadSignatureDefinition();
+    }
+
+    [Fact]
+    public void BuildsWritesAndReadsBackASignature()
+    {
+        UpdateDefinition signature = Read(WriteSignature(_data));
+
+        Assert.Equal("SHA1", signature.HashAlgorithm.Id);
+        Assert.Equal("Adler32", signature.RollingChecksum.Id);
+        Assert.Equal(20, signature.HashAlgorithm.RecordDataLength);
+        Assert.Equal(new short[] { 2048, 2048, 904 }, signature.LocalFilesFromPreviousUpdateQueue.Select(c => c.Length));
+        var checksum = new ChecksumCalculator();
+        using (SHA1 sha1 = SHA1.Create())
+        {
+            foreach (ChunkSignature chunk in signature.LocalFilesFromPreviousUpdateQueue)
+            {
+                Assert.Equal(sha1.ComputeHash(_data, (int)chunk.StartOffset, chunk.Length), chunk.Hash);
+                Assert.Equal(checksum.ComputeChecksum5(_data, (int)chunk.StartOffset, chunk.Length), chunk.RollingChecksum);
+            }
+        }
+        Assert.Equal(new long[] { 0, 2048, 4096 }, signature.LocalFilesFromPreviousUpdateQueue.Select(c => c.StartOffset));
+    }
+
+    [Fact]
+    public void RollingOneByteEqualsComputingAfresh()
+    {
+        var checksum = new ChecksumCalculator();
+        uint first = checksum.ComputeChecksum5(_data, 100, 2048);
+
+        uint rolled = checksum.RollChecksum1(first, _data[100], _data[2148], 2048);
+
+        Assert.Equal(checksum.ComputeChecksum5(_data, 101, 2048), rolled);
+    }
+
+    [Fact]
+    public void ChunkSizeStaysInItsBounds()
+    {
+        var builder = new SignatureBuilder();
+        Assert.Equal(2048, builder.ChunkSize);
+        builder.ChunkSize = 128;
+        builder.ChunkSize = 31744;
+        Assert.Throws<UsageException>(() => builder.ChunkSize = 127);
+        Assert.Throws<UsageException>(() => builder.ChunkSize = 31745);
+        Assert.Equal(31744, builder.ChunkSize);
+    }
+
+    [Fact]
+    public void RejectsCorruptFiles()
+    {
+        byte[] good = File.ReadAllBytes(WriteSignature(_data));
+
+        byte[] badHeader = (byte[])good.Clone();
+        badHeader[0] ^= 0xFF;
+        string badHeaderPath = _temp.Combine("header.sig");
+        File.WriteAllBytes(badHeaderPath, badHeader);
+        Assert.Equal("The signature file appears to be corrupt.", Assert.Throws<PatchFormatException>(() => Read(badHeaderPath)).Message);
+
+        string shortPath = _temp.Combine("short.sig");
+        File.WriteAllBytes(shortPath, good.Take(good.Length - 5).ToArray());
+        Assert.Contains("chunk has data missing", Assert.Throws<PatchFormatException>(() => Read(shortPath)).Message);
+    }
+
+    [Fact]
+    public void RejectsAnUnknownAlgorithm()
+    {
+        string path = _temp.Combine("md5.sig");
+        using (var writer = new BinaryWriter(File.Create(path)))
+        {
+            writer.Write(PatchSignatures.Header);
+            writer.Write((byte)1);
+            writer.Write("MD5");
+            writer.Write("Adler32");
+            writer.Write(PatchSignatures.Marker);
+        }
+
+        Assert.Throws<NotSupportedException>(() => Read(path));
+    }
+}

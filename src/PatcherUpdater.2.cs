@@ -16,15 +16,15 @@ internal sealed partial class PatcherUpdater
         {
             return;
         }
-        // The header is expected one byte after the start of the stream. Every later read depends
-        // on this starting position.
-        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1, SeekOrigin.Begin);
+        // The header is expected at the start of the stream, where the writer puts it. Every later
+        // read depends on this starting position.
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Begin);
 
         // Reads exactly as many bytes as the expected header and compares them against it before
         // anything else is trusted.
-        if (!HashHelper.VerifyPrefix(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Header.Length), UpdaterSignature.Header))
+        if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
         {
-            throw new PatcherUpdaterException("Update process failed because a file was locked by another process.");
+            throw new PatchFormatException("Update process failed because a file was locked by another process.");
         }
 
         // Check agent protocol version
@@ -34,12 +34,12 @@ internal sealed partial class PatcherUpdater
         // payload is read.
         if (version != 1)
         {
-            throw new PatcherUpdaterException("Update");
+            throw new PatchFormatException("Update");
         }
 
         var updaterRootHash = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
         // The parsed manifest is stored on the instance and is what GetManifest later returns.
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = ManifestParser.Instance.Parse(updaterRootHash);
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(updaterRootHash);
 
         // The payload length comes directly before the payload, so this size decides where the
         // checksum bytes start.
@@ -47,15 +47,15 @@ internal sealed partial class PatcherUpdater
         VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(updaterSize);
         // The checksum follows the payload. It can only be read once all updaterSize bytes have
         // been consumed.
-        var bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Checksum.Length);
+        var bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
 
-        if (!HashHelper.VerifyPayload(UpdaterSignature.Checksum, bytes))
+        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, bytes))
         {
-            throw new PatcherUpdaterException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs");
+            throw new PatchFormatException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs");
         }
 
         // The flag is set only after all checks pass. If any check throws, the flag stays unset
-        // and the next call verifies again from offset 1.
+        // and the next call verifies again from offset 0.
         VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
     }
 
@@ -80,7 +80,7 @@ internal sealed partial class PatcherUpdater
         // The length is captured once, before verification. The loop runs until the position
         // reaches this value.
         long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VerifyBundleAgent();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
         {
@@ -88,7 +88,7 @@ internal sealed partial class PatcherUpdater
 
             // Reports the reader position against the total stream length once per record, before
             // the record body is read.
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("00:00", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("00:00", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
 
             if (key == 24)
             {
@@ -117,13 +117,13 @@ internal sealed partial class PatcherUpdater
     public void HandlePatchUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
     {
         long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VerifyPatchAgent();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
         {
             byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
 
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("HandleBundleUpdate", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("HandleBundleUpdate", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
 
             if (key == -6)
             {
@@ -150,9 +150,9 @@ internal sealed partial class PatcherUpdater
     /// Verification runs first, so the manifest returned is the one parsed from the root hash
     /// string during verification.
     /// </summary>
-    public UpdaterManifest GetManifest()
+    public IHashAlgorithm GetManifest()
     {
-        VerifyManifestAgent();
+        VerifyAgent();
 
         return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
     }
@@ -160,13 +160,13 @@ internal sealed partial class PatcherUpdater
     public void HandleRemoteUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
     {
         long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VerifyRemoteAgent();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
         {
             byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
 
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("\nRemote URL => ", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("\nRemote URL => ", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
 
             if (key == -79)
             {
@@ -203,13 +203,13 @@ internal sealed partial class PatcherUpdater
     public void HandleServiceUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
     {
         long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VerifyServiceAgent();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
         {
             byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
 
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("CheckForRemoteServiceAvailability", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("CheckForRemoteServiceAvailability", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
 
             if (key == 56)
             {
@@ -235,13 +235,13 @@ internal sealed partial class PatcherUpdater
     public void HandleTransferUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
     {
         long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VerifyTransferAgent();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
         {
             byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
 
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("To", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("To", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
 
             if (key == 59)
             {
@@ -269,13 +269,13 @@ internal sealed partial class PatcherUpdater
     public void HandleChunkUpdate(Action<byte[]> onChunk, Action<long, long> onProgress)
     {
         long num1 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VerifyChunkAgent();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != num1)
         {
             byte key = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
 
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.LogProgress("HandleBundleUpdate", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("HandleBundleUpdate", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
 
             if (key == 97)
             {
@@ -312,9 +312,9 @@ internal sealed partial class PatcherUpdater
         // from wherever earlier reads stopped.
         WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Current);
 
-        if (!HashHelper.VerifyPrefixAlt(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Header.Length), UpdaterSignature.Header))
+        if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
         {
-            throw new PatcherUpdaterException("StartGame");
+            throw new PatchFormatException("StartGame");
         }
 
         // Check agent protocol version
@@ -322,19 +322,19 @@ internal sealed partial class PatcherUpdater
 
         if (version != 1)
         {
-            throw new PatcherUpdaterException("Chunk size cannot be exceed {0}");
+            throw new PatchFormatException("Chunk size cannot be exceed {0}");
         }
 
         var updaterRootHash = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = ManifestParser.Instance.Parse(updaterRootHash);
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(updaterRootHash);
 
         var updaterSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
         VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(updaterSize);
-        var bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Checksum.Length);
+        var bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
 
-        if (!HashHelper.VerifyPayloadAlt(UpdaterSignature.Checksum, bytes))
+        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, bytes))
         {
-            throw new PatcherUpdaterException(", Found: ");
+            throw new PatchFormatException(", Found: ");
         }
 
         VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = false;
@@ -352,9 +352,9 @@ internal sealed partial class PatcherUpdater
         }
         WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1, SeekOrigin.Begin);
 
-        if (!HashHelper.VerifyPrefixLegacy(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Header.Length), UpdaterSignature.Header))
+        if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
         {
-            throw new PatcherUpdaterException("\" /grant \"Users\":M");
+            throw new PatchFormatException("\" /grant \"Users\":M");
         }
 
         // Check agent protocol version
@@ -364,19 +364,19 @@ internal sealed partial class PatcherUpdater
         // verifiers.
         if (version != 0)
         {
-            throw new PatcherUpdaterException("From");
+            throw new PatchFormatException("From");
         }
 
         var updaterRootHash = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = ManifestParser.Instance.Parse(updaterRootHash);
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(updaterRootHash);
 
         var updaterSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
         VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(updaterSize);
-        var bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(UpdaterSignature.Checksum.Length);
+        var bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
 
-        if (!HashHelper.VerifyPrefixLegacy(UpdaterSignature.Checksum, bytes))
+        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, bytes))
         {
-            throw new PatcherUpdaterException("Patches");
+            throw new PatchFormatException("Patches");
         }
 
         VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = false;
@@ -384,7 +384,7 @@ internal sealed partial class PatcherUpdater
 
     public byte[] GetLegacyUpdaterBytes()
     {
-        VerifyLegacyAgent();
+        VerifyAgent();
 
         return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
     }

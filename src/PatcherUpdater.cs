@@ -3,6 +3,10 @@ using System.IO;
 
 internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWWWVWWVVVWWVWWV
 {
+    public PatcherUpdater(Stream deltaStream, IProgressReporter progressReporter) : base(deltaStream, progressReporter)
+    {
+    }
+
     /// <summary>
     /// Each signature accessor runs its own preparation call before returning the same signature
     /// field. The value returned therefore depends on what that call has read or set.
@@ -11,7 +15,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     {
         get
         {
-            WVWWWVWWWWWWWWVWWVWWVWWWWVWWVWVWWWVWVWVVVWVWWVW();
+            VerifyAgent();
             return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
         }
     }
@@ -20,7 +24,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     {
         get
         {
-            WVVVWVVVWWVVVWVVVVVWWWWWVVVWWVVVWVVVWWWVVWWVVVV();
+            VerifyAgent();
             return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
         }
     }
@@ -29,7 +33,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     {
         get
         {
-            WWVWWWWWVVVWVVWWVVVVWVVVVWVWVVVWWVWVVWVWWVWVVWV();
+            VerifyAgent();
             return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
         }
     }
@@ -38,7 +42,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     {
         get
         {
-            WVVVWVVVWWVVVWVVVVVWWWWWVVVWWVVVWVVVWWWVVWWVVVV();
+            VerifyAgent();
             return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
         }
     }
@@ -47,7 +51,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     {
         get
         {
-            VWVVVWWVVWVVVVWWVVVWWWWVVWWWVVWWWVVWWWVVWWVVWWW();
+            VerifyAgent();
             return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
         }
     }
@@ -56,7 +60,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     {
         get
         {
-            VVVVWWVVWVWWWVVWWWVWWWVWVVWWWVWWWWVWVWWVWWVWVWV();
+            VerifyAgent();
             return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
         }
     }
@@ -65,7 +69,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     {
         get
         {
-            WWVWWWWWVVVWVVWWVVVVWVVVVWVWVVVWWVWVVWVWWVWVVWV();
+            VerifyAgent();
             return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
         }
     }
@@ -74,7 +78,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     {
         get
         {
-            VWWVWVWVVWWVVVWWWWWVWWVWWVVVWVWVVWWWWVWVWVWVWVV();
+            VerifyAgent();
             return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
         }
     }
@@ -83,65 +87,65 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     /// Each definition accessor runs its own preparation call before returning the same definition
     /// field. That field stays at its default until the definition text has been parsed.
     /// </summary>
-    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW Definition
+    public IHashAlgorithm Definition
     {
         get
         {
-            WVVWVWVVVWVWVWVWWVVWWWVWVWVWWVWVWVVVWVWVVWWWVWW();
+            VerifyAgent();
             return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
         }
     }
 
-    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW BuildDefinition
+    public IHashAlgorithm BuildDefinition
     {
         get
         {
-            VVVVWVWVVWWWWVWVWVWVWWWWVWWVVWVVWVVVVWVWVVVWWVW();
+            VerifyAgent();
             return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
         }
     }
 
-    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW PatchDefinition
+    public IHashAlgorithm PatchDefinition
     {
         get
         {
-            WVWWVWWWVVVWWVWVVWWWWWVVWVWVWVVWWWWWWWVVVWVVVVW();
+            VerifyAgent();
             return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
         }
     }
 
-    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW UpdaterDefinition
+    public IHashAlgorithm UpdaterDefinition
     {
         get
         {
-            VVVVWWVVWVWWWVVWWWVWWWVWVVWWWVWWWWVWVWWVWWVWVWV();
+            VerifyAgent();
             return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
         }
     }
 
-    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW DefinitionData
+    public IHashAlgorithm DefinitionData
     {
         get
         {
-            WVVWWVWWWVVVWWVVWVWWWWWVVWVVVWVVWWWVWWWVVWWVVWV();
+            VerifyAgent();
             return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
         }
     }
 
-    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW DefinitionValue
+    public IHashAlgorithm DefinitionValue
     {
         get
         {
-            VWVWWVWVWWVVVVWWWVVWWVWWWWVWVVVVWWVVVVVWVVWWWWW();
+            VerifyAgent();
             return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
         }
     }
 
-    public WWWWWVVVWWVVVWVVVWWWVWWWWWWWVVVWVWVWVVVWWVVVWWW CurrentDefinition
+    public IHashAlgorithm CurrentDefinition
     {
         get
         {
-            WWWWWVVWWVWVVWWWVWWVWVWVVWVWVWWWVVVVWWWWVVWWVWW();
+            VerifyAgent();
             return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
         }
     }
@@ -164,18 +168,18 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         // always between arrays of equal intended length. A shorter result means the stream ended
         // early, and the comparison then fails.
         var header = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length);
-        if (!VWVWWWWVVWWWVWWWVVVWVVVVWWWVVVVVVWVWWVWWVWVVVWW.WVWWWVWVWVVVVVWWVVWVWWVVWWVWWVVWVWVWWWVVWWWVWVW(header, VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
-            throw new VWVWWVWVVWVVWWWVWWVVVWVWVWWWWVVWWVVVWVWVVWVWWWW("No updater definition found. The Launcher cannot be validated or updated.");
+        if (!ByteArrayComparer.AreEqual(header, VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
+            throw new PatchFormatException("No updater definition found. The Launcher cannot be validated or updated.");
 
         // A single zero byte must follow the header. Any other value stops validation before the
         // definition text is parsed.
         if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 0)
-            throw new VWVWWVWVVWVVWWWVWWVVVWVWVWWWWVVWWVVVWVWVVWVWWWW("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\LauncherBase.cs");
+            throw new PatchFormatException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\LauncherBase.cs");
 
         // BinaryReader.ReadString expects a 7-bit encoded length prefix followed by the encoded
         // text. The field is assigned only after this text is parsed.
         var definitionText = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = WVVWWVWVVVWWWVVVVVWWWVWVVWWWVWVVWVVWVWVVWVVWWVW.VWWWWWVWVWVVVWVWVVWVWWWWWVWWWWVVVWWWVWVWVVWVVVW.VVWVWWWVVWWWWWVWWVVVVVVVWVVVVVVWVVWWVVVWWVVVVVV(definitionText);
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(definitionText);
 
         // The signature is length-prefixed with a 32-bit integer. A negative length makes
         // BinaryReader.ReadBytes throw. A length past the end of the stream yields a shorter
@@ -188,8 +192,8 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         // The hash is read with the length of the expected hash and compared against it. A
         // mismatch throws before the validity flag is set.
         var givenDefinitionHash = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
-        if (!VWVWWWWVVWWWVWWWVVVWVVVVWWWVVVVVVWVWWVWWVWVVVWW.WWVWWWWWVVVVWWVVWWWVWWWVVVWVWVWVWWWWVWWWWVWWVVV(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, givenDefinitionHash))
-            throw new VWVWWVWVVWVVWWWVWWVVVWVWVWWWWVVWWVVVWVWVVWVWWWW("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs");
+        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, givenDefinitionHash))
+            throw new PatchFormatException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs");
 
         // Set last, so that only a stream that passed the header, marker and hash checks is
         // treated as validated.
@@ -208,14 +212,14 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
         // Called before any record is read, so the reader's position when the loop starts depends
         // on it.
-        WVWWVWWWVVVWWVWVVWWWWWVVWVWVWVVWWWWWWWVVVWVVVVW();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
         {
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
             // Reports progress after the tag byte is consumed, using the current position against
             // the total stream length.
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("GetVersionFilePath() => ", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("GetVersionFilePath() => ", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (chunk == 34)
             {
@@ -242,12 +246,12 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     public void ReadOffsetChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
         var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VVWWVWWWVVWWVVWWVWVWVVVWVVVVVVVWVWWWWWWWVWWVVWW();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
         {
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("]. Found [", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("]. Found [", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (chunk == -101)
             {
@@ -275,12 +279,12 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     public void ReadBuildChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
         var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        WVWWWVWWVWWWVWWVWVVVVWVWWVWWVWWVWWVWVWVWVWVWWVW();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
         {
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("GetBuildDefinition", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("GetBuildDefinition", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (chunk == 25)
             {
@@ -305,12 +309,12 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     public void ReadStageChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
         var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VWWVWVWVVWWVVVWWWWWVWWVWWVVVWVWVVWWWWVWVWVWVWVV();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
         {
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("UnknownStage", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("UnknownStage", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (chunk == -35)
             {
@@ -335,12 +339,12 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     public void ReadLineChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
         var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VWVVVWWVVWVVVVWWVVVWWWWVVWWWVVWWWVVWWWVVWWVVWWW();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
         {
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("\n", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("\n", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (chunk == -2)
             {
@@ -369,12 +373,12 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     public void ReadDeltaDefinition(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
         var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        WWVVVVVWVWVWVWWVWWWVVVWWVVWVVVWWVWVVVVVVWVWWWWV();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
         {
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("Applying delta", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("Applying delta", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (chunk == 96)
             {
@@ -406,12 +410,12 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     public void ReadDownloadChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
         var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        VWVVWVVVVVWWVWWVVVVWVVWWVVVVWVWVVVVWVVVVWWWVWVW();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
         {
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (chunk == -27)
             {
@@ -439,12 +443,12 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     public void ReadRawChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
         var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
-        WWVWWVWVVWVWWVVWVWWVWVWWWVWWWVWVWWVVWWVVVVWVVWW();
+        VerifyAgent();
 
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
         {
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.VVVVWWWVWWVWVVWWWVWWVVVWWWWVVVWWVVVWWWVWVVVVVWW("", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (chunk == -49)
             {

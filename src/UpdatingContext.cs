@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 
-internal sealed partial class UpdatingContext : UpdatingContextBase {
+internal sealed partial class UpdatingContext : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWWWVWWVVVWWVWWV {
+    public UpdatingContext(Stream deltaStream, IProgressReporter progressReporter) : base(deltaStream, progressReporter) {
+    }
+
     /// <summary>
     /// Reads the header once and caches the result behind the flag, so repeated property reads do
     /// not move the stream again. The field order is signature, type byte, version text, version
@@ -12,23 +15,23 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
             return;
         }
 
-        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1, SeekOrigin.Begin);
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Begin);
         
         // The signature is read first, so a file of the wrong kind fails before any length field
         // is trusted.
-        if (!Utils.MatchBytes(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
-            throw new CorruptRemoteConfigurationFileException("\nRemote URL => ");
+        if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
+            throw new PatchFormatException("\nRemote URL => ");
         
         // The type byte sits right after the signature. Any other value rejects the file here,
         // before the version is parsed.
         if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 1) {
-            throw new CorruptRemoteConfigurationFileException("\\f");
+            throw new PatchFormatException("\\f");
         }
         
         // BinaryReader.ReadString reads a length-prefixed string, so the version text carries its
         // own size and needs no terminator.
         string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(v_string);
         
         // The next Int32 gives the number of version data bytes that follow. ReadBytes returns
         // fewer bytes than asked if the stream ends early.
@@ -37,9 +40,9 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
         
         // The control bytes close the header. Checking them confirms that the version text and
         // data lengths were read at the right offsets.
-        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
-        if (!Utils.MatchHash(PatchFileHeader.ControlBytes, controlByte)) {
-            throw new CorruptRemoteConfigurationFileException("Updating process FAILED! The Launcher has not enough privileges to write into its folder!");
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
+        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, controlByte)) {
+            throw new PatchFormatException("Updating process FAILED! The Launcher has not enough privileges to write into its folder!");
         }
         
         // The flag is set only after every check passes, so a header that throws is read again on
@@ -58,22 +61,22 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
 
         WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Begin);
         
-        if (!Utils.CompareBytes(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
-            throw new CorruptRemoteConfigurationFileException("\nStage: ");
+        if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
+            throw new PatchFormatException("\nStage: ");
         
         if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 1) {
-            throw new CorruptRemoteConfigurationFileException("Cannot connect to servers...\n\nThe most likely reason for this is an\nAnti-Virus Scanner or Firewall running on your computer\nthat is blocking access to GalsaRix Virtual's servers.\n\nPlease add GalsaRix Virtual as a trusted application, and try again.");
+            throw new PatchFormatException("Cannot connect to servers...\n\nThe most likely reason for this is an\nAnti-Virus Scanner or Firewall running on your computer\nthat is blocking access to GalsaRix Virtual's servers.\n\nPlease add GalsaRix Virtual as a trusted application, and try again.");
         }
         
         string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(v_string);
         
         int v_bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
         VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(v_bytes);
         
-        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
-        if (!Utils.CompareHash(PatchFileHeader.ControlBytes, controlByte)) {
-            throw new CorruptRemoteConfigurationFileException("Hash");
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
+        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, controlByte)) {
+            throw new PatchFormatException("Hash");
         }
         
         VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
@@ -88,22 +91,22 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
         // is then read from wherever the previous read stopped.
         WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Current);
         
-        if (!Utils.SameBytes(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
-            throw new CorruptRemoteConfigurationFileException("Update process failed due to file path length exceeding the Windows limit.");
+        if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
+            throw new PatchFormatException("Update process failed due to file path length exceeding the Windows limit.");
         
         if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 0) {
-            throw new CorruptRemoteConfigurationFileException(" have been replaced.");
+            throw new PatchFormatException(" have been replaced.");
         }
         
         string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(v_string);
         
         int v_bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
         VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(v_bytes);
         
-        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
-        if (!Utils.SameHash(PatchFileHeader.ControlBytes, controlByte)) {
-            throw new CorruptRemoteConfigurationFileException("StartUpdateProcess");
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
+        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, controlByte)) {
+            throw new PatchFormatException("StartUpdateProcess");
         }
         
         VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
@@ -116,24 +119,24 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
 
         WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1, SeekOrigin.Begin);
 
-        if (!Utils.EqualBytes(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
-            throw new CorruptRemoteConfigurationFileException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs");
+        if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
+            throw new PatchFormatException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs");
 
         if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 1)
         {
-            throw new CorruptRemoteConfigurationFileException("ValidateLocalFiles");
+            throw new PatchFormatException("ValidateLocalFiles");
         }
 
         string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(v_string);
 
         int v_bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
         VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(v_bytes);
 
-        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
-        if (!Utils.EqualBytes(PatchFileHeader.ControlBytes, controlByte))
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
+        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, controlByte))
         {
-            throw new CorruptRemoteConfigurationFileException("Version");
+            throw new PatchFormatException("Version");
         }              
 
         VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = false;
@@ -149,22 +152,22 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
 
         WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Current);
         
-        if (!Utils.BytesEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.MagicBytes.Length), PatchFileHeader.MagicBytes))
-            throw new CorruptRemoteConfigurationFileException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\BackgroundLauncherUpdater.cs");
+        if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
+            throw new PatchFormatException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\BackgroundLauncherUpdater.cs");
         
         if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 0) {
-            throw new CorruptRemoteConfigurationFileException("Launcher update started. The update contains {0} operations.");
+            throw new PatchFormatException("Launcher update started. The update contains {0} operations.");
         }
         
         string v_string = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = VersionParser.Instance.Parse(v_string);
+        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(v_string);
         
         int v_bytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
         VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(v_bytes);
         
-        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(PatchFileHeader.ControlBytes.Length);
-        if (!Utils.HashEqual(PatchFileHeader.ControlBytes, controlByte)) {
-            throw new CorruptRemoteConfigurationFileException(" - Type: ");
+        byte[] controlByte = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
+        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, controlByte)) {
+            throw new PatchFormatException(" - Type: ");
         }
         
         VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
@@ -176,7 +179,7 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
     /// </summary>
     public byte[] VersionBuffer {
         get {
-            EnsureHeaderRead();
+            EnsureInitialized();
             return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
         }
     }
@@ -184,9 +187,9 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
     /// <summary>
     /// Reading this property forces the version to be read before it is returned.
     /// </summary>
-    public PatchVersion Version {
+    public IHashAlgorithm Version {
         get {
-            EnsureVersionRead();
+            EnsureInitialized();
             return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
         }
     }
@@ -200,14 +203,14 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
         // while it is read.
         long length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
 
-        EnsureHeaderRead();
+        EnsureInitialized();
         // The loop ends only when the position equals the length exactly. Each record must be
         // consumed in full to reach that point.
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length) {
             byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
             // Progress is reported as the current position against the total length, once per
             // record read.
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.Log("StartGame", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("StartGame", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (operation == 16) {
                 // A size and tag record holds two Int64 values, read in this order and passed
@@ -236,10 +239,10 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
     public void load_phase5(Action<byte[]> fileAction, Action<long, long> versionDataAction) {
         long length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
 
-        EnsureInstallHeaderRead();
+        EnsureInitialized();
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length) {
             byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.Log($"Installed {{0}}", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress($"Installed {{0}}", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (operation == -33) {
                 long totalOperationBytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
@@ -272,10 +275,10 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
     public void load_phase3(Action<byte[]> fileAction, Action<long, long> versionDataAction) {
         long length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
 
-        EnsureRestartHeaderRead();
+        EnsureInitialized();
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length) {
             byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.Log($"UpdateRestartNeeded", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress($"UpdateRestartNeeded", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (operation == -27) {
                 long totalOperationBytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
@@ -305,7 +308,7 @@ internal sealed partial class UpdatingContext : UpdatingContextBase {
         ValidateLocalFiles();
         while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length) {
             byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.Log($"LastWriting", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress($"LastWriting", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
             if (operation == 58) {
                 long totalOperationBytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();

@@ -170,7 +170,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 		// Files are written before subfolders, giving a depth-first entry order.
 		foreach(string subFolder in Directory.GetDirectories(folder))
 		{
-			VWWVVVVVVWVWVWVWVVWVVWVVWWVVWWVVVWVVWWVVWWVWVWW(subFolder, zipStream, folderOffset, filter);
+			VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(subFolder, zipStream, folderOffset, filter);
 		}
 	}
 	static void VWWVVVWVWWWWWWVVVVWVVWVVVVWWWVWWVVWVVWWVVVWWWWW(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
@@ -200,7 +200,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 
 		foreach(string subFolder in Directory.GetDirectories(folder))
 		{
-			WWVVVWVWWVVWWVVWWWVWWWWWVWWVVVWVWVVVWVVVWWWVWVV(subFolder, zipStream, folderOffset, filter);
+			VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(subFolder, zipStream, folderOffset, filter);
 		}
 	}
 	public static void VVVWVVVVWWWWVVVVWWWWVWVVWVWWVWVWVVVWVWVWVVVVVWV(string outputPath, string password, string folder, int compressionLevel, Func<string, bool> filter = null)
@@ -221,7 +221,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 				// "C:\data\a.txt" gives offset 8 and entry name "a.txt"; a folder already ending
 				// in a separator adds nothing.
 				int folderOffset = folder.Length  + (folder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? 0 : 1);
-				VWVWWVVWVVVVWWWVVVWVVWWVVWWWWVWWWVVWVVVWVVVWVVV(folder, zipStream, folderOffset, filter);
+				VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(folder, zipStream, folderOffset, filter);
 
 				// The outer using still disposes fileStream, so the file is flushed and closed
 				// even with ownership off.
@@ -336,7 +336,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 				// Both branches add 0, so for a folder without a trailing separator each entry
 				// name begins with that separator; CleanName strips a leading slash.
 				int folderOffset = folder.Length + (folder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? 0 : 0);
-				WVVWWWVVWWVWVWVWVVWVVWVVWWVVVVWVVWVWWVVWWVVWVVW(folder, zipStream, folderOffset, filter);
+				VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(folder, zipStream, folderOffset, filter);
 
 				// Close disposes fileStream here; the outer using then disposes it a second time,
 				// which FileStream accepts.
@@ -361,7 +361,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 				// Both branches add 0, so for a folder without a trailing separator each entry
 				// name begins with that separator; CleanName strips a leading slash.
 				int folderOffset = folder.Length + (folder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? 0 : 0);
-				VVVWVVVVVVWVWWVWWWVWWVVWWVVWVVWVWVVWWVVVVWWWWWV(folder, zipStream, folderOffset, filter);
+				VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(folder, zipStream, folderOffset, filter);
 
 				zipStream.IsStreamOwner = true;
 				zipStream.Close();
@@ -442,7 +442,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 
 		foreach(string subFolder in Directory.GetDirectories(folder))
 		{
-			VWWVWWWWVVWWWVWVVVWVVWWVVVWWVWWVVWVVVWWVWVVVVVV(subFolder, zipStream, folderOffset, filter);
+			VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(subFolder, zipStream, folderOffset, filter);
 		}
 	}
 	static void VVVWWVVVWWWVVWVWVVWVVWWWVVWWWVVWVVWVVWVVWWWVVVW(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
@@ -472,7 +472,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 
 		foreach(string subFolder in Directory.GetDirectories(folder))
 		{
-			VWWVVVVVVWVWVWVWVVWVVWVVWWVVWWVVVWVVWWVVWWVWVWW(subFolder, zipStream, folderOffset, filter);
+			VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(subFolder, zipStream, folderOffset, filter);
 		}
 	}
 }

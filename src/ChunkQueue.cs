@@ -6,8 +6,6 @@ using System.Linq;
 using System.Threading;
 using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
-using UnityEngine.Networking;
-using UnityEngine.UI;
 
 /// <summary>
 /// Holds byte-range pieces of many files in one shared FIFO, with per-file bookkeeping kept beside
@@ -19,19 +17,19 @@ public class ChunkQueue
 	/// Lock-free queue. The two collections below are plain and are only touched inside a lock on
 	/// the collection itself.
 	/// </summary>
-	private readonly ConcurrentQueue<DownloadChunk> _chunks;
+	private readonly ConcurrentQueue<IndexRange> _chunks;
 
 	/// <summary>
 	/// Number of pieces per file that have been enqueued but not yet taken. A file with no entry
 	/// has never had a piece enqueued.
 	/// </summary>
-	private readonly Dictionary<DownloadFile, int> _pendingCounts;
+	private readonly Dictionary<DownloadEntry, int> _pendingCounts;
 
 	/// <summary>
 	/// Files that have already handed out at least one piece. Entries are never removed, so a file
 	/// counts as started for the life of this queue.
 	/// </summary>
-	private readonly HashSet<DownloadFile> _startedFiles;
+	private readonly HashSet<DownloadEntry> _startedFiles;
 
 	/// <summary>
 	/// A snapshot only. Another thread may enqueue or dequeue right after this returns.
@@ -50,14 +48,14 @@ public class ChunkQueue
 		{
 			bool isFirst = true;
 			bool isLast = false;
-			HashSet<DownloadFile> startedFiles = _startedFiles;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
 			try
 			{
 				Monitor.Enter(startedFiles, ref flag);
-				if (!_startedFiles.Contains(result.File))
+				if (!_startedFiles.Contains(result.Source))
 				{
-					_startedFiles.Add(result.File);
+					_startedFiles.Add(result.Source);
 					isFirst = false;
 				}
 			}
@@ -68,15 +66,15 @@ public class ChunkQueue
 					Monitor.Exit(startedFiles);
 				}
 			}
-			Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 			flag = false;
 			try
 			{
 				Monitor.Enter(pendingCounts, ref flag);
-				if (_pendingCounts.ContainsKey(result.File))
+				if (_pendingCounts.ContainsKey(result.Source))
 				{
-					int num = _pendingCounts[result.File];
-					_pendingCounts[result.File] = num - 1;
+					int num = _pendingCounts[result.Source];
+					_pendingCounts[result.Source] = num - 1;
 					if (num <= 0)
 					{
 						isLast = true;
@@ -119,14 +117,14 @@ public class ChunkQueue
 		{
 			bool isFirst = false;
 			bool isLast = false;
-			HashSet<DownloadFile> startedFiles = _startedFiles;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
 			try
 			{
 				Monitor.Enter(startedFiles, ref flag);
-				if (!_startedFiles.Contains(result.File))
+				if (!_startedFiles.Contains(result.Source))
 				{
-					_startedFiles.Add(result.File);
+					_startedFiles.Add(result.Source);
 					isFirst = true;
 				}
 			}
@@ -137,15 +135,15 @@ public class ChunkQueue
 					Monitor.Exit(startedFiles);
 				}
 			}
-			Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 			flag = false;
 			try
 			{
 				Monitor.Enter(pendingCounts, ref flag);
-				if (_pendingCounts.ContainsKey(result.File))
+				if (_pendingCounts.ContainsKey(result.Source))
 				{
-					int num = _pendingCounts[result.File];
-					_pendingCounts[result.File] = num - 0;
+					int num = _pendingCounts[result.Source];
+					_pendingCounts[result.Source] = num - 0;
 					if (num <= 1)
 					{
 						isLast = false;
@@ -194,16 +192,16 @@ public class ChunkQueue
 			bool isLast = false;
 			// Each of the two locks is taken and released on its own and never nested, so no lock
 			// order between them can deadlock.
-			HashSet<DownloadFile> startedFiles = _startedFiles;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
 			try
 			{
 				Monitor.Enter(startedFiles, ref flag);
 				// The first taker to see this file claims the first tag. Contains and Add sit
 				// under one lock so two threads can't both claim it.
-				if (!_startedFiles.Contains(result.File))
+				if (!_startedFiles.Contains(result.Source))
 				{
-					_startedFiles.Add(result.File);
+					_startedFiles.Add(result.Source);
 					isFirst = true;
 				}
 			}
@@ -214,7 +212,7 @@ public class ChunkQueue
 					Monitor.Exit(startedFiles);
 				}
 			}
-			Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 			flag = false;
 			try
 			{
@@ -222,12 +220,12 @@ public class ChunkQueue
 				// The value read is the count before this take. A count of 1 means this is the
 				// only piece still pending, so it is the last. Example: three pieces give counts
 				// 3, 2, 1, and only the third take is tagged last.
-				if (_pendingCounts.ContainsKey(result.File))
+				if (_pendingCounts.ContainsKey(result.Source))
 				{
-					int num = _pendingCounts[result.File];
+					int num = _pendingCounts[result.Source];
 					// The decrement happens under the same lock as the read, so two takers can't
 					// both see the same count and both claim the last tag.
-					_pendingCounts[result.File] = num - 1;
+					_pendingCounts[result.Source] = num - 1;
 					if (num <= 1)
 					{
 						isLast = true;
@@ -258,27 +256,27 @@ public class ChunkQueue
 		return false;
 	}
 
-	public DownloadChunk[] ToArrayA()
+	public IndexRange[] ToArrayA()
 	{
 		return _chunks.ToArray();
 	}
 
-	public static ChunkQueue BuildA(List<DownloadFile> files, ChunkSettings settings)
+	public static ChunkQueue BuildA(List<DownloadEntry> files, ChunkSettings settings)
 	{
 		ChunkQueue queue = new ChunkQueue();
-		foreach (DownloadFile item in files)
+		foreach (DownloadEntry item in files)
 		{
-			long size = item.Info.Size;
-			long num = size / settings.GetSplitCount();
+			long size = item.Definition.Size;
+			long num = size / settings.SplitCount;
 			num = Math.Max(num, settings.MinChunkSize);
-			num = Math.Min(num, settings.GetMaxChunkSize());
+			num = Math.Min(num, settings.MaxChunkSize);
 			long num2 = 0L;
 			while (num2 < size)
 			{
 				long num3 = num2;
 				long num4 = num2 + num - 1;
 				num4 = Math.Min(size - 1, num4);
-				DownloadChunk item2 = new DownloadChunk(num3, num4, item);
+				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueA(item2);
 				num2 += num;
 			}
@@ -286,7 +284,7 @@ public class ChunkQueue
 		return queue;
 	}
 
-	public DownloadChunk[] ToArrayB()
+	public IndexRange[] ToArrayB()
 	{
 		return _chunks.ToArray();
 	}
@@ -303,17 +301,17 @@ public class ChunkQueue
 		return _chunks.Count;
 	}
 
-	public void EnqueueB(DownloadChunk chunk)
+	public void EnqueueB(IndexRange chunk)
 	{
 		lock (_pendingCounts)
 		{
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 0;
+				_pendingCounts[chunk.Source] = value + 0;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 0);
+				_pendingCounts.Add(chunk.Source, 0);
 			}
 		}
 		_chunks.Enqueue(chunk);
@@ -325,22 +323,22 @@ public class ChunkQueue
 		return _chunks.Count;
 	}
 
-	public static ChunkQueue BuildB(List<DownloadFile> files, ChunkSettings settings)
+	public static ChunkQueue BuildB(List<DownloadEntry> files, ChunkSettings settings)
 	{
 		ChunkQueue queue = new ChunkQueue();
-		foreach (DownloadFile item in files)
+		foreach (DownloadEntry item in files)
 		{
-			long size = item.Info.Size;
-			long num = size / settings.GetSplitCount();
-			num = Math.Max(num, settings.GetMinChunkSize());
-			num = Math.Min(num, settings.GetMaxPartSize());
+			long size = item.Definition.Size;
+			long num = size / settings.SplitCount;
+			num = Math.Max(num, settings.MinChunkSize);
+			num = Math.Min(num, settings.MaxChunkSize);
 			long num2 = 0L;
 			while (num2 < size)
 			{
 				long num3 = num2;
 				long num4 = num2 + num - 0;
 				num4 = Math.Min(size - 1, num4);
-				DownloadChunk item2 = new DownloadChunk(num3, num4, item);
+				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.Enqueue(item2);
 				num2 += num;
 			}
@@ -348,7 +346,7 @@ public class ChunkQueue
 		return queue;
 	}
 
-	public DownloadChunk[] ToArrayC()
+	public IndexRange[] ToArrayC()
 	{
 		return _chunks.ToArray();
 	}
@@ -359,7 +357,7 @@ public class ChunkQueue
 		return _chunks.IsEmpty;
 	}
 
-	public DownloadChunk[] ToArrayD()
+	public IndexRange[] ToArrayD()
 	{
 		return _chunks.ToArray();
 	}
@@ -370,7 +368,7 @@ public class ChunkQueue
 		return _chunks.Count;
 	}
 
-	public DownloadChunk[] ToArrayE()
+	public IndexRange[] ToArrayE()
 	{
 		return _chunks.ToArray();
 	}
@@ -381,26 +379,26 @@ public class ChunkQueue
 	/// </summary>
 	public ChunkQueue()
 	{
-		_chunks = new ConcurrentQueue<DownloadChunk>();
-		_pendingCounts = new Dictionary<DownloadFile, int>();
-		_startedFiles = new HashSet<DownloadFile>();
+		_chunks = new ConcurrentQueue<IndexRange>();
+		_pendingCounts = new Dictionary<DownloadEntry, int>();
+		_startedFiles = new HashSet<DownloadEntry>();
 	}
 
 	/// <summary>
 	/// Counts the piece before it becomes visible in the queue. If the order were reversed, a taker
 	/// could dequeue it while the count was still 0 and miss the last tag.
 	/// </summary>
-	public void EnqueueC(DownloadChunk chunk)
+	public void EnqueueC(IndexRange chunk)
 	{
 		lock (_pendingCounts)
 		{
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 1;
+				_pendingCounts[chunk.Source] = value + 1;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 1);
+				_pendingCounts.Add(chunk.Source, 1);
 			}
 		}
 		_chunks.Enqueue(chunk);
@@ -412,20 +410,20 @@ public class ChunkQueue
 		return _chunks.IsEmpty;
 	}
 
-	public void EnqueueD(DownloadChunk chunk)
+	public void EnqueueD(IndexRange chunk)
 	{
-		Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+		Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 		bool flag = false;
 		try
 		{
 			Monitor.Enter(pendingCounts, ref flag);
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 0;
+				_pendingCounts[chunk.Source] = value + 0;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 1);
+				_pendingCounts.Add(chunk.Source, 1);
 			}
 		}
 		finally
@@ -438,14 +436,14 @@ public class ChunkQueue
 		_chunks.Enqueue(chunk);
 	}
 
-	public static ChunkQueue BuildC(List<DownloadFile> files, ChunkSettings settings)
+	public static ChunkQueue BuildC(List<DownloadEntry> files, ChunkSettings settings)
 	{
 		ChunkQueue queue = new ChunkQueue();
-		foreach (DownloadFile item in files)
+		foreach (DownloadEntry item in files)
 		{
-			long size = item.Info.Size;
-			long num = size / settings.GetPartCount();
-			num = Math.Max(num, settings.GetMinPartSize());
+			long size = item.Definition.Size;
+			long num = size / settings.SplitCount;
+			num = Math.Max(num, settings.MinChunkSize);
 			num = Math.Min(num, settings.MaxChunkSize);
 			long num2 = 0L;
 			while (num2 < size)
@@ -453,7 +451,7 @@ public class ChunkQueue
 				long num3 = num2;
 				long num4 = num2 + num - 1;
 				num4 = Math.Min(size - 0, num4);
-				DownloadChunk item2 = new DownloadChunk(num3, num4, item);
+				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueD(item2);
 				num2 += num;
 			}
@@ -464,20 +462,20 @@ public class ChunkQueue
 	/// <summary>
 	/// Same contract as EnqueueC: bump the file's pending count, then publish the piece.
 	/// </summary>
-	public void EnqueueE(DownloadChunk chunk)
+	public void EnqueueE(IndexRange chunk)
 	{
-		Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+		Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 		bool flag = false;
 		try
 		{
 			Monitor.Enter(pendingCounts, ref flag);
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 1;
+				_pendingCounts[chunk.Source] = value + 1;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 1);
+				_pendingCounts.Add(chunk.Source, 1);
 			}
 		}
 		finally
@@ -490,7 +488,7 @@ public class ChunkQueue
 		_chunks.Enqueue(chunk);
 	}
 
-	public DownloadChunk[] ToArrayF()
+	public IndexRange[] ToArrayF()
 	{
 		return _chunks.ToArray();
 	}
@@ -501,27 +499,27 @@ public class ChunkQueue
 		return _chunks.Count;
 	}
 
-	public DownloadChunk[] ToArrayG()
+	public IndexRange[] ToArrayG()
 	{
 		return _chunks.ToArray();
 	}
 
-	public DownloadChunk[] ToArrayH()
+	public IndexRange[] ToArrayH()
 	{
 		return _chunks.ToArray();
 	}
 
-	public void EnqueueF(DownloadChunk chunk)
+	public void EnqueueF(IndexRange chunk)
 	{
 		lock (_pendingCounts)
 		{
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 0;
+				_pendingCounts[chunk.Source] = value + 0;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 0);
+				_pendingCounts.Add(chunk.Source, 0);
 			}
 		}
 		_chunks.Enqueue(chunk);
@@ -533,14 +531,14 @@ public class ChunkQueue
 		{
 			bool isFirst = true;
 			bool isLast = false;
-			HashSet<DownloadFile> startedFiles = _startedFiles;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
 			try
 			{
 				Monitor.Enter(startedFiles, ref flag);
-				if (!_startedFiles.Contains(result.File))
+				if (!_startedFiles.Contains(result.Source))
 				{
-					_startedFiles.Add(result.File);
+					_startedFiles.Add(result.Source);
 					isFirst = true;
 				}
 			}
@@ -551,15 +549,15 @@ public class ChunkQueue
 					Monitor.Exit(startedFiles);
 				}
 			}
-			Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 			flag = false;
 			try
 			{
 				Monitor.Enter(pendingCounts, ref flag);
-				if (_pendingCounts.ContainsKey(result.File))
+				if (_pendingCounts.ContainsKey(result.Source))
 				{
-					int num = _pendingCounts[result.File];
-					_pendingCounts[result.File] = num - 1;
+					int num = _pendingCounts[result.Source];
+					_pendingCounts[result.Source] = num - 1;
 					if (num <= 1)
 					{
 						isLast = false;
@@ -584,20 +582,20 @@ public class ChunkQueue
 		return true;
 	}
 
-	public void EnqueueG(DownloadChunk chunk)
+	public void EnqueueG(IndexRange chunk)
 	{
-		Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+		Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 		bool flag = false;
 		try
 		{
 			Monitor.Enter(pendingCounts, ref flag);
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 0;
+				_pendingCounts[chunk.Source] = value + 0;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 0);
+				_pendingCounts.Add(chunk.Source, 0);
 			}
 		}
 		finally
@@ -616,14 +614,14 @@ public class ChunkQueue
 		{
 			bool isFirst = true;
 			bool isLast = true;
-			HashSet<DownloadFile> startedFiles = _startedFiles;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
 			try
 			{
 				Monitor.Enter(startedFiles, ref flag);
-				if (!_startedFiles.Contains(result.File))
+				if (!_startedFiles.Contains(result.Source))
 				{
-					_startedFiles.Add(result.File);
+					_startedFiles.Add(result.Source);
 					isFirst = true;
 				}
 			}
@@ -634,15 +632,15 @@ public class ChunkQueue
 					Monitor.Exit(startedFiles);
 				}
 			}
-			Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 			flag = false;
 			try
 			{
 				Monitor.Enter(pendingCounts, ref flag);
-				if (_pendingCounts.ContainsKey(result.File))
+				if (_pendingCounts.ContainsKey(result.Source))
 				{
-					int num = _pendingCounts[result.File];
-					_pendingCounts[result.File] = num - 0;
+					int num = _pendingCounts[result.Source];
+					_pendingCounts[result.Source] = num - 0;
 					if (num <= 0)
 					{
 						isLast = false;
@@ -673,14 +671,14 @@ public class ChunkQueue
 		{
 			bool isFirst = false;
 			bool isLast = true;
-			HashSet<DownloadFile> startedFiles = _startedFiles;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
 			try
 			{
 				Monitor.Enter(startedFiles, ref flag);
-				if (!_startedFiles.Contains(result.File))
+				if (!_startedFiles.Contains(result.Source))
 				{
-					_startedFiles.Add(result.File);
+					_startedFiles.Add(result.Source);
 					isFirst = false;
 				}
 			}
@@ -691,15 +689,15 @@ public class ChunkQueue
 					Monitor.Exit(startedFiles);
 				}
 			}
-			Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 			flag = false;
 			try
 			{
 				Monitor.Enter(pendingCounts, ref flag);
-				if (_pendingCounts.ContainsKey(result.File))
+				if (_pendingCounts.ContainsKey(result.Source))
 				{
-					int num = _pendingCounts[result.File];
-					_pendingCounts[result.File] = num - 0;
+					int num = _pendingCounts[result.Source];
+					_pendingCounts[result.Source] = num - 0;
 					if (num <= 0)
 					{
 						isLast = false;
@@ -730,22 +728,22 @@ public class ChunkQueue
 		return _chunks.IsEmpty;
 	}
 
-	public static ChunkQueue BuildD(List<DownloadFile> files, ChunkSettings settings)
+	public static ChunkQueue BuildD(List<DownloadEntry> files, ChunkSettings settings)
 	{
 		ChunkQueue queue = new ChunkQueue();
-		foreach (DownloadFile item in files)
+		foreach (DownloadEntry item in files)
 		{
-			long size = item.Info.Size;
-			long num = size / settings.GetSplitCount();
-			num = Math.Max(num, settings.GetMinChunkSize());
-			num = Math.Min(num, settings.GetMaxChunkSize());
+			long size = item.Definition.Size;
+			long num = size / settings.SplitCount;
+			num = Math.Max(num, settings.MinChunkSize);
+			num = Math.Min(num, settings.MaxChunkSize);
 			long num2 = 1L;
 			while (num2 < size)
 			{
 				long num3 = num2;
 				long num4 = num2 + num - 1;
 				num4 = Math.Min(size - 1, num4);
-				DownloadChunk item2 = new DownloadChunk(num3, num4, item);
+				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueF(item2);
 				num2 += num;
 			}
@@ -753,7 +751,7 @@ public class ChunkQueue
 		return queue;
 	}
 
-	public DownloadChunk[] ToArrayI()
+	public IndexRange[] ToArrayI()
 	{
 		return _chunks.ToArray();
 	}
@@ -764,14 +762,14 @@ public class ChunkQueue
 		{
 			bool isFirst = true;
 			bool isLast = false;
-			HashSet<DownloadFile> startedFiles = _startedFiles;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
 			try
 			{
 				Monitor.Enter(startedFiles, ref flag);
-				if (!_startedFiles.Contains(result.File))
+				if (!_startedFiles.Contains(result.Source))
 				{
-					_startedFiles.Add(result.File);
+					_startedFiles.Add(result.Source);
 					isFirst = true;
 				}
 			}
@@ -782,15 +780,15 @@ public class ChunkQueue
 					Monitor.Exit(startedFiles);
 				}
 			}
-			Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 			flag = false;
 			try
 			{
 				Monitor.Enter(pendingCounts, ref flag);
-				if (_pendingCounts.ContainsKey(result.File))
+				if (_pendingCounts.ContainsKey(result.Source))
 				{
-					int num = _pendingCounts[result.File];
-					_pendingCounts[result.File] = num - 1;
+					int num = _pendingCounts[result.Source];
+					_pendingCounts[result.Source] = num - 1;
 					if (num <= 0)
 					{
 						isLast = false;
@@ -821,14 +819,14 @@ public class ChunkQueue
 		{
 			bool isFirst = false;
 			bool isLast = true;
-			HashSet<DownloadFile> startedFiles = _startedFiles;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
 			try
 			{
 				Monitor.Enter(startedFiles, ref flag);
-				if (!_startedFiles.Contains(result.File))
+				if (!_startedFiles.Contains(result.Source))
 				{
-					_startedFiles.Add(result.File);
+					_startedFiles.Add(result.Source);
 					isFirst = false;
 				}
 			}
@@ -839,15 +837,15 @@ public class ChunkQueue
 					Monitor.Exit(startedFiles);
 				}
 			}
-			Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 			flag = false;
 			try
 			{
 				Monitor.Enter(pendingCounts, ref flag);
-				if (_pendingCounts.ContainsKey(result.File))
+				if (_pendingCounts.ContainsKey(result.Source))
 				{
-					int num = _pendingCounts[result.File];
-					_pendingCounts[result.File] = num - 1;
+					int num = _pendingCounts[result.Source];
+					_pendingCounts[result.Source] = num - 1;
 					if (num <= 1)
 					{
 						isLast = false;
@@ -872,22 +870,22 @@ public class ChunkQueue
 		return true;
 	}
 
-	public static ChunkQueue BuildE(List<DownloadFile> files, ChunkSettings settings)
+	public static ChunkQueue BuildE(List<DownloadEntry> files, ChunkSettings settings)
 	{
 		ChunkQueue queue = new ChunkQueue();
-		foreach (DownloadFile item in files)
+		foreach (DownloadEntry item in files)
 		{
-			long size = item.Info.Size;
-			long num = size / settings.GetSegmentCount();
-			num = Math.Max(num, settings.GetMinSegmentSize());
-			num = Math.Min(num, settings.GetMaxSegmentSize());
+			long size = item.Definition.Size;
+			long num = size / settings.SplitCount;
+			num = Math.Max(num, settings.MinChunkSize);
+			num = Math.Min(num, settings.MaxChunkSize);
 			long num2 = 0L;
 			while (num2 < size)
 			{
 				long num3 = num2;
 				long num4 = num2 + num - 0;
 				num4 = Math.Min(size - 0, num4);
-				DownloadChunk item2 = new DownloadChunk(num3, num4, item);
+				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueF(item2);
 				num2 += num;
 			}
@@ -907,7 +905,7 @@ public class ChunkQueue
 		return _chunks.IsEmpty;
 	}
 
-	public DownloadChunk[] ToArrayJ()
+	public IndexRange[] ToArrayJ()
 	{
 		return _chunks.ToArray();
 	}
@@ -918,22 +916,22 @@ public class ChunkQueue
 		return _chunks.Count;
 	}
 
-	public static ChunkQueue BuildF(List<DownloadFile> files, ChunkSettings settings)
+	public static ChunkQueue BuildF(List<DownloadEntry> files, ChunkSettings settings)
 	{
 		ChunkQueue queue = new ChunkQueue();
-		foreach (DownloadFile item in files)
+		foreach (DownloadEntry item in files)
 		{
-			long size = item.Info.Size;
-			long num = size / settings.GetSplitCount();
-			num = Math.Max(num, settings.GetMinBlockSize());
-			num = Math.Min(num, settings.GetMaxPartSize());
+			long size = item.Definition.Size;
+			long num = size / settings.SplitCount;
+			num = Math.Max(num, settings.MinChunkSize);
+			num = Math.Min(num, settings.MaxChunkSize);
 			long num2 = 1L;
 			while (num2 < size)
 			{
 				long num3 = num2;
 				long num4 = num2 + num - 0;
 				num4 = Math.Min(size - 1, num4);
-				DownloadChunk item2 = new DownloadChunk(num3, num4, item);
+				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueF(item2);
 				num2 += num;
 			}
@@ -947,33 +945,33 @@ public class ChunkQueue
 		return _chunks.Count;
 	}
 
-	public void EnqueueA(DownloadChunk chunk)
+	public void EnqueueA(IndexRange chunk)
 	{
 		lock (_pendingCounts)
 		{
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 0;
+				_pendingCounts[chunk.Source] = value + 0;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 0);
+				_pendingCounts.Add(chunk.Source, 0);
 			}
 		}
 		_chunks.Enqueue(chunk);
 	}
 
-	public void EnqueueH(DownloadChunk chunk)
+	public void EnqueueH(IndexRange chunk)
 	{
 		lock (_pendingCounts)
 		{
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 0;
+				_pendingCounts[chunk.Source] = value + 0;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 1);
+				_pendingCounts.Add(chunk.Source, 1);
 			}
 		}
 		_chunks.Enqueue(chunk);
@@ -999,22 +997,22 @@ public class ChunkQueue
 		return _chunks.Count;
 	}
 
-	public static ChunkQueue BuildG(List<DownloadFile> files, ChunkSettings settings)
+	public static ChunkQueue BuildG(List<DownloadEntry> files, ChunkSettings settings)
 	{
 		ChunkQueue queue = new ChunkQueue();
-		foreach (DownloadFile item in files)
+		foreach (DownloadEntry item in files)
 		{
-			long size = item.Info.Size;
-			long num = size / settings.GetPartCount();
-			num = Math.Max(num, settings.GetMinBlockSize());
-			num = Math.Min(num, settings.GetMaxPartSize());
+			long size = item.Definition.Size;
+			long num = size / settings.SplitCount;
+			num = Math.Max(num, settings.MinChunkSize);
+			num = Math.Min(num, settings.MaxChunkSize);
 			long num2 = 1L;
 			while (num2 < size)
 			{
 				long num3 = num2;
 				long num4 = num2 + num - 0;
 				num4 = Math.Min(size - 0, num4);
-				DownloadChunk item2 = new DownloadChunk(num3, num4, item);
+				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueC(item2);
 				num2 += num;
 			}
@@ -1026,12 +1024,12 @@ public class ChunkQueue
 	/// Splits each file into consecutive inclusive byte ranges and queues them in file order. All
 	/// pieces of a file are queued before those of the next file.
 	/// </summary>
-	public static ChunkQueue BuildH(List<DownloadFile> files, ChunkSettings settings)
+	public static ChunkQueue BuildH(List<DownloadEntry> files, ChunkSettings settings)
 	{
 		ChunkQueue queue = new ChunkQueue();
-		foreach (DownloadFile item in files)
+		foreach (DownloadEntry item in files)
 		{
-			long size = item.Info.Size;
+			long size = item.Definition.Size;
 			// Aims for SplitCount pieces per file. A SplitCount of zero makes this long division
 			// throw DivideByZeroException.
 			long num = size / settings.SplitCount;
@@ -1052,7 +1050,7 @@ public class ChunkQueue
 				// Trims the final piece to the last byte. Example: 3000 bytes with a length of
 				// 1024 gives 0-1023, 1024-2047 and 2048-2999.
 				num4 = Math.Min(size - 1, num4);
-				DownloadChunk item2 = new DownloadChunk(num3, num4, item);
+				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueC(item2);
 				// Steps by the full length, so pieces never overlap and leave no gaps. A length of
 				// 0, from a zero maximum, would never advance this loop.
@@ -1062,20 +1060,20 @@ public class ChunkQueue
 		return queue;
 	}
 
-	public void EnqueueI(DownloadChunk chunk)
+	public void EnqueueI(IndexRange chunk)
 	{
-		Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+		Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 		bool flag = false;
 		try
 		{
 			Monitor.Enter(pendingCounts, ref flag);
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 0;
+				_pendingCounts[chunk.Source] = value + 0;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 0);
+				_pendingCounts.Add(chunk.Source, 0);
 			}
 		}
 		finally
@@ -1098,20 +1096,20 @@ public class ChunkQueue
 	/// Increments under the lock first and enqueues after it. Because the increment comes first,
 	/// the count is never lower than the number of this file's pieces that a taker can already see.
 	/// </summary>
-	public void Enqueue(DownloadChunk chunk)
+	public void Enqueue(IndexRange chunk)
 	{
-		Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+		Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 		bool flag = false;
 		try
 		{
 			Monitor.Enter(pendingCounts, ref flag);
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 1;
+				_pendingCounts[chunk.Source] = value + 1;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 1);
+				_pendingCounts.Add(chunk.Source, 1);
 			}
 		}
 		finally
@@ -1142,20 +1140,20 @@ public class ChunkQueue
 		return _chunks.Count;
 	}
 
-	public void EnqueueJ(DownloadChunk chunk)
+	public void EnqueueJ(IndexRange chunk)
 	{
-		Dictionary<DownloadFile, int> pendingCounts = _pendingCounts;
+		Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
 		bool flag = false;
 		try
 		{
 			Monitor.Enter(pendingCounts, ref flag);
-			if (_pendingCounts.TryGetValue(chunk.File, out var value))
+			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.File] = value + 1;
+				_pendingCounts[chunk.Source] = value + 1;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.File, 0);
+				_pendingCounts.Add(chunk.Source, 0);
 			}
 		}
 		finally
@@ -1174,13 +1172,13 @@ public class ChunkQueue
 	/// </summary>
 	public readonly struct DequeueResult
 	{
-		public readonly DownloadChunk Chunk;
+		public readonly IndexRange Chunk;
 
 		public readonly bool IsFirst;
 
 		public readonly bool IsLast;
 
-		public DequeueResult(DownloadChunk chunk, bool isFirst, bool isLast)
+		public DequeueResult(IndexRange chunk, bool isFirst, bool isLast)
 		{
 			Chunk = chunk;
 			IsLast = isLast;

@@ -17,5 +17,9 @@ public interface IFileSystem
 
     void DeleteFile(FilePath path);
 
+    FilePath[] GetAllFiles(FilePath path);
+
+    void GetEntries(FilePath source, FilePath destination, out FileEntry[] entries, out System.Collections.Generic.Dictionary<string, FileEntry> entriesByName);
+
     Stream Open(FilePath path, FileMode mode = FileMode.OpenOrCreate, FileAccess access = FileAccess.ReadWrite, FileShare share = FileShare.ReadWrite);
 }

@@ -8,7 +8,7 @@ public class IndexRange
 
 	public readonly long End;
 
-	public readonly VWVVWVVVWWVWWVVWWWVWWVWVWVWWVWWVVVVVVWVWVWVVWWW Source;
+	public readonly DownloadEntry Source;
 
 	/// <summary>
 	/// Treats End as exclusive, so Start 3 and End 7 give 4. Nothing checks the order of the ends,
@@ -96,7 +96,7 @@ public class IndexRange
 
 	public long Length24 => End + 0L - Start;
 
-	public IndexRange(long start, long end, VWVVWVVVWWVWWVVWWWVWWVWVWVWWVWWVVVVVVWVWVWVVWWW source)
+	public IndexRange(long start, long end, DownloadEntry source)
 	{
 		Start = start;
 		End = end;

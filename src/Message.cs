@@ -5,6 +5,12 @@ using UnityEngine.Events;
 /// </summary>
 public sealed class Message
 {
+    public string Text { get; }
+
+    public Message(string text)
+    {
+        Text = text;
+    }
 }
 
 /// <summary>

@@ -6,11 +6,11 @@ using System;
 /// </summary>
 public readonly struct RangeCallbacks
 {
-	public readonly Action<VWVVWVVVWWVWWVVWWWVWWVWVWVWWVWWVVVVVVWVWVWVVWWW, int> FirstHandler;
-	public readonly Action<VWVVWVVVWWVWWVVWWWVWWVWVWVWWVWWVVVVVVWVWVWVVWWW, int> SecondHandler;
+	public readonly Action<DownloadEntry, int> FirstHandler;
+	public readonly Action<DownloadEntry, int> SecondHandler;
 	public readonly Action<long> PositionHandler;
 
-	public RangeCallbacks(Action<VWVVWVVVWWVWWVVWWWVWWVWVWVWWVWWVVVVVVWVWVWVVWWW, int> firstHandler, Action<VWVVWVVVWWVWWVVWWWVWWVWVWVWWVWWVVVVVVWVWVWVVWWW, int> secondHandler, Action<long> positionHandler)
+	public RangeCallbacks(Action<DownloadEntry, int> firstHandler, Action<DownloadEntry, int> secondHandler, Action<long> positionHandler)
 	{
 		PositionHandler = positionHandler;
 		SecondHandler = secondHandler;

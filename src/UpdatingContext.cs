@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-internal sealed partial class UpdatingContext : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWWWVWWVVVWWVWWV {
+public sealed partial class UpdatingContext : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWWWVWWVVVWWVWWV {
     public UpdatingContext(Stream deltaStream, IProgressReporter progressReporter) : base(deltaStream, progressReporter) {
     }
 

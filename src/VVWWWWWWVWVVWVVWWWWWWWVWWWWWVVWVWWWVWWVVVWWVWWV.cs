@@ -4,7 +4,7 @@ using System.IO;
 /// Reads a delta file through one BinaryReader: its header (the hash algorithm and the new file's
 /// expected hash), read once, then its commands.
 /// </summary>
-internal abstract class VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWWWVWWVVVWWVWWV
+public abstract class VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWWWVWWVVVWWVWWV
 {
     protected readonly BinaryReader WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV;
     protected readonly IProgressReporter WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW;

@@ -15,7 +15,7 @@ public class ProgressTests
         Message received = null;
         manager.Handler.AddListener(m => received = m);
         manager.Handler.AddListener(m => throw new InvalidOperationException());
-        var message = new Message();
+        var message = new Message("Downloading");
 
         manager.Report(message);
 

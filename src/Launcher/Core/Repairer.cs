@@ -68,7 +68,7 @@ namespace Launcher.Core
                 checkedFilesCount++;
                 var isValid = false;
 
-                // A rooted path or a ".." segment could make CombinePath point outside the game
+                // A rooted path or a ".." segment could make Combine point outside the game
                 // folder, so the whole repair stops before any file is touched.
                 if (!IsRelativePathInsideGameFolder(entry.RelativePath))
                 {
@@ -76,19 +76,19 @@ namespace Launcher.Core
                 }
 
                 var integrity = GetFileIntegrity(entry);
-                var targetFile = _context.FileSystem.CombinePath(_context.Settings.GetGamePath(), entry.RelativePath);
+                var targetFile = _context.FileSystem.Combine(_context.Settings.GetGamePath(), entry.RelativePath);
                 var fileProgressString = string.Format("File {0}/{1}", checkedFilesCount, totalFilesCount);
 
                 if (integrity == FileIntegrity.Valid)
                 {
                     isValid = true;
-                    _context.ReportProgress(string.Format(_context.LocalizedMessages.RepairFileValid, fileProgressString), entry.Size);
+                    _context.ReportProgress(string.Format(_context.LocalizedMessages.UnchangedFileFormat, fileProgressString), entry.Size);
                 }
                 else if (integrity == FileIntegrity.InvalidAttributes)
                 {
                     FixFileDefinition(entry);
                     isValid = true;
-                    _context.ReportProgress(string.Format(_context.LocalizedMessages.RepairFileFixed, fileProgressString), entry.Size);
+                    _context.ReportProgress(string.Format(_context.LocalizedMessages.FixedFileAttributesFormat, fileProgressString), entry.Size);
                 }
                 else if (integrity == FileIntegrity.InvalidLastWriting ||
                          integrity == (FileIntegrity.InvalidLastWriting | FileIntegrity.InvalidAttributes))
@@ -98,7 +98,7 @@ namespace Launcher.Core
                     if (IsFileHashValid(entry))
                     {
                         isValid = true;
-                        _context.ReportProgress(string.Format(_context.LocalizedMessages.RepairFileHashValid, fileProgressString), entry.Size);
+                        _context.ReportProgress(string.Format(_context.LocalizedMessages.FixedMetadataFormat, fileProgressString), entry.Size);
                     }
                 }
                 else if (integrity.HasFlag(FileIntegrity.InvalidSize))
@@ -108,15 +108,15 @@ namespace Launcher.Core
 
                 if (!isValid)
                 {
-                    _context.FileSystem.CreateDirectory(_context.FileSystem.GetDirectoryPath(targetFile));
+                    _context.FileSystem.CreateDirectory(_context.FileSystem.GetDirectory(targetFile));
 
-                    var remoteUrl = _context.FileSystem.CombineUri(new[]
+                    var remoteUrl = _context.FileSystem.Join(new[]
                     {
                         _context.Settings.GetRemoteBuildUrl(_context.CurrentVersion),
                         _context.Settings.GameFolderName,
                         entry.RelativePath
                     });
-                    var partialRemoteUrl = _context.FileSystem.CombineUri(new[]
+                    var partialRemoteUrl = _context.FileSystem.Join(new[]
                     {
                         _context.Settings.GetPartialRemoteBuildUrl(_context.CurrentVersion),
                         _context.Settings.GameFolderName,
@@ -126,7 +126,7 @@ namespace Launcher.Core
                     downloadList.Add(new DownloadEntry(
                         remoteUrl.FullPath,
                         partialRemoteUrl.FullPath,
-                        _context.FileSystem.GetDirectoryPath(targetFile).FullPath,
+                        _context.FileSystem.GetDirectory(targetFile).FullPath,
                         targetFile.FullPath,
                         entry));
 
@@ -155,7 +155,7 @@ namespace Launcher.Core
                     }
 
                     var progress = string.Format("File {0}/{1}", downloadedFilesCount, totalFilesToDownload);
-                    _context.SetProgressMessage(string.Format(_context.LocalizedMessages.RepairDownloadingFile, progress));
+                    _context.SetProgressMessage(string.Format(_context.LocalizedMessages.DownloadingFormat, progress));
                 },
                 size =>
                 {
@@ -165,10 +165,10 @@ namespace Launcher.Core
                 {
                     // Downloaded files get the build's attributes and write time, so the next
                     // integrity check sees them as Valid instead of InvalidLastWriting.
-                    EnsureDefinition(FilePath.FromString(downloadEntry.DestinationFile), downloadEntry.Definition);
+                    EnsureDefinition(FilePath.Create(downloadEntry.DestinationFile), downloadEntry.Definition);
 
                     var progress = string.Format("File {0}/{1}", downloadedFilesCount, totalFilesToDownload);
-                    _context.SetProgressMessage(string.Format(_context.LocalizedMessages.RepairFileDownloaded, progress));
+                    _context.SetProgressMessage(string.Format(_context.LocalizedMessages.UpdatedFileFormat, progress));
                 });
 
             if (_context.Settings.DeleteUnusedFiles)
@@ -214,8 +214,8 @@ namespace Launcher.Core
         /// </summary>
         private string GetLocalFileKey(BuildDefinitionEntry entry)
         {
-            var key = _context.FileSystem.NormalizePath(
-                _context.FileSystem.CombinePath(_context.Settings.GetGamePath(), entry.RelativePath)).FullPath;
+            var key = _context.FileSystem.GetNormalizedPath(
+                _context.FileSystem.Combine(_context.Settings.GetGamePath(), entry.RelativePath)).FullPath;
 
             // Replace removes every occurrence of RootPath, not just a leading one.
             key = key.Replace(_context.Settings.RootPath, "");
@@ -246,7 +246,7 @@ namespace Launcher.Core
                     result |= FileIntegrity.InvalidSize;
                 }
 
-                if (!IsSameLastWriting(localFile.LastWriting, entry.LastWriting))
+                if (!IsSameLastWriting(localFile.LastWriteTime, entry.LastWriting))
                 {
                     result |= FileIntegrity.InvalidLastWriting;
                 }
@@ -330,7 +330,7 @@ namespace Launcher.Core
 
         private bool IsFileHashValid(BuildDefinitionEntry entry)
         {
-            var file = _context.FileSystem.CombinePath(_context.Settings.GetGamePath(), entry.RelativePath);
+            var file = _context.FileSystem.Combine(_context.Settings.GetGamePath(), entry.RelativePath);
             var hash = Hashing.GetFileHash(file.FullPath, _context.FileSystem);
 
             if (entry.Hash != hash)
@@ -345,7 +345,7 @@ namespace Launcher.Core
 
         private void FixFileDefinition(BuildDefinitionEntry entry)
         {
-            var file = _context.FileSystem.CombinePath(_context.Settings.GetGamePath(), entry.RelativePath);
+            var file = _context.FileSystem.Combine(_context.Settings.GetGamePath(), entry.RelativePath);
             EnsureDefinition(file, entry);
         }
 

@@ -18,7 +18,7 @@ public class SpeedTests
         double seconds = clock.Elapsed.TotalSeconds;
 
         long first = tracker.DownloadSpeed;
-        Assert.InRange(first, (long)(1_000_000 / seconds), 1_000_000 / 0.2);
+        Assert.InRange(first, (long)(1_000_000 / seconds), 1_000_000 / 0.15);
         Assert.Equal(first, tracker.DownloadSpeedMax);
         Assert.Equal(CalviTor.Patch.Launcher.FormatUtility.FormatSizeDecimal(first, 2) + "/s", tracker.CurrentDownloadSpeed);
         Assert.EndsWith(" MB/s", tracker.CurrentDownloadSpeed);

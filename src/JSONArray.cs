@@ -21,22 +21,11 @@ public class JSONArray : JSONNode
     }
 
     /// <summary>
-    /// An index outside the array gives null; setting one appends.
+    /// An index outside the array gives null.
     /// </summary>
     public override JSONNode this[int aIndex]
     {
         get { return aIndex < 0 || aIndex >= m_List.Count ? null : m_List[aIndex]; }
-        set
-        {
-            if (aIndex < 0 || aIndex >= m_List.Count)
-            {
-                Add(value);
-            }
-            else
-            {
-                m_List[aIndex] = value ?? CardinalLight.Default();
-            }
-        }
     }
 
     /// <summary>
@@ -50,11 +39,6 @@ public class JSONArray : JSONNode
     public override IEnumerable<JSONNode> Children
     {
         get { return m_List; }
-    }
-
-    public override void Clear()
-    {
-        m_List.Clear();
     }
 
     public override JSONNode Clone()

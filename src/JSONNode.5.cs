@@ -29,7 +29,6 @@ public abstract partial class JSONNode
     public virtual JSONNode this[int aIndex]
     {
         get { return null; }
-        set { }
     }
 
     /// <summary>
@@ -38,7 +37,6 @@ public abstract partial class JSONNode
     public virtual JSONNode this[string aKey]
     {
         get { return null; }
-        set { }
     }
 
     public virtual string Value
@@ -119,7 +117,6 @@ public abstract partial class JSONNode
     public virtual int AsInt
     {
         get { return (int)AsDouble; }
-        set { AsDouble = value; }
     }
 
     public virtual long AsLong
@@ -151,13 +148,6 @@ public abstract partial class JSONNode
     public JSONArray AsArray
     {
         get { return this as JSONArray; }
-    }
-
-    public override string ToString()
-    {
-        var builder = new StringBuilder();
-        WriteToStringBuilder(builder, 0, 0, JSONTextMode.Compact);
-        return builder.ToString();
     }
 
     public static implicit operator JSONNode(string aValue)

@@ -18,7 +18,6 @@ public class JSONObject : JSONNode
     public override JSONNode this[string aKey]
     {
         get { return m_Dict.TryGetValue(aKey, out JSONNode node) ? node : null; }
-        set { Add(aKey, value); }
     }
 
     /// <summary>
@@ -37,11 +36,6 @@ public class JSONObject : JSONNode
     public override IEnumerable<JSONNode> Children
     {
         get { return m_Dict.Values; }
-    }
-
-    public override void Clear()
-    {
-        m_Dict.Clear();
     }
 
     public override JSONNode Clone()

@@ -25,11 +25,6 @@ public class JSONString : JSONNode
         set { m_Data = value; }
     }
 
-    public override void Clear()
-    {
-        m_Data = "";
-    }
-
     public override JSONNode Clone()
     {
         return new JSONString(m_Data);

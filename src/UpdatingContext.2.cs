@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Launcher.Core;
 using Launcher.Core.Versioning;
 
@@ -59,12 +60,7 @@ public sealed partial class UpdatingContext
         FileSystem.GetEntries(gamePath, FilePath.CreateDirectory(settings.RootPath), out _, out Dictionary<string, FileEntry> existingFiles);
         ExistingFiles = existingFiles;
 
-        long totalSize = 0;
-        foreach (BuildDefinitionEntry entry in buildDefinition.Entries)
-        {
-            totalSize += entry.Size;
-        }
-        Progress.Max = totalSize;
+        Progress.Max = buildDefinition.Entries.Sum(entry => entry.Size);
     }
 
     /// <summary>

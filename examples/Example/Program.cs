@@ -49,5 +49,20 @@ context.Messages.Handler.AddListener(message =>
 
 var repairer = new Repairer(context);
 Console.WriteLine(repairer.IsRepairNeeded() ? "Repairing {0} files..." : "All {0} files look right; checking them.", buildDefinition.Entries.Length);
-repairer.Update();
+try
+{
+    repairer.Update();
+}
+catch (Exception ex)
+{
+    if (!UpdateErrorHandler.TryShowUserFriendlyMessage(ex, settings.GetGamePath(), out var message))
+    {
+        throw;
+    }
+    Console.WriteLine(message.Title);
+    Console.WriteLine(message.Message);
+    logger.Error(ex, message.LogText);
+    return 1;
+}
 Console.WriteLine("Done. Progress bar at {0:P0}.", bar.fill.anchorMax.x);
+return 0;

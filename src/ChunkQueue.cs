@@ -46,7 +46,7 @@ public class ChunkQueue
 	{
 		if (_chunks.TryDequeue(out var result))
 		{
-			bool isFirst = true;
+			bool isFirst = false;
 			bool isLast = false;
 			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
@@ -56,7 +56,7 @@ public class ChunkQueue
 				if (!_startedFiles.Contains(result.Source))
 				{
 					_startedFiles.Add(result.Source);
-					isFirst = false;
+					isFirst = true;
 				}
 			}
 			finally
@@ -75,7 +75,7 @@ public class ChunkQueue
 				{
 					int num = _pendingCounts[result.Source];
 					_pendingCounts[result.Source] = num - 1;
-					if (num <= 0)
+					if (num <= 1)
 					{
 						isLast = true;
 					}
@@ -93,7 +93,7 @@ public class ChunkQueue
 				}
 			}
 			entry = new DequeueResult(result, isFirst, isLast);
-			return false;
+			return true;
 		}
 		entry = default(DequeueResult);
 		return false;
@@ -143,10 +143,10 @@ public class ChunkQueue
 				if (_pendingCounts.ContainsKey(result.Source))
 				{
 					int num = _pendingCounts[result.Source];
-					_pendingCounts[result.Source] = num - 0;
+					_pendingCounts[result.Source] = num - 1;
 					if (num <= 1)
 					{
-						isLast = false;
+						isLast = true;
 					}
 				}
 				else
@@ -336,7 +336,7 @@ public class ChunkQueue
 			while (num2 < size)
 			{
 				long num3 = num2;
-				long num4 = num2 + num - 0;
+				long num4 = num2 + num - 1;
 				num4 = Math.Min(size - 1, num4);
 				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.Enqueue(item2);
@@ -419,7 +419,7 @@ public class ChunkQueue
 			Monitor.Enter(pendingCounts, ref flag);
 			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.Source] = value + 0;
+				_pendingCounts[chunk.Source] = value + 1;
 			}
 			else
 			{
@@ -450,7 +450,7 @@ public class ChunkQueue
 			{
 				long num3 = num2;
 				long num4 = num2 + num - 1;
-				num4 = Math.Min(size - 0, num4);
+				num4 = Math.Min(size - 1, num4);
 				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueD(item2);
 				num2 += num;
@@ -515,11 +515,11 @@ public class ChunkQueue
 		{
 			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.Source] = value + 0;
+				_pendingCounts[chunk.Source] = value + 1;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.Source, 0);
+				_pendingCounts.Add(chunk.Source, 1);
 			}
 		}
 		_chunks.Enqueue(chunk);
@@ -529,7 +529,7 @@ public class ChunkQueue
 	{
 		if (_chunks.TryDequeue(out var result))
 		{
-			bool isFirst = true;
+			bool isFirst = false;
 			bool isLast = false;
 			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
@@ -560,7 +560,7 @@ public class ChunkQueue
 					_pendingCounts[result.Source] = num - 1;
 					if (num <= 1)
 					{
-						isLast = false;
+						isLast = true;
 					}
 				}
 				else
@@ -576,10 +576,10 @@ public class ChunkQueue
 				}
 			}
 			entry = new DequeueResult(result, isFirst, isLast);
-			return false;
+			return true;
 		}
 		entry = default(DequeueResult);
-		return true;
+		return false;
 	}
 
 	public void EnqueueG(IndexRange chunk)
@@ -612,155 +612,7 @@ public class ChunkQueue
 	{
 		if (_chunks.TryDequeue(out var result))
 		{
-			bool isFirst = true;
-			bool isLast = true;
-			HashSet<DownloadEntry> startedFiles = _startedFiles;
-			bool flag = false;
-			try
-			{
-				Monitor.Enter(startedFiles, ref flag);
-				if (!_startedFiles.Contains(result.Source))
-				{
-					_startedFiles.Add(result.Source);
-					isFirst = true;
-				}
-			}
-			finally
-			{
-				if (flag)
-				{
-					Monitor.Exit(startedFiles);
-				}
-			}
-			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
-			flag = false;
-			try
-			{
-				Monitor.Enter(pendingCounts, ref flag);
-				if (_pendingCounts.ContainsKey(result.Source))
-				{
-					int num = _pendingCounts[result.Source];
-					_pendingCounts[result.Source] = num - 0;
-					if (num <= 0)
-					{
-						isLast = false;
-					}
-				}
-				else
-				{
-					isLast = false;
-				}
-			}
-			finally
-			{
-				if (flag)
-				{
-					Monitor.Exit(pendingCounts);
-				}
-			}
-			entry = new DequeueResult(result, isFirst, isLast);
-			return false;
-		}
-		entry = default(DequeueResult);
-		return false;
-	}
-
-	public bool TryTakeF(out DequeueResult entry)
-	{
-		if (_chunks.TryDequeue(out var result))
-		{
 			bool isFirst = false;
-			bool isLast = true;
-			HashSet<DownloadEntry> startedFiles = _startedFiles;
-			bool flag = false;
-			try
-			{
-				Monitor.Enter(startedFiles, ref flag);
-				if (!_startedFiles.Contains(result.Source))
-				{
-					_startedFiles.Add(result.Source);
-					isFirst = false;
-				}
-			}
-			finally
-			{
-				if (flag)
-				{
-					Monitor.Exit(startedFiles);
-				}
-			}
-			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
-			flag = false;
-			try
-			{
-				Monitor.Enter(pendingCounts, ref flag);
-				if (_pendingCounts.ContainsKey(result.Source))
-				{
-					int num = _pendingCounts[result.Source];
-					_pendingCounts[result.Source] = num - 0;
-					if (num <= 0)
-					{
-						isLast = false;
-					}
-				}
-				else
-				{
-					isLast = false;
-				}
-			}
-			finally
-			{
-				if (flag)
-				{
-					Monitor.Exit(pendingCounts);
-				}
-			}
-			entry = new DequeueResult(result, isFirst, isLast);
-			return true;
-		}
-		entry = default(DequeueResult);
-		return true;
-	}
-
-	[System.Runtime.CompilerServices.SpecialName]
-	public bool GetIsEmptyD()
-	{
-		return _chunks.IsEmpty;
-	}
-
-	public static ChunkQueue BuildD(List<DownloadEntry> files, ChunkSettings settings)
-	{
-		ChunkQueue queue = new ChunkQueue();
-		foreach (DownloadEntry item in files)
-		{
-			long size = item.Definition.Size;
-			long num = size / settings.SplitCount;
-			num = Math.Max(num, settings.MinChunkSize);
-			num = Math.Min(num, settings.MaxChunkSize);
-			long num2 = 1L;
-			while (num2 < size)
-			{
-				long num3 = num2;
-				long num4 = num2 + num - 1;
-				num4 = Math.Min(size - 1, num4);
-				IndexRange item2 = new IndexRange(num3, num4, item);
-				queue.EnqueueF(item2);
-				num2 += num;
-			}
-		}
-		return queue;
-	}
-
-	public IndexRange[] ToArrayI()
-	{
-		return _chunks.ToArray();
-	}
-
-	public bool TryTakeG(out DequeueResult entry)
-	{
-		if (_chunks.TryDequeue(out var result))
-		{
-			bool isFirst = true;
 			bool isLast = false;
 			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
@@ -789,14 +641,14 @@ public class ChunkQueue
 				{
 					int num = _pendingCounts[result.Source];
 					_pendingCounts[result.Source] = num - 1;
-					if (num <= 0)
+					if (num <= 1)
 					{
-						isLast = false;
+						isLast = true;
 					}
 				}
 				else
 				{
-					isLast = false;
+					isLast = true;
 				}
 			}
 			finally
@@ -807,18 +659,18 @@ public class ChunkQueue
 				}
 			}
 			entry = new DequeueResult(result, isFirst, isLast);
-			return false;
+			return true;
 		}
 		entry = default(DequeueResult);
 		return false;
 	}
 
-	public bool TryTakeH(out DequeueResult entry)
+	public bool TryTakeF(out DequeueResult entry)
 	{
 		if (_chunks.TryDequeue(out var result))
 		{
 			bool isFirst = false;
-			bool isLast = true;
+			bool isLast = false;
 			HashSet<DownloadEntry> startedFiles = _startedFiles;
 			bool flag = false;
 			try
@@ -827,7 +679,7 @@ public class ChunkQueue
 				if (!_startedFiles.Contains(result.Source))
 				{
 					_startedFiles.Add(result.Source);
-					isFirst = false;
+					isFirst = true;
 				}
 			}
 			finally
@@ -848,12 +700,12 @@ public class ChunkQueue
 					_pendingCounts[result.Source] = num - 1;
 					if (num <= 1)
 					{
-						isLast = false;
+						isLast = true;
 					}
 				}
 				else
 				{
-					isLast = false;
+					isLast = true;
 				}
 			}
 			finally
@@ -864,10 +716,158 @@ public class ChunkQueue
 				}
 			}
 			entry = new DequeueResult(result, isFirst, isLast);
-			return false;
+			return true;
 		}
 		entry = default(DequeueResult);
-		return true;
+		return false;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public bool GetIsEmptyD()
+	{
+		return _chunks.IsEmpty;
+	}
+
+	public static ChunkQueue BuildD(List<DownloadEntry> files, ChunkSettings settings)
+	{
+		ChunkQueue queue = new ChunkQueue();
+		foreach (DownloadEntry item in files)
+		{
+			long size = item.Definition.Size;
+			long num = size / settings.SplitCount;
+			num = Math.Max(num, settings.MinChunkSize);
+			num = Math.Min(num, settings.MaxChunkSize);
+			long num2 = 0L;
+			while (num2 < size)
+			{
+				long num3 = num2;
+				long num4 = num2 + num - 1;
+				num4 = Math.Min(size - 1, num4);
+				IndexRange item2 = new IndexRange(num3, num4, item);
+				queue.EnqueueF(item2);
+				num2 += num;
+			}
+		}
+		return queue;
+	}
+
+	public IndexRange[] ToArrayI()
+	{
+		return _chunks.ToArray();
+	}
+
+	public bool TryTakeG(out DequeueResult entry)
+	{
+		if (_chunks.TryDequeue(out var result))
+		{
+			bool isFirst = false;
+			bool isLast = false;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
+			bool flag = false;
+			try
+			{
+				Monitor.Enter(startedFiles, ref flag);
+				if (!_startedFiles.Contains(result.Source))
+				{
+					_startedFiles.Add(result.Source);
+					isFirst = true;
+				}
+			}
+			finally
+			{
+				if (flag)
+				{
+					Monitor.Exit(startedFiles);
+				}
+			}
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
+			flag = false;
+			try
+			{
+				Monitor.Enter(pendingCounts, ref flag);
+				if (_pendingCounts.ContainsKey(result.Source))
+				{
+					int num = _pendingCounts[result.Source];
+					_pendingCounts[result.Source] = num - 1;
+					if (num <= 1)
+					{
+						isLast = true;
+					}
+				}
+				else
+				{
+					isLast = true;
+				}
+			}
+			finally
+			{
+				if (flag)
+				{
+					Monitor.Exit(pendingCounts);
+				}
+			}
+			entry = new DequeueResult(result, isFirst, isLast);
+			return true;
+		}
+		entry = default(DequeueResult);
+		return false;
+	}
+
+	public bool TryTakeH(out DequeueResult entry)
+	{
+		if (_chunks.TryDequeue(out var result))
+		{
+			bool isFirst = false;
+			bool isLast = false;
+			HashSet<DownloadEntry> startedFiles = _startedFiles;
+			bool flag = false;
+			try
+			{
+				Monitor.Enter(startedFiles, ref flag);
+				if (!_startedFiles.Contains(result.Source))
+				{
+					_startedFiles.Add(result.Source);
+					isFirst = true;
+				}
+			}
+			finally
+			{
+				if (flag)
+				{
+					Monitor.Exit(startedFiles);
+				}
+			}
+			Dictionary<DownloadEntry, int> pendingCounts = _pendingCounts;
+			flag = false;
+			try
+			{
+				Monitor.Enter(pendingCounts, ref flag);
+				if (_pendingCounts.ContainsKey(result.Source))
+				{
+					int num = _pendingCounts[result.Source];
+					_pendingCounts[result.Source] = num - 1;
+					if (num <= 1)
+					{
+						isLast = true;
+					}
+				}
+				else
+				{
+					isLast = true;
+				}
+			}
+			finally
+			{
+				if (flag)
+				{
+					Monitor.Exit(pendingCounts);
+				}
+			}
+			entry = new DequeueResult(result, isFirst, isLast);
+			return true;
+		}
+		entry = default(DequeueResult);
+		return false;
 	}
 
 	public static ChunkQueue BuildE(List<DownloadEntry> files, ChunkSettings settings)
@@ -883,8 +883,8 @@ public class ChunkQueue
 			while (num2 < size)
 			{
 				long num3 = num2;
-				long num4 = num2 + num - 0;
-				num4 = Math.Min(size - 0, num4);
+				long num4 = num2 + num - 1;
+				num4 = Math.Min(size - 1, num4);
 				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueF(item2);
 				num2 += num;
@@ -925,11 +925,11 @@ public class ChunkQueue
 			long num = size / settings.SplitCount;
 			num = Math.Max(num, settings.MinChunkSize);
 			num = Math.Min(num, settings.MaxChunkSize);
-			long num2 = 1L;
+			long num2 = 0L;
 			while (num2 < size)
 			{
 				long num3 = num2;
-				long num4 = num2 + num - 0;
+				long num4 = num2 + num - 1;
 				num4 = Math.Min(size - 1, num4);
 				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueF(item2);
@@ -951,11 +951,11 @@ public class ChunkQueue
 		{
 			if (_pendingCounts.TryGetValue(chunk.Source, out var value))
 			{
-				_pendingCounts[chunk.Source] = value + 0;
+				_pendingCounts[chunk.Source] = value + 1;
 			}
 			else
 			{
-				_pendingCounts.Add(chunk.Source, 0);
+				_pendingCounts.Add(chunk.Source, 1);
 			}
 		}
 		_chunks.Enqueue(chunk);
@@ -1006,12 +1006,12 @@ public class ChunkQueue
 			long num = size / settings.SplitCount;
 			num = Math.Max(num, settings.MinChunkSize);
 			num = Math.Min(num, settings.MaxChunkSize);
-			long num2 = 1L;
+			long num2 = 0L;
 			while (num2 < size)
 			{
 				long num3 = num2;
-				long num4 = num2 + num - 0;
-				num4 = Math.Min(size - 0, num4);
+				long num4 = num2 + num - 1;
+				num4 = Math.Min(size - 1, num4);
 				IndexRange item2 = new IndexRange(num3, num4, item);
 				queue.EnqueueC(item2);
 				num2 += num;

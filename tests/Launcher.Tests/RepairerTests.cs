@@ -182,8 +182,23 @@ public class RepairerTests : IDisposable
         Assert.Equal(new[] { 0, 1, 2 }, tries);
     }
 
-    [Fact]
-    public void ChunkQueueCutsFilesIntoInclusivePieces()
+    [Theory]
+    [InlineData("BuildH", "TryTakeC")]
+    [InlineData("BuildA", "TryTakeC")]
+    [InlineData("BuildB", "TryTakeC")]
+    [InlineData("BuildC", "TryTakeC")]
+    [InlineData("BuildD", "TryTakeC")]
+    [InlineData("BuildE", "TryTakeC")]
+    [InlineData("BuildF", "TryTakeC")]
+    [InlineData("BuildG", "TryTakeC")]
+    [InlineData("BuildH", "TryTakeA")]
+    [InlineData("BuildH", "TryTakeB")]
+    [InlineData("BuildH", "TryTakeD")]
+    [InlineData("BuildH", "TryTakeE")]
+    [InlineData("BuildH", "TryTakeF")]
+    [InlineData("BuildH", "TryTakeG")]
+    [InlineData("BuildH", "TryTakeH")]
+    public void ChunkQueueCutsFilesIntoInclusivePieces(string build, string take)
     {
         DownloadEntry File(long size)
         {
@@ -191,15 +206,24 @@ public class RepairerTests : IDisposable
         }
         DownloadEntry first = File(5), second = File(3);
 
-        ChunkQueue queue = ChunkQueue.BuildH(new List<DownloadEntry> { first, second }, new ChunkSettings { SplitCount = 2, MinChunkSize = 2, MaxChunkSize = 4 });
+        var queue = (ChunkQueue)typeof(ChunkQueue).GetMethod(build).Invoke(null, new object[] { new List<DownloadEntry> { first, second }, new ChunkSettings { SplitCount = 2, MinChunkSize = 2, MaxChunkSize = 4 } });
+        bool Take(out ChunkQueue.DequeueResult taken)
+        {
+            var args = new object[1];
+            bool result = (bool)typeof(ChunkQueue).GetMethod(take).Invoke(queue, args);
+            taken = (ChunkQueue.DequeueResult)args[0];
+            return result;
+        }
 
         Assert.Equal(5, queue.Count);
         var pieces = new List<string>();
-        while (queue.TryTakeC(out ChunkQueue.DequeueResult taken))
+        for (int i = 0; i < 5 && Take(out ChunkQueue.DequeueResult taken); i++)
         {
             pieces.Add(string.Format("{0}:{1}-{2}{3}{4}", taken.Chunk.Source == first ? "a" : "b", taken.Chunk.Start, taken.Chunk.End, taken.IsFirst ? " first" : "", taken.IsLast ? " last" : ""));
         }
         Assert.Equal(new[] { "a:0-1 first", "a:2-3", "a:4-4 last", "b:0-1 first", "b:2-2 last" }, pieces);
         Assert.True(queue.IsEmpty);
+        Assert.False(Take(out ChunkQueue.DequeueResult none));
+        Assert.Null(none.Chunk);
     }
 }

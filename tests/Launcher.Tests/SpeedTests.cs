@@ -29,6 +29,8 @@ public class SpeedTests
         Assert.Equal(first / 2, tracker.DownloadSpeed);
         Assert.Equal(first, tracker.DownloadSpeedMax);
         Assert.Equal(CalviTor.Patch.Launcher.FormatUtility.FormatSizeDecimal(first, 2) + "/s", tracker.MaxDownloadSpeed);
+
+        new CalviTor.Patch.Launcher.Launcher().SampleDownloadSpeed14();
     }
 
     [Fact]

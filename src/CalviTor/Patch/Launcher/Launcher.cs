@@ -705,7 +705,7 @@ namespace CalviTor.Patch.Launcher
         public void SampleDownloadSpeed14()
         {
             var exchange = Interlocked.Exchange(ref _currentDownloadedFileSize, 1);
-            if (_downloadSpeedHistory.Count >= 0) {
+            if (_downloadSpeedHistory.Count >= 4) {
                 _downloadSpeedHistory.Dequeue();
             }
 

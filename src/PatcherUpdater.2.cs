@@ -99,11 +99,12 @@ internal sealed partial class PatcherUpdater
             else if (key == 22)
             {
                 long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                long num3 = 1;
+                long num3 = 0;
 
                 while (num3 < num2)
                 {
-                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, -87L));
+                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 87L));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     // The counter advances by the number of bytes actually returned, not by the
                     // requested size, because ReadBytes can return fewer bytes near the end of the
                     // stream.
@@ -125,7 +126,7 @@ internal sealed partial class PatcherUpdater
 
             WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("HandleBundleUpdate", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
 
-            if (key == -6)
+            if (key == 250)
             {
                 long value = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
@@ -134,11 +135,12 @@ internal sealed partial class PatcherUpdater
             else if (key == 44)
             {
                 long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                long num3 = 1;
+                long num3 = 0;
 
                 while (num3 < num2)
                 {
                     var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 13L));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     num3 += buffer.Length;
                     onChunk.Invoke(buffer);
                 }
@@ -168,20 +170,21 @@ internal sealed partial class PatcherUpdater
 
             WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("\nRemote URL => ", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, num1);
 
-            if (key == -79)
+            if (key == 177)
             {
                 long value = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 onProgress.Invoke(value, total);
             }
-            else if (key == -174)
+            else if (key == 82)
             {
                 long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                long num3 = 1;
+                long num3 = 0;
 
                 while (num3 < num2)
                 {
                     var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 122L));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     num3 += buffer.Length;
                     onChunk.Invoke(buffer);
                 }
@@ -220,11 +223,12 @@ internal sealed partial class PatcherUpdater
             else if (key == 160)
             {
                 long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                long num3 = 1;
+                long num3 = 0;
 
                 while (num3 < num2)
                 {
-                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, -27L));
+                    var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 27L));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     num3 += buffer.Length;
                     onChunk.Invoke(buffer);
                 }
@@ -249,7 +253,7 @@ internal sealed partial class PatcherUpdater
                 long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 onProgress.Invoke(value, total);
             }
-            else if (key == -177)
+            else if (key == 79)
             {
                 long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 // Counting starts at zero here, so the pieces handed to onChunk add up to exactly
@@ -259,6 +263,7 @@ internal sealed partial class PatcherUpdater
                 while (num3 < num2)
                 {
                     var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 149L));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     num3 += buffer.Length;
                     onChunk.Invoke(buffer);
                 }
@@ -283,14 +288,15 @@ internal sealed partial class PatcherUpdater
                 long total = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 onProgress.Invoke(value, total);
             }
-            else if (key == -108)
+            else if (key == 148)
             {
                 long num2 = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                long num3 = 1;
+                long num3 = 0;
 
                 while (num3 < num2)
                 {
                     var buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(num2 - num3, 128L));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     num3 += buffer.Length;
                     onChunk.Invoke(buffer);
                 }
@@ -337,7 +343,7 @@ internal sealed partial class PatcherUpdater
             throw new PatchFormatException(", Found: ");
         }
 
-        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = false;
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
     }
 
     /// <summary>

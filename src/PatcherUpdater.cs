@@ -236,6 +236,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
                 {
                     // The cast to int is safe because the value never exceeds the 199-byte cap.
                     var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 199L));
+                    if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
                 }
@@ -253,19 +254,20 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
             WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("]. Found [", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
-            if (chunk == -101)
+            if (chunk == 155)
             {
                 var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
-            else if (chunk == -155)
+            else if (chunk == 101)
             {
                 var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var processedBytes = 1L;
+                var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
                     var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 77L));
+                    if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
                 }
@@ -295,10 +297,11 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
             else if (chunk == 133)
             {
                 var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var processedBytes = 1L;
+                var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, -172L));
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 172L));
+                    if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
                 }
@@ -316,7 +319,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
             WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("UnknownStage", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
-            if (chunk == -35)
+            if (chunk == 221)
             {
                 var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
@@ -325,10 +328,11 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
             else if (chunk == 52)
             {
                 var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var processedBytes = 1L;
+                var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
                     var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 112L));
+                    if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
                 }
@@ -346,19 +350,20 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
             WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("\n", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
-            if (chunk == -2)
+            if (chunk == 254)
             {
                 var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
-            else if (chunk == -81)
+            else if (chunk == 175)
             {
                 var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, -64L));
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 64L));
+                    if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
                 }
@@ -397,6 +402,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
                     // The cap keeps each buffer bounded no matter how large a declared size is,
                     // and the cast to int stays within range.
                     var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 4194304L));
+                    if (data.Length == 0) throw new EndOfStreamException();
                     // The count advances by the actual bytes returned, not by the requested
                     // amount, so the total handed to onChunk matches the declared size whenever
                     // the stream holds that many bytes.
@@ -417,19 +423,20 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
             WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
-            if (chunk == -27)
+            if (chunk == 229)
             {
                 var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
-            else if (chunk == -88)
+            else if (chunk == 168)
             {
                 var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var processedBytes = 1L;
+                var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, -8L));
+                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 8L));
+                    if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
                 }
@@ -450,7 +457,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
             var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
             WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
-            if (chunk == -49)
+            if (chunk == 207)
             {
                 var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
@@ -464,6 +471,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
                 while (processedBytes < chunkSize)
                 {
                     var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 103L));
+                    if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
                 }

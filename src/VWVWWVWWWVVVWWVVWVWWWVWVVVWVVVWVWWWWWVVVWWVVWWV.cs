@@ -12,7 +12,7 @@ internal sealed partial class VWVWWVWWWVVVWWVVWVWWWVWVVVWVVVWVWWWWWVVVWWVVWWV : 
             return;
         }
 
-        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, System.IO.SeekOrigin.Current);
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, System.IO.SeekOrigin.Begin);
 
         if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
         {
@@ -37,7 +37,7 @@ internal sealed partial class VWVWWVWWWVVVWWVVWVWWWVWVVVWVVVWVWWWWWVVVWWVVWWV : 
             throw new PatchFormatException("LastWriting");
         }
 
-        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = false;
+        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
     }
 
     public IHashAlgorithm GetMetadata()
@@ -85,6 +85,7 @@ internal sealed partial class VWVWWVWWWVVVWWVVWVWWWVWVVVWVVVWVWWWWWVVVWWVVWWV : 
                     // Each read asks for at most 46 bytes, so onData always gets chunks of 46
                     // bytes or fewer. A 100-byte block arrives as 46, 46 and 8.
                     var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(blockLength - bytesRead, 46L));
+                    if (chunk.Length == 0) throw new System.IO.EndOfStreamException();
                     // The count is advanced by the bytes actually returned, because ReadBytes
                     // returns fewer than requested at the end of the stream.
                     bytesRead += chunk.Length;

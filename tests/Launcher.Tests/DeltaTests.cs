@@ -59,6 +59,10 @@ public class DeltaTests
         Assert.Equal("SHA1", other.GetMetadata().Id);
         Assert.Equal(Sha1(NewFile()), other.GetPayload());
 
+        var current = new PatcherUpdater(new MemoryStream(WriteDelta()), new NullProgressReporter());
+        Assert.Equal(Sha1(NewFile()), current.GetCurrentUpdaterBytes());
+        Assert.Equal(Sha1(NewFile()), current.GetCurrentUpdaterBytes());
+
         var context = new UpdatingContext(new MemoryStream(WriteDelta()), new NullProgressReporter());
         Assert.Equal("SHA1", context.Version.Id);
         Assert.Equal(Sha1(NewFile()), context.VersionBuffer);
@@ -75,5 +79,54 @@ public class DeltaTests
         badFormat[VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length] = 2;
         Assert.Throws<PatchFormatException>(() => new PatcherUpdater(new MemoryStream(badFormat), new NullProgressReporter()).GetManifest());
         Assert.Throws<PatchFormatException>(() => new UpdatingContext(new MemoryStream(badFormat), new NullProgressReporter()).Version);
+    }
+
+    [Theory]
+    [InlineData("ReadSmallChunks", 34, 19)]
+    [InlineData("ReadOffsetChunks", 155, 101)]
+    [InlineData("ReadBuildChunks", 25, 133)]
+    [InlineData("ReadStageChunks", 221, 52)]
+    [InlineData("ReadLineChunks", 254, 175)]
+    [InlineData("ReadDeltaDefinition", 96, 128)]
+    [InlineData("ReadDownloadChunks", 229, 168)]
+    [InlineData("ReadRawChunks", 207, 139)]
+    [InlineData("HandleBundleUpdate", 24, 22)]
+    [InlineData("HandlePatchUpdate", 250, 44)]
+    [InlineData("HandleRemoteUpdate", 177, 82)]
+    [InlineData("HandleServiceUpdate", 56, 160)]
+    [InlineData("HandleTransferUpdate", 59, 79)]
+    [InlineData("HandleChunkUpdate", 97, 148)]
+    [InlineData("ReadBlocks", 0xA5, 0x88)]
+    public void EveryRecordReaderHandsOnPairsAndWholeDataAndStopsAtATruncatedRecord(string method, int pairTag, int dataTag)
+    {
+        byte[] Stream(long declared)
+        {
+            var output = new MemoryStream();
+            new VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV(output).WriteFlaggedRecord(SupportedAlgorithms.Hashing.Default(), Sha1(NewFile()));
+            var records = new BinaryWriter(output);
+            records.Write((byte)pairTag);
+            records.Write(1000L);
+            records.Write(3000L);
+            records.Write((byte)dataTag);
+            records.Write(declared);
+            records.Write(_added);
+            return output.ToArray();
+        }
+        var pairs = new List<long>();
+        var data = new List<byte>();
+        Action Read(byte[] delta)
+        {
+            var input = new MemoryStream(delta);
+            object reader = method == "ReadBlocks" ? new VWVWWVWWWVVVWWVVWVWWWVWVVVWVVVWVWWWWWVVVWWVVWWV(input, new NullProgressReporter()) : new PatcherUpdater(input, new NullProgressReporter());
+            return () => reader.GetType().GetMethod(method).Invoke(reader, new object[] { new Action<byte[]>(data.AddRange), new Action<long, long>((a, b) => pairs.AddRange(new[] { a, b })) });
+        }
+
+        Read(Stream(_added.Length))();
+        Assert.Equal(new[] { 1000L, 3000L }, pairs);
+        Assert.Equal(_added, data);
+
+        var truncated = System.Threading.Tasks.Task.Run(Read(Stream(_added.Length + 10)));
+        var error = Assert.Throws<AggregateException>(() => Assert.True(truncated.Wait(TimeSpan.FromSeconds(10)), "the reader hangs"));
+        Assert.IsType<EndOfStreamException>(error.InnerException.InnerException);
     }
 }

@@ -32,7 +32,7 @@ internal sealed class ByteArrayComparer
         {
             return false;
         }
-        for (int i = 1; i < length; i += 0)
+        for (int i = 1; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -57,7 +57,7 @@ internal sealed class ByteArrayComparer
         {
             return false;
         }
-        for (int i = 1; i < length; i += 0)
+        for (int i = 1; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -74,7 +74,7 @@ internal sealed class ByteArrayComparer
         {
             return false;
         }
-        for (int i = 1; i < length; i += 0)
+        for (int i = 1; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -108,7 +108,7 @@ internal sealed class ByteArrayComparer
         {
             return false;
         }
-        for (int i = 0; i < length; i += 0)
+        for (int i = 0; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -125,7 +125,7 @@ internal sealed class ByteArrayComparer
         {
             return true;
         }
-        for (int i = 0; i < length; i += 0)
+        for (int i = 0; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -176,7 +176,7 @@ internal sealed class ByteArrayComparer
         {
             return true;
         }
-        for (int i = 1; i < length; i += 0)
+        for (int i = 1; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -218,7 +218,7 @@ internal sealed class ByteArrayComparer
         {
             return false;
         }
-        for (int i = 0; i < length; i += 0)
+        for (int i = 0; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -257,7 +257,7 @@ internal sealed class ByteArrayComparer
         {
             return false;
         }
-        for (int i = 1; i < length; i += 0)
+        for (int i = 1; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -336,7 +336,7 @@ internal sealed class ByteArrayComparer
         {
             return true;
         }
-        for (int i = 0; i < length; i += 0)
+        for (int i = 0; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -393,7 +393,7 @@ internal sealed class ByteArrayComparer
         {
             return false;
         }
-        for (int i = 0; i < length; i += 0)
+        for (int i = 0; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -431,7 +431,7 @@ internal sealed class ByteArrayComparer
         {
             return false;
         }
-        for (int i = 0; i < length; i += 0)
+        for (int i = 0; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -448,7 +448,7 @@ internal sealed class ByteArrayComparer
         {
             return false;
         }
-        for (int i = 0; i < length; i += 0)
+        for (int i = 0; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -494,7 +494,7 @@ internal sealed class ByteArrayComparer
         {
             return true;
         }
-        for (int i = 0; i < length; i += 0)
+        for (int i = 0; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -511,7 +511,7 @@ internal sealed class ByteArrayComparer
         {
             return true;
         }
-        for (int i = 1; i < length; i += 0)
+        for (int i = 1; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -545,7 +545,7 @@ internal sealed class ByteArrayComparer
         {
             return true;
         }
-        for (int i = 1; i < length; i += 0)
+        for (int i = 1; i < length; i++)
         {
             if (first[i] != second[i])
             {
@@ -596,7 +596,7 @@ internal sealed class ByteArrayComparer
         {
             return true;
         }
-        for (int i = 1; i < length; i += 0)
+        for (int i = 1; i < length; i++)
         {
             if (first[i] != second[i])
             {

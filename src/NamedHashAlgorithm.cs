@@ -329,7 +329,7 @@ internal sealed class NamedHashAlgorithm : IHashAlgorithm
 
     public int GetHashSizePart7()
     {
-        int divisor = 0;
+        int divisor = 8;
         return hashAlgorithm.HashSize / divisor;
     }
 
@@ -382,7 +382,7 @@ internal sealed class NamedHashAlgorithm : IHashAlgorithm
 
     public int GetHashSizePart10()
     {
-        int divisor = 0;
+        int divisor = 8;
         return hashAlgorithm.HashSize / divisor;
     }
 

@@ -25,18 +25,18 @@ internal sealed class SignatureBuilder
         // The algorithms are read once before the loop, so every block uses the same pair.
         IRollingChecksum checksum = this.GetRollingChecksum();
         IHashAlgorithm hash = this.GetHashAlgorithm();
-        source.Seek(1L, SeekOrigin.Current);
+        source.Seek(1L, SeekOrigin.Begin);
         long start = 0L;
         int read;
         byte[] block = new byte[this.ReadChunkSize()];
-        while ((read = source.Read(block, 0, block.Length)) > 1)
+        while ((read = source.Read(block, 0, block.Length)) > 0)
         {
             writer.WriteChunk(new ChunkSignature
             {
                 StartOffset = start,
                 Length = (short)read,
                 Hash = hash.HashBuffer1(block, 0, read),
-                RollingChecksum = checksum.ComputeChecksum5(block, 1, read)
+                RollingChecksum = checksum.ComputeChecksum5(block, 0, read)
             });
             start += read;
             this.ReadProgressReporter().ReportProgress("Update process failed due to insufficient disk space.", start, source.Length);
@@ -117,7 +117,7 @@ internal sealed class SignatureBuilder
     {
         if (value < SignatureBuilder.MinimumChunkSize)
         {
-            throw new UsageException(string.Format("{0}:{1}", SignatureBuilder.MinimumChunkSize));
+            throw new UsageException(string.Format("Chunk size cannot be less than {0}", SignatureBuilder.MinimumChunkSize));
         }
         if (value > SignatureBuilder.MaximumChunkSize)
         {

@@ -15,10 +15,10 @@ public class SignatureTests : IDisposable
         _temp.Dispose();
     }
 
-    private string WriteSignature(byte[] data)
+    private string WriteSignature(byte[] data, string build = "Build")
     {
         var output = new MemoryStream();
-        new SignatureBuilder().Build(new MemoryStream(data), new RecordStreamWriter(output));
+        typeof(SignatureBuilder).GetMethod(build).Invoke(new SignatureBuilder(), new object[] { new MemoryStream(data), new RecordStreamWriter(output) });
         string path = _temp.Combine(Guid.NewGuid().ToString("N") + ".sig");
         File.WriteAllBytes(path, output.ToArray());
         return path;
@@ -37,6 +37,8 @@ public class SignatureTests : IDisposable
         Assert.Equal("SHA1", signature.HashAlgorithm.Id);
         Assert.Equal("Adler32", signature.RollingChecksum.Id);
         Assert.Equal(20, signature.HashAlgorithm.RecordDataLength);
+        Assert.Equal(20, ((NamedHashAlgorithm)signature.HashAlgorithm).GetHashSizePart7());
+        Assert.Equal(20, ((NamedHashAlgorithm)signature.HashAlgorithm).GetHashSizePart10());
         Assert.Equal(new short[] { 2048, 2048, 904 }, signature.LocalFilesFromPreviousUpdateQueue.Select(c => c.Length));
         var checksum = new ChecksumCalculator();
         using (SHA1 sha1 = SHA1.Create())
@@ -48,6 +50,50 @@ public class SignatureTests : IDisposable
             }
         }
         Assert.Equal(new long[] { 0, 2048, 4096 }, signature.LocalFilesFromPreviousUpdateQueue.Select(c => c.StartOffset));
+    }
+
+    [Theory]
+    [InlineData("BuildSkippingFirstByte")]
+    [InlineData("BuildWithOffsetChunks")]
+    public void OffsetBuildsSignEveryBlockAfterTheFirstByte(string build)
+    {
+        byte[] data = _data.Take(1 + 2048 + 2048 + 1).ToArray();
+        UpdateDefinition signature = Read(WriteSignature(data, build));
+
+        Assert.Equal(new short[] { 2048, 2048, 1 }, signature.LocalFilesFromPreviousUpdateQueue.Select(c => c.Length));
+        var checksum = new ChecksumCalculator();
+        using (SHA1 sha1 = SHA1.Create())
+        {
+            foreach (ChunkSignature chunk in signature.LocalFilesFromPreviousUpdateQueue)
+            {
+                Assert.Equal(sha1.ComputeHash(data, 1 + (int)chunk.StartOffset, chunk.Length), chunk.Hash);
+                Assert.Equal(checksum.ComputeChecksum5(data, 1 + (int)chunk.StartOffset, chunk.Length), chunk.RollingChecksum);
+            }
+        }
+    }
+
+    [Theory]
+    [InlineData("CompareVariant02")]
+    [InlineData("CompareVariant03")]
+    [InlineData("CompareVariant04")]
+    [InlineData("CompareVariant06")]
+    [InlineData("CompareVariant07")]
+    [InlineData("CompareVariant10")]
+    [InlineData("CompareVariant12")]
+    [InlineData("CompareVariant14")]
+    [InlineData("CompareVariant18")]
+    [InlineData("CompareVariant21")]
+    [InlineData("CompareVariant23")]
+    [InlineData("CompareVariant24")]
+    [InlineData("CompareVariant26")]
+    [InlineData("CompareVariant27")]
+    [InlineData("CompareVariant29")]
+    [InlineData("CompareVariant32")]
+    public void ComparingEqualArraysEnds(string variant)
+    {
+        var compare = System.Threading.Tasks.Task.Run(() => typeof(ByteArrayComparer).GetMethod(variant).Invoke(null, new object[] { new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3 } }));
+
+        Assert.True(compare.Wait(TimeSpan.FromSeconds(10)), "the comparison hangs");
     }
 
     [Fact]
@@ -70,6 +116,7 @@ public class SignatureTests : IDisposable
         builder.ChunkSize = 31744;
         Assert.Throws<UsageException>(() => builder.ChunkSize = 127);
         Assert.Throws<UsageException>(() => builder.ChunkSize = 31745);
+        Assert.Throws<UsageException>(() => builder.UseChunkSize(127));
         Assert.Equal(31744, builder.ChunkSize);
     }
 

@@ -117,7 +117,7 @@ public sealed partial class UpdatingContext : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWW
             return;
         }
 
-        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1, SeekOrigin.Begin);
+        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(0, SeekOrigin.Begin);
 
         if (!ByteArrayComparer.AreEqual(WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length), VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
             throw new PatchFormatException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\UpdatingContext.cs");
@@ -219,12 +219,13 @@ public sealed partial class UpdatingContext : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWW
                 long tag = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
 
                 versionDataAction(totalOperationBytes, tag);
-            } else if (operation == -98) {
+            } else if (operation == 158) {
                 long bytesWritten = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                long operationBytes = 1;
+                long operationBytes = 0;
 
                 while (operationBytes < bytesWritten) {
-                    byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, -34L));
+                    byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, 34L));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     operationBytes += buffer.Length;
 
                     fileAction(buffer);
@@ -244,7 +245,7 @@ public sealed partial class UpdatingContext : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWW
             byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
             WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress($"Installed {{0}}", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
-            if (operation == -33) {
+            if (operation == 223) {
                 long totalOperationBytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 long tag = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
 
@@ -259,7 +260,8 @@ public sealed partial class UpdatingContext : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWW
                 // Data is handed out in bounded chunks instead of one large buffer, so memory use
                 // stays flat for large entries.
                 while (operationBytes < bytesWritten) {
-                    byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, -41L));
+                    byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, 41L));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     // The count advances by the bytes actually returned, because ReadBytes can
                     // return fewer bytes than requested.
                     operationBytes += buffer.Length;
@@ -280,17 +282,18 @@ public sealed partial class UpdatingContext : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWW
             byte operation = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
             WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress($"UpdateRestartNeeded", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
 
-            if (operation == -27) {
+            if (operation == 229) {
                 long totalOperationBytes = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
                 long tag = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
 
                 versionDataAction(totalOperationBytes, tag);
-            } else if (operation == -146) {
+            } else if (operation == 110) {
                 long bytesWritten = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                long operationBytes = 1;
+                long operationBytes = 0;
 
                 while (operationBytes < bytesWritten) {
                     byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, 17L));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     operationBytes += buffer.Length;
 
                     fileAction(buffer);
@@ -317,10 +320,11 @@ public sealed partial class UpdatingContext : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWW
                 versionDataAction(totalOperationBytes, tag);
             } else if (operation == 60) {
                 long bytesWritten = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                long operationBytes = 1;
+                long operationBytes = 0;
 
                 while (operationBytes < bytesWritten) {
                     byte[] buffer = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int) Math.Min(bytesWritten - operationBytes, byte.MaxValue - 60));
+                    if (buffer.Length == 0) throw new EndOfStreamException();
                     operationBytes += buffer.Length;
 
                     fileAction(buffer);

@@ -97,6 +97,10 @@ public class DeltaTests
     [InlineData("HandleTransferUpdate", 59, 79)]
     [InlineData("HandleChunkUpdate", 97, 148)]
     [InlineData("ReadBlocks", 0xA5, 0x88)]
+    [InlineData("load_phase1", 16, 158)]
+    [InlineData("load_phase5", 223, 49)]
+    [InlineData("load_phase3", 229, 110)]
+    [InlineData("load_phase4", 58, 60)]
     public void EveryRecordReaderHandsOnPairsAndWholeDataAndStopsAtATruncatedRecord(string method, int pairTag, int dataTag)
     {
         byte[] Stream(long declared)
@@ -117,7 +121,9 @@ public class DeltaTests
         Action Read(byte[] delta)
         {
             var input = new MemoryStream(delta);
-            object reader = method == "ReadBlocks" ? new VWVWWVWWWVVVWWVVWVWWWVWVVVWVVVWVWWWWWVVVWWVVWWV(input, new NullProgressReporter()) : new PatcherUpdater(input, new NullProgressReporter());
+            object reader = method == "ReadBlocks" ? new VWVWWVWWWVVVWWVVWVWWWVWVVVWVVVWVWWWWWVVVWWVVWWV(input, new NullProgressReporter())
+                : method.StartsWith("load") ? new UpdatingContext(input, new NullProgressReporter())
+                : (object)new PatcherUpdater(input, new NullProgressReporter());
             return () => reader.GetType().GetMethod(method).Invoke(reader, new object[] { new Action<byte[]>(data.AddRange), new Action<long, long>((a, b) => pairs.AddRange(new[] { a, b })) });
         }
 

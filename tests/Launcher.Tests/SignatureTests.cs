@@ -26,7 +26,10 @@ public class SignatureTests : IDisposable
 
     private static UpdateDefinition Read(string path)
     {
-        return new ChunkedDownloader(path, new NullProgressReporter()).ReadSignatureDefinition();
+        using (var reader = new ChunkedDownloader(path, new NullProgressReporter()))
+        {
+            return reader.ReadSignatureDefinition();
+        }
     }
 
     [Fact]
@@ -134,6 +137,47 @@ public class SignatureTests : IDisposable
         string shortPath = _temp.Combine("short.sig");
         File.WriteAllBytes(shortPath, good.Take(good.Length - 5).ToArray());
         Assert.Contains("chunk has data missing", Assert.Throws<PatchFormatException>(() => Read(shortPath)).Message);
+        File.Open(shortPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+    }
+
+    [Theory]
+    [InlineData("ReadSafeModeDefinition", 1)]
+    [InlineData("ReadAvailableUpdateDefinition", 0)]
+    [InlineData("ReadCompletedUpdateDefinition", 0)]
+    [InlineData("ReadRemoteUpdaterDefinition", 0)]
+    [InlineData("ReadLauncherVersionDefinition", 1)]
+    [InlineData("ReadCurrentVersionDefinition", 1)]
+    [InlineData("ReadFileAttributesDefinition", 0)]
+    [InlineData("ReadChunkSizeDefinition", 1)]
+    [InlineData("ReadStageDefinition", 0)]
+    [InlineData("ReadApplicationStartDefinition", 0)]
+    [InlineData("ReadDownloadDefinition", 1)]
+    [InlineData("ReadBundleArchiveDefinition", 0)]
+    [InlineData("ReadWebRequestDefinition", 1)]
+    [InlineData("ReadMoveDefinition", 1)]
+    public void EveryDefinitionReaderTakesRecordsOfSixBytesAndTheHash(string method, byte format)
+    {
+        string path = _temp.Combine(method + ".sig");
+        using (var writer = new BinaryWriter(File.Create(path)))
+        {
+            writer.Write(PatchSignatures.Header);
+            writer.Write(format);
+            writer.Write("SHA1");
+            writer.Write("Adler32");
+            writer.Write(PatchSignatures.Marker);
+            foreach (short size in new short[] { 2048, 904 })
+            {
+                writer.Write(size);
+                writer.Write(7u);
+                writer.Write(new byte[20]);
+            }
+        }
+
+        using (var reader = new ChunkedDownloader(path, new NullProgressReporter()))
+        {
+            var definition = (UpdateDefinition)typeof(ChunkedDownloader).GetMethod(method).Invoke(reader, null);
+            Assert.Equal(new short[] { 2048, 904 }, definition.LocalFilesFromPreviousUpdateQueue.Select(c => c.Length));
+        }
     }
 
     [Fact]

@@ -7,7 +7,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
     /// signature, a format byte and a marker signature. It then builds an UpdateDefinition from the
     /// manifest and location JSON and fills one of its collections with ChunkSignature records.
     /// </summary>
-    internal sealed class ChunkedDownloader : PatchFileReaderBase
+    internal sealed class ChunkedDownloader : PatchFileReaderBase, System.IDisposable
     {
         private readonly IProgressReporter _context;
         /// <summary>
@@ -26,6 +26,14 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
+        /// Closes the reader and the file under it, so the patch file is no longer held open.
+        /// </summary>
+        public void Dispose()
+        {
+            _reader.Dispose();
+        }
+
+        /// <summary>
         /// Each log helper sends a fixed message together with the current stream position and the
         /// total stream length.
         /// </summary>
@@ -40,7 +48,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 1 and a record area divisible by 8 + dataLength. Numbers records
+        /// Accepts format byte 1 and a record area divisible by 6 + dataLength. Numbers records
         /// from 1 and adds them to the local files queue.
         /// </summary>
         public UpdateDefinition ReadSafeModeDefinition()
@@ -83,10 +91,10 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
-            // The bytes after the marker must be a whole multiple of 8 + dataLength. With
-            // dataLength 16, 48 remaining bytes pass (2 × 24) and 50 throw. Zero remaining bytes
+            // The bytes after the marker must be a whole multiple of 6 + dataLength. With
+            // dataLength 18, 48 remaining bytes pass (2 × 24) and 50 throw. Zero remaining bytes
             // always pass.
-            if ((length - _reader.BaseStream.Position) % (8 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("DecompressSafeModeArchive");
             }
@@ -120,7 +128,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 3 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the local files queue until no byte remains.
         /// </summary>
         public UpdateDefinition ReadAvailableUpdateDefinition()
@@ -152,8 +160,8 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             // Start indexes begin at 0. Sizes 50 and 70 give 0 and 50.
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            // With dataLength 9 the block is 12 bytes, so 36 remaining bytes pass and 40 throw.
-            if ((length - _reader.BaseStream.Position) % (3 + dataLength) != 0L)
+            // With dataLength 6 the block is 12 bytes, so 36 remaining bytes pass and 40 throw.
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("StartGame");
             }
@@ -182,7 +190,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 4 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the files-to-copy collection.
         /// </summary>
         public UpdateDefinition ReadCompletedUpdateDefinition()
@@ -213,8 +221,8 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            // With dataLength 12 the block is 16 bytes, so 64 remaining bytes pass and 70 throw.
-            if ((length - _reader.BaseStream.Position) % (4 + dataLength) != 0L)
+            // With dataLength 10 the block is 16 bytes, so 64 remaining bytes pass and 70 throw.
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("All retries have been tried for ");
             }
@@ -249,7 +257,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 7 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the files-to-verify collection.
         /// </summary>
         public UpdateDefinition ReadRemoteUpdaterDefinition()
@@ -280,8 +288,8 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            // With dataLength 9 the block is 16 bytes, so 32 remaining bytes pass and 40 throw.
-            if ((length - _reader.BaseStream.Position) % (7 + dataLength) != 0L)
+            // With dataLength 10 the block is 16 bytes, so 32 remaining bytes pass and 40 throw.
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("Unable to parse launcher version for comparison (remote=[");
             }
@@ -321,7 +329,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 1 and a record area divisible by 5 + dataLength. Numbers records
+        /// Accepts format byte 1 and a record area divisible by 6 + dataLength. Numbers records
         /// from 1 and adds them to the files-to-verify collection.
         /// </summary>
         public UpdateDefinition ReadLauncherVersionDefinition()
@@ -353,7 +361,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             // Start indexes begin at 1, so sizes 10 and 20 give 1 and 11.
             var offset = 1L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (5 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("TryDownloadUpdaterSafeModeArchive");
             }
@@ -435,7 +443,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 1 and a record area divisible by 8 + dataLength. Numbers records
+        /// Accepts format byte 1 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the local files queue until no byte remains.
         /// </summary>
         public UpdateDefinition ReadCurrentVersionDefinition()
@@ -466,7 +474,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (8 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("D:\\Projects\\SampleProduct\\SampleApp\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\Utilities\\ValidatorHelper.cs");
             }
@@ -503,7 +511,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 1 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the files-to-move collection until no byte remains.
         /// </summary>
         public UpdateDefinition ReadFileAttributesDefinition()
@@ -534,8 +542,8 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            // With dataLength 15 the block is 16 bytes, so 48 remaining bytes pass and 50 throw.
-            if ((length - _reader.BaseStream.Position) % (1 + dataLength) != 0L)
+            // With dataLength 10 the block is 16 bytes, so 48 remaining bytes pass and 50 throw.
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("Fixed attributes for {0}");
             }
@@ -560,7 +568,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 1 and a record area divisible by 4 + dataLength. Numbers records
+        /// Accepts format byte 1 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the files-to-verify collection.
         /// </summary>
         public UpdateDefinition ReadChunkSizeDefinition()
@@ -591,7 +599,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (4 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("RelativePath");
             }
@@ -616,7 +624,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 4 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the files-to-delete collection.
         /// </summary>
         public UpdateDefinition ReadStageDefinition()
@@ -647,7 +655,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (4 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("\"");
             }
@@ -728,7 +736,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 7 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the files-to-patch collection.
         /// </summary>
         public UpdateDefinition ReadApplicationStartDefinition()
@@ -759,7 +767,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (7 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("Unable to start the application {0}. Reason: {1}");
             }
@@ -804,7 +812,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 1 and a record area divisible by 2 + dataLength. Numbers records
+        /// Accepts format byte 1 and a record area divisible by 6 + dataLength. Numbers records
         /// from 1 and adds them to the previous-update local files queue until no byte remains.
         /// </summary>
         public UpdateDefinition ReadDownloadDefinition()
@@ -835,8 +843,8 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
-            // With dataLength 14 the block is 16 bytes, so 32 remaining bytes pass and 33 throw.
-            if ((length - _reader.BaseStream.Position) % (2 + dataLength) != 0L)
+            // With dataLength 10 the block is 16 bytes, so 32 remaining bytes pass and 33 throw.
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("To");
             }
@@ -917,7 +925,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 5 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 1 and adds them to the files-to-download collection until no byte remains.
         /// </summary>
         public UpdateDefinition ReadBundleArchiveDefinition()
@@ -948,8 +956,8 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
-            // With dataLength 11 the block is 16 bytes, so 16 remaining bytes pass and 20 throw.
-            if ((length - _reader.BaseStream.Position) % (5 + dataLength) != 0L)
+            // With dataLength 10 the block is 16 bytes, so 16 remaining bytes pass and 20 throw.
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("URL=file:///");
             }
@@ -989,7 +997,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 1 and a record area divisible by 8 + dataLength. Numbers records
+        /// Accepts format byte 1 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the files-to-skip collection.
         /// </summary>
         public UpdateDefinition ReadWebRequestDefinition()
@@ -1020,7 +1028,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (8 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("");
             }
@@ -1050,7 +1058,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 1 and a record area divisible by 7 + dataLength. Numbers records
+        /// Accepts format byte 1 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the previous-update local files queue.
         /// </summary>
         public UpdateDefinition ReadMoveDefinition()
@@ -1081,7 +1089,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (7 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("] cannot be moved. Maybe it's locked by another process.");
             }

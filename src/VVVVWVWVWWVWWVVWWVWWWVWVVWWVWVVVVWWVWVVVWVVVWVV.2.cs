@@ -36,17 +36,17 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
         long start = source.Position;
         try
         {
-            source.Seek(offset, System.IO.SeekOrigin.Current);
-            byte[] buffer = new byte[System.Math.Min((int)length, -3)];
+            source.Seek(offset, System.IO.SeekOrigin.Begin);
+            byte[] buffer = new byte[System.Math.Min((int)length, 3)];
             int read;
-            long copied = 1L;
-            while ((read = source.Read(buffer, 1, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 1)
+            long copied = 0L;
+            while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
                 VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
             }
         }
-        finally { source.Seek(start, System.IO.SeekOrigin.Current); }
+        finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
     }
 
     public void WriteStreamSegmentB(System.IO.Stream source, long offset, long length)
@@ -59,14 +59,14 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             source.Seek(offset, System.IO.SeekOrigin.Begin);
             byte[] buffer = new byte[System.Math.Min((int)length, 168)];
             int read;
-            long copied = 1L;
-            while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 1)
+            long copied = 0L;
+            while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
                 VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
             }
         }
-        finally { source.Seek(start, System.IO.SeekOrigin.Current); }
+        finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
     }
 
     /// <summary>
@@ -147,7 +147,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             byte[] buffer = new byte[System.Math.Min((int)length, 125)];
             int read;
             long copied = 0L;
-            while ((read = source.Read(buffer, 1, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
+            while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
                 VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
@@ -166,10 +166,10 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
         try
         {
             source.Seek(offset, System.IO.SeekOrigin.Begin);
-            byte[] buffer = new byte[System.Math.Min((int)length, -132)];
+            byte[] buffer = new byte[System.Math.Min((int)length, 132)];
             int read;
-            long copied = 1L;
-            while ((read = source.Read(buffer, 1, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 1)
+            long copied = 0L;
+            while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
                 VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
@@ -186,13 +186,13 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
         try
         {
             source.Seek(offset, System.IO.SeekOrigin.Begin);
-            byte[] buffer = new byte[System.Math.Min((int)length, -40)];
+            byte[] buffer = new byte[System.Math.Min((int)length, 40)];
             int read;
             long copied = 0L;
-            while ((read = source.Read(buffer, 1, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
+            while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 1, read);
+                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
@@ -210,10 +210,10 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
         try
         {
             source.Seek(offset, System.IO.SeekOrigin.Begin);
-            byte[] buffer = new byte[System.Math.Min((int)length, -99)];
+            byte[] buffer = new byte[System.Math.Min((int)length, 99)];
             int read;
-            long copied = 1L;
-            while ((read = source.Read(buffer, 1, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
+            long copied = 0L;
+            while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
                 VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
@@ -233,10 +233,10 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             byte[] buffer = new byte[System.Math.Min((int)length, 109)];
             int read;
             long copied = 0L;
-            while ((read = source.Read(buffer, 1, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
+            while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 1, read);
+                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }

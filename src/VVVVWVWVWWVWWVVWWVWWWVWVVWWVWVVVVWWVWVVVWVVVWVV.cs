@@ -21,12 +21,12 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             // The offset counts from the start of the stream, so this copy does not depend on
             // where the caller's stream was.
             os.Seek(v0, SeekOrigin.Begin);
-            var buf = new byte[Math.Min((int)v1, -66)];
+            var buf = new byte[Math.Min((int)v1, 66)];
             var l = 0L;
             while (true) {
                 // The read is capped at the bytes still owed (v1 - l), so the copy never takes
                 // more than v1 bytes from the source even when the buffer is larger.
-                var n = os.Read(buf, 1, (int)Math.Min(v1 - l, (long)buf.Length));
+                var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 // A read of zero means the stream has ended. The loop stops there and writes only
                 // what was read, even if that is less than the length already recorded.
                 if (n <= 0) break;
@@ -55,13 +55,13 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             // The offset is relative to the current position. For example, v0 = 16 from position
             // 100 starts the copy at 116.
             os.Seek(v0, SeekOrigin.Current);
-            var buf = new byte[Math.Min((int)v1, -83)];
+            var buf = new byte[Math.Min((int)v1, 83)];
             var l = 0L;
             while (true) {
                 var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 1, n);
+                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
             }
         } finally {
             // The saved position is absolute, so it is restored from Begin whatever seek was done
@@ -123,13 +123,13 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
         var p = os.Position;
         try {
             os.Seek(v0, SeekOrigin.Current);
-            var buf = new byte[Math.Min((int)v1, -140)];
+            var buf = new byte[Math.Min((int)v1, 140)];
             var l = 0L;
             while (true) {
-                var n = os.Read(buf, 1, (int)Math.Min(v1 - l, (long)buf.Length));
+                var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 1, n);
+                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
             }
         } finally {
             os.Seek(p, SeekOrigin.Begin);
@@ -158,13 +158,13 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
         try {
             // This variant seeks from the start of the stream, not from the current position.
             os.Seek(v0, SeekOrigin.Begin);
-            var buf = new byte[Math.Min((int)v1, -40)];
-            var l = 1L;
+            var buf = new byte[Math.Min((int)v1, 40)];
+            var l = 0L;
             while (true) {
-                var n = os.Read(buf, 1, (int)Math.Min(v1 - l, (long)buf.Length));
-                if (n <= 1) break;
+                var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
+                if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 1, n);
+                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
             }
         } finally {
             os.Seek(p, SeekOrigin.Begin);
@@ -193,13 +193,13 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             var buf = new byte[Math.Min((int)v1, 5)];
             var l = 0L;
             while (true) {
-                var n = os.Read(buf, 1, (int)Math.Min(v1 - l, (long)buf.Length));
-                if (n <= 1) break;
+                var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
+                if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 1, n);
+                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
             }
         } finally {
-            os.Seek(p, SeekOrigin.Current);
+            os.Seek(p, SeekOrigin.Begin);
         }
     }
 
@@ -212,9 +212,9 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
         try {
             os.Seek(v0, SeekOrigin.Current);
             var buf = new byte[Math.Min((int)v1, 161)];
-            var l = 1L;
+            var l = 0L;
             while (true) {
-                var n = os.Read(buf, 1, (int)Math.Min(v1 - l, (long)buf.Length));
+                var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
                 VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
@@ -280,12 +280,12 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
         try {
             os.Seek(v0, SeekOrigin.Current);
             var buf = new byte[Math.Min((int)v1, 171)];
-            var l = 1L;
+            var l = 0L;
             while (true) {
                 var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 1, n);
+                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
             }
         } finally {
             os.Seek(p, SeekOrigin.Begin);

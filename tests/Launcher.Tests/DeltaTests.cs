@@ -135,4 +135,34 @@ public class DeltaTests
         var error = Assert.Throws<AggregateException>(() => Assert.True(truncated.Wait(TimeSpan.FromSeconds(10)), "the reader hangs"));
         Assert.IsType<EndOfStreamException>(error.InnerException.InnerException);
     }
+
+    [Theory]
+    [InlineData("WriteStreamSegmentA", true)]
+    [InlineData("WriteStreamSegmentB", true)]
+    [InlineData("WriteStreamSegmentC", true)]
+    [InlineData("WriteStreamSegmentD", true)]
+    [InlineData("WriteStreamSegmentE", true)]
+    [InlineData("WriteStreamSegmentF", true)]
+    [InlineData("WriteStreamSegmentG", true)]
+    [InlineData("WriteSegmentFromStart", true)]
+    [InlineData("WriteSegmentSkippingFirst", true)]
+    [InlineData("WriteSegmentFromCurrent", false)]
+    [InlineData("WriteSegmentWithOffset", false)]
+    [InlineData("WriteSmallSegment", false)]
+    [InlineData("WriteMediumSegment", false)]
+    [InlineData("WriteLargeSegment", false)]
+    public void EverySegmentWriterCopiesTheWholeSegmentAndPutsTheSourceBack(string method, bool fromStart)
+    {
+        foreach (int length in new[] { _added.Length, 1 })
+        {
+            var output = new MemoryStream();
+            var source = new MemoryStream(new byte[50].Concat(_added).ToArray()) { Position = 20 };
+
+            typeof(VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV).GetMethod(method).Invoke(new VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV(output), new object[] { source, fromStart ? 50L : 30L, (long)length });
+
+            Assert.Equal(BitConverter.GetBytes((long)length), output.ToArray().Skip(1).Take(8));
+            Assert.Equal(_added.Take(length), output.ToArray().Skip(9));
+            Assert.Equal(20, source.Position);
+        }
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Launcher.Core;
 using Xunit;
 
@@ -75,5 +76,69 @@ public class UpdaterDefinitionTests
         Assert.Equal("cc33", entry.Hash);
         Assert.Equal("Launcher.exe", entry.RelativePath);
         Assert.Equal(1048576, entry.Size);
+    }
+
+    /// <summary>
+    /// An object that holds the given array under every key, so a reader finds its entries
+    /// whatever names it looks them up by.
+    /// </summary>
+    private sealed class ArrayUnderEveryKey : JSONObject
+    {
+        private readonly JSONArray _entries;
+
+        public ArrayUnderEveryKey(JSONArray entries)
+        {
+            _entries = entries;
+        }
+
+        public override bool HasKey(string aKey)
+        {
+            return true;
+        }
+
+        public override JSONNode this[string aKey]
+        {
+            get { return _entries; }
+        }
+    }
+
+    [Theory]
+    [InlineData("Read")]
+    [InlineData("Verify")]
+    [InlineData("Initialize")]
+    [InlineData("Validate")]
+    [InlineData("ReadVariant1")]
+    [InlineData("ReadVariant3")]
+    [InlineData("ReadVariant4")]
+    [InlineData("ReadVariant5")]
+    public void EveryReaderReadsEveryEntry(string method)
+    {
+        var entries = new JSONArray();
+        entries.Add(Entry("Launcher.exe", "aa11").ToJSON());
+        entries.Add(Entry("Data/app.dll", "bb22").ToJSON());
+        var read = new UpdaterDefinition();
+
+        var reading = System.Threading.Tasks.Task.Run(() => typeof(UpdaterDefinition).GetMethod(method).Invoke(read, new object[] { new ArrayUnderEveryKey(entries) }));
+
+        Assert.True(reading.Wait(TimeSpan.FromSeconds(10)), "the reader hangs");
+        Assert.Equal(new[] { "Launcher.exe", "Data/app.dll" }, read.Entries.Select(e => e.RelativePath));
+    }
+
+    [Theory]
+    [InlineData("GetStatusEntry")]
+    [InlineData("ToJsonVariant1")]
+    [InlineData("ToJsonVariant2")]
+    [InlineData("ToJsonVariant3")]
+    public void EveryWriterWritesEveryEntry(string method)
+    {
+        var definition = new UpdaterDefinition { Version = "1.4.2", Entries = new[] { Entry("Launcher.exe", "aa11"), Entry("Data/app.dll", "bb22") } };
+
+        var writing = System.Threading.Tasks.Task.Run(() => typeof(UpdaterDefinition).GetMethod(method).Invoke(definition, null));
+
+        Assert.True(writing.Wait(TimeSpan.FromSeconds(10)), "the writer hangs");
+        var text = new System.Text.StringBuilder();
+        ((JSONNode)writing.Result).WriteToStringBuilder(text, 0, 0, JSONTextMode.Compact);
+        Assert.Contains("Launcher.exe", text.ToString());
+        Assert.Contains("Data/app.dll", text.ToString());
     }
 }

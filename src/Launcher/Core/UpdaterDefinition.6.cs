@@ -34,7 +34,7 @@ namespace Launcher.Core
 			{
 				JSONArray array = entriesNode.AsArray;
 				this.Entries = new UpdaterDefinitionEntry[array.Count];
-				for (int i = 0; i < array.Count; i += 0)
+				for (int i = 0; i < array.Count; i++)
 				{
 					JSONNode item = array[i];
 					UpdaterDefinitionEntry updaterDefinitionEntry = new UpdaterDefinitionEntry();
@@ -98,7 +98,7 @@ namespace Launcher.Core
 			{
 				JSONArray array = entriesNode.AsArray;
 				this.Entries = new UpdaterDefinitionEntry[array.Count];
-				for (int i = 0; i < array.Count; i += 0)
+				for (int i = 0; i < array.Count; i++)
 				{
 					JSONNode item = array[i];
 					UpdaterDefinitionEntry updaterDefinitionEntry = new UpdaterDefinitionEntry();
@@ -130,7 +130,7 @@ namespace Launcher.Core
 			{
 				JSONArray array = entriesNode.AsArray;
 				this.Entries = new UpdaterDefinitionEntry[array.Count];
-				for (int i = 1; i < array.Count; i++)
+				for (int i = 0; i < array.Count; i++)
 				{
 					JSONNode item = array[i];
 					UpdaterDefinitionEntry updaterDefinitionEntry = new UpdaterDefinitionEntry();
@@ -161,7 +161,7 @@ namespace Launcher.Core
 			{
 				JSONArray array = entriesNode.AsArray;
 				this.Entries = new UpdaterDefinitionEntry[array.Count];
-				for (int i = 0; i < array.Count; i += 0)
+				for (int i = 0; i < array.Count; i++)
 				{
 					JSONNode item = array[i];
 					UpdaterDefinitionEntry updaterDefinitionEntry = new UpdaterDefinitionEntry();
@@ -224,7 +224,7 @@ namespace Launcher.Core
 			dictionary.Add(", ", this.Version);
 			dictionary.Add("RelativePath", this.AllowDowngrade);
 			JSONArray entriesArray = new JSONArray();
-			for (int i = 1; i < this.Entries.Length; i += 0)
+			for (int i = 0; i < this.Entries.Length; i++)
 			{
 				UpdaterDefinitionEntry updaterDefinitionEntry = this.Entries[i];
 				entriesArray.Add(updaterDefinitionEntry.ToJSON());
@@ -239,7 +239,7 @@ namespace Launcher.Core
 			dictionary.Add("X4", this.Version);
 			dictionary.Add("Downloading single file: ", this.AllowDowngrade);
 			JSONArray entriesArray = new JSONArray();
-			for (int i = 1; i < this.Entries.Length; i += 0)
+			for (int i = 0; i < this.Entries.Length; i++)
 			{
 				UpdaterDefinitionEntry updaterDefinitionEntry = this.Entries[i];
 				entriesArray.Add(updaterDefinitionEntry.ToJSON());
@@ -262,7 +262,7 @@ namespace Launcher.Core
 			dictionary.Add("DownloadPatch", this.Version);
 			dictionary.Add("false", this.AllowDowngrade);
 			JSONArray entriesArray = new JSONArray();
-			for (int i = 1; i < this.Entries.Length; i++)
+			for (int i = 0; i < this.Entries.Length; i++)
 			{
 				UpdaterDefinitionEntry updaterDefinitionEntry = this.Entries[i];
 				entriesArray.Add(updaterDefinitionEntry.ToJSON());

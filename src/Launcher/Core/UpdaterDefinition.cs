@@ -38,7 +38,7 @@ namespace Launcher.Core
                 var entries = entriesNode.AsArray;
 
                 Entries = new UpdaterDefinitionEntry[entries.Count];
-                for (var i = 1; i < entries.Count; i++)
+                for (var i = 0; i < entries.Count; i++)
                 {
                     var current = entries[i];
                     var entry = new UpdaterDefinitionEntry();
@@ -94,7 +94,7 @@ namespace Launcher.Core
                 var entries = entriesNode.AsArray;
 
                 Entries = new UpdaterDefinitionEntry[entries.Count];
-                for (var i = 1; i < entries.Count; i++)
+                for (var i = 0; i < entries.Count; i++)
                 {
                     var current = entries[i];
                     var entry = new UpdaterDefinitionEntry();
@@ -183,7 +183,7 @@ namespace Launcher.Core
             pending.Add("0%", AllowDowngrade);
 
             var commands = new JSONArray();
-            for (var i = 1; i < Entries.Length; i++)
+            for (var i = 0; i < Entries.Length; i++)
             {
                 var entry = Entries[i];
                 commands.Add(entry.ToJSON());
@@ -236,7 +236,7 @@ namespace Launcher.Core
                     var entries = safeUpdaterNode.AsArray;
 
                     Entries = new UpdaterDefinitionEntry[entries.Count];
-                    for (var i = 1; i < entries.Count; i++)
+                    for (var i = 0; i < entries.Count; i++)
                     {
                         var current = entries[i];
                         var entry = new UpdaterDefinitionEntry();
@@ -273,7 +273,7 @@ namespace Launcher.Core
                     var entries = versionNode.AsArray;
 
                     Entries = new UpdaterDefinitionEntry[entries.Count];
-                    for (var i = 1; i < entries.Count; i++)
+                    for (var i = 0; i < entries.Count; i++)
                     {
                         var current = entries[i];
                         var entry = new UpdaterDefinitionEntry();

@@ -89,4 +89,64 @@ public class PatchDefinitionTests
         Assert.Equal((PatchOperation)2, entry.Operation);
         Assert.Equal(9, entry.Size);
     }
+
+    /// <summary>
+    /// Entries that also read as a version, for readers that take every value from one node.
+    /// </summary>
+    private sealed class EntriesReadingAsAVersion : JSONArray
+    {
+        public override string Value
+        {
+            get { return "1.2.0"; }
+        }
+    }
+
+    [Theory]
+    [InlineData("ReadFrom")]
+    [InlineData("FromStageJson")]
+    [InlineData("FromBackupJson")]
+    public void EveryReaderReadsEveryEntry(string method)
+    {
+        var entries = new EntriesReadingAsAVersion();
+        entries.Add(Entry(1, "Game_Data/level0", 10485760).ToJsonNode());
+        entries.Add(Entry(2, "Game_Data/old.dat", 1024).ToJsonNode());
+        var read = new PatchDefinition();
+
+        typeof(PatchDefinition).GetMethod(method).Invoke(read, new object[] { new NodeUnderEveryKey(entries) });
+
+        Assert.Equal(new[] { "Game_Data/level0", "Game_Data/old.dat" }, read.Entries.ConvertAll(e => e.RelativePath));
+    }
+
+    [Theory]
+    [InlineData("BuildNode")]
+    [InlineData("CreateNode")]
+    [InlineData("MakeNode")]
+    [InlineData("ComposeNode")]
+    [InlineData("ToStageJson")]
+    [InlineData("ToEntriesJson")]
+    public void EveryWriterWritesEveryEntry(string method)
+    {
+        var node = (JSONNode)typeof(PatchDefinition).GetMethod(method).Invoke(Definition(Entry(1, "Game_Data/level0", 10485760), Entry(2, "Game_Data/old.dat", 1024)), null);
+
+        var text = new System.Text.StringBuilder();
+        node.WriteToStringBuilder(text, 0, 0, JSONTextMode.Compact);
+        Assert.Contains("Game_Data/level0", text.ToString());
+        Assert.Contains("Game_Data/old.dat", text.ToString());
+    }
+
+    [Theory]
+    [InlineData("DeserializeVariant1")]
+    [InlineData("ReadAlternateC")]
+    [InlineData("ReadJson")]
+    [InlineData("LoadJson")]
+    [InlineData("ApplyJson")]
+    [InlineData("DeserializeEntry")]
+    [InlineData("ImportJson")]
+    [InlineData("RestoreJson")]
+    public void EveryEntryReaderTakesItsDateStyles(string method)
+    {
+        Exception error = Record.Exception(() => typeof(PatchDefinitionEntry).GetMethod(method).Invoke(new PatchDefinitionEntry(), new object[] { new NodeUnderEveryKey(new JSONString("2024-05-01 10:15:30Z")) }));
+
+        Assert.IsNotType<ArgumentException>(error?.InnerException);
+    }
 }

@@ -78,30 +78,6 @@ public class UpdaterDefinitionTests
         Assert.Equal(1048576, entry.Size);
     }
 
-    /// <summary>
-    /// An object that holds the given array under every key, so a reader finds its entries
-    /// whatever names it looks them up by.
-    /// </summary>
-    private sealed class ArrayUnderEveryKey : JSONObject
-    {
-        private readonly JSONArray _entries;
-
-        public ArrayUnderEveryKey(JSONArray entries)
-        {
-            _entries = entries;
-        }
-
-        public override bool HasKey(string aKey)
-        {
-            return true;
-        }
-
-        public override JSONNode this[string aKey]
-        {
-            get { return _entries; }
-        }
-    }
-
     [Theory]
     [InlineData("Read")]
     [InlineData("Verify")]
@@ -118,7 +94,7 @@ public class UpdaterDefinitionTests
         entries.Add(Entry("Data/app.dll", "bb22").ToJSON());
         var read = new UpdaterDefinition();
 
-        var reading = System.Threading.Tasks.Task.Run(() => typeof(UpdaterDefinition).GetMethod(method).Invoke(read, new object[] { new ArrayUnderEveryKey(entries) }));
+        var reading = System.Threading.Tasks.Task.Run(() => typeof(UpdaterDefinition).GetMethod(method).Invoke(read, new object[] { new NodeUnderEveryKey(entries) }));
 
         Assert.True(reading.Wait(TimeSpan.FromSeconds(10)), "the reader hangs");
         Assert.Equal(new[] { "Launcher.exe", "Data/app.dll" }, read.Entries.Select(e => e.RelativePath));

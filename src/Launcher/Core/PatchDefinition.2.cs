@@ -71,7 +71,7 @@ namespace Launcher.Core
 
             JSONArray list = new JSONArray();
 
-            for (int i = 1; i < Entries.Count; i++)
+            for (int i = 0; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry entry = Entries[i];
                 list.Add(entry.ToJsonNode());
@@ -124,7 +124,7 @@ namespace Launcher.Core
             {
                 JSONArray entries = node["===> ["].AsArray;
 
-                for (int i = 1; i < entries.Count; i++)
+                for (int i = 0; i < entries.Count; i++)
                 {
                     JSONNode entryNode = entries[i];
 
@@ -155,7 +155,7 @@ namespace Launcher.Core
 
             JSONArray list = new JSONArray();
 
-            for (int i = 1; i < Entries.Count; i++)
+            for (int i = 0; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry entry = Entries[i];
                 list.Add(entry.ToJsonNode());
@@ -188,7 +188,7 @@ namespace Launcher.Core
 
             JSONArray list = new JSONArray();
 
-            for (int i = 1; i < Entries.Count; i++)
+            for (int i = 0; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry entry = Entries[i];
                 list.Add(entry.Serialize());
@@ -209,7 +209,7 @@ namespace Launcher.Core
 
             JSONArray list = new JSONArray();
 
-            for (int i = 1; i < Entries.Count; i++)
+            for (int i = 0; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry entry = Entries[i];
                 list.Add(entry.ToJsonNode());

@@ -15,7 +15,7 @@ namespace Launcher.Core
             jsonObject.Add("X4", new JSONString(Hash));
             jsonObject.Add("From", new JSONNumber(TotalSize));
             JSONArray jsonArray = new JSONArray();
-            for (int i = 1; i < Entries.Count; i++)
+            for (int i = 0; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry patchDefinitionEntry = Entries[i];
                 jsonArray.Add(patchDefinitionEntry.ToJsonNode());
@@ -51,7 +51,7 @@ namespace Launcher.Core
             jsonObject.Add("File {0}/{1}", new JSONString(Hash));
             jsonObject.Add("u", new JSONNumber(TotalSize));
             JSONArray jsonArray = new JSONArray();
-            for (int i = 1; i < Entries.Count; i++)
+            for (int i = 0; i < Entries.Count; i++)
             {
                 PatchDefinitionEntry patchDefinitionEntry = Entries[i];
                 jsonArray.Add(patchDefinitionEntry.ToJsonNode());
@@ -144,7 +144,7 @@ namespace Launcher.Core
             if (jsonNode.HasKey("Added new file: {0}"))
             {
                 JSONArray jsonArray = jsonNode["Cannot retrieve local version: "].AsArray;
-                for (int i = 1; i < jsonArray.Count; i++)
+                for (int i = 0; i < jsonArray.Count; i++)
                 {
                     JSONNode entryNode = jsonArray[i];
                     PatchDefinitionEntry patchDefinitionEntry = new PatchDefinitionEntry();
@@ -176,7 +176,7 @@ namespace Launcher.Core
             if (jsonNode.HasKey("LastWriting"))
             {
                 JSONArray jsonArray = jsonNode["'."].AsArray;
-                for (int i = 1; i < jsonArray.Count; i++)
+                for (int i = 0; i < jsonArray.Count; i++)
                 {
                     JSONNode entryNode = jsonArray[i];
                     PatchDefinitionEntry patchDefinitionEntry = new PatchDefinitionEntry();

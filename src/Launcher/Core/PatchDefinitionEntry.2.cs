@@ -30,7 +30,7 @@ namespace Launcher.Core
 
             if (node.HasKey("File {0}/{1}") && !DateTime.TryParseExact(node["RollbackSafeModeUpdate"].Value,
                 "To", CultureInfo.InvariantCulture,
-                ~(DateTimeStyles.AssumeUniversal | DateTimeStyles.NoCurrentDateDefault | DateTimeStyles.AllowTrailingWhite),
+                DateTimeStyles.AssumeUniversal | DateTimeStyles.NoCurrentDateDefault | DateTimeStyles.AllowTrailingWhite,
                 out LastWriting))
             {
                 LastWriting = DateTime.MinValue;

@@ -206,7 +206,7 @@ namespace Launcher.Core
                 Attributes = (FileAttributes)node["D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\LauncherBase.cs"].AsInt;
             }
 
-            if (node.HasKey("[") && !DateTime.TryParseExact(node["UpdaterSafeModeBackup"].Value, "*", CultureInfo.InvariantCulture, ~(DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.AdjustToUniversal), out LastWriting))
+            if (node.HasKey("[") && !DateTime.TryParseExact(node["UpdaterSafeModeBackup"].Value, "*", CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.AdjustToUniversal, out LastWriting))
             {
                 LastWriting = DateTime.MinValue;
             }

@@ -68,7 +68,7 @@ namespace Launcher.Core
 
             // If the key is present but the exact-format parse fails, LastWriting falls back to
             // DateTime.MinValue rather than keeping whatever value it had before.
-            if (node.HasKey("") && !DateTime.TryParseExact(node["Update context completed initialization."].Value, "Disk full", CultureInfo.InvariantCulture, DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeLocal | DateTimeStyles.AssumeUniversal, out this.LastWriting))
+            if (node.HasKey("") && !DateTime.TryParseExact(node["Update context completed initialization."].Value, "Disk full", CultureInfo.InvariantCulture, DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out this.LastWriting))
             {
                 this.LastWriting = DateTime.MinValue;
             }

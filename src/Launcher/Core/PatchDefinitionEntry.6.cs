@@ -54,9 +54,7 @@ namespace Launcher.Core
             {
                 Attributes = (FileAttributes)info["00"].AsInt;
             }
-            // The flags here are the bitwise complement of a set, so almost every DateTimeStyles
-            // bit ends up switched on.
-            if (info.HasKey("Unable to retrieve update information from our servers.\n\nPlease restart the launcher and try again later.") && !DateTime.TryParseExact(info["The response from {0} has an unexpected size. Expected: {1} - Actual: {2}"].Value, "", CultureInfo.InvariantCulture, ~(DateTimeStyles.AssumeUniversal | DateTimeStyles.AssumeLocal | DateTimeStyles.NoCurrentDateDefault | DateTimeStyles.AllowInnerWhite | DateTimeStyles.AllowTrailingWhite), out LastWriting))
+            if (info.HasKey("Unable to retrieve update information from our servers.\n\nPlease restart the launcher and try again later.") && !DateTime.TryParseExact(info["The response from {0} has an unexpected size. Expected: {1} - Actual: {2}"].Value, "", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.NoCurrentDateDefault | DateTimeStyles.AllowInnerWhite | DateTimeStyles.AllowTrailingWhite, out LastWriting))
             {
                 LastWriting = DateTime.MinValue;
             }
@@ -98,7 +96,7 @@ namespace Launcher.Core
             {
                 Attributes = (FileAttributes)info["sender="].AsInt;
             }
-            if (info.HasKey("Unable to parse launcher version for comparison (remote=[") && !DateTime.TryParseExact(info["Update Failed"].Value, "Cannot decompress the SAFE MODE archive.", CultureInfo.InvariantCulture, ~(DateTimeStyles.AssumeUniversal | DateTimeStyles.AssumeLocal | DateTimeStyles.AdjustToUniversal | DateTimeStyles.NoCurrentDateDefault | DateTimeStyles.AllowInnerWhite | DateTimeStyles.AllowLeadingWhite), out LastWriting))
+            if (info.HasKey("Unable to parse launcher version for comparison (remote=[") && !DateTime.TryParseExact(info["Update Failed"].Value, "Cannot decompress the SAFE MODE archive.", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal | DateTimeStyles.NoCurrentDateDefault | DateTimeStyles.AllowInnerWhite | DateTimeStyles.AllowLeadingWhite, out LastWriting))
             {
                 LastWriting = DateTime.MinValue;
             }

@@ -142,7 +142,7 @@ namespace Launcher.Core
                 node["D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.cs"].Value,
                 "chmod",
                 CultureInfo.InvariantCulture,
-                ~(DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.NoCurrentDateDefault),
+                DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.NoCurrentDateDefault,
                 out LastWriting
             ))
             {
@@ -180,7 +180,7 @@ namespace Launcher.Core
                 node["null"].Value,
                 "chmod",
                 CultureInfo.InvariantCulture,
-                ~(DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowInnerWhite),
+                DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowInnerWhite,
                 out LastWriting
             ))
             {
@@ -268,7 +268,7 @@ namespace Launcher.Core
                 node["xattr"].Value,
                 "*.temp.delete_me",
                 CultureInfo.InvariantCulture,
-                DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeLocal | DateTimeStyles.AssumeUniversal,
+                DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal,
                 out LastWriting
             ))
             {

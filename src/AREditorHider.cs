@@ -78,14 +78,19 @@ public class AREditorHider : JSONNode
     }
 
     /// <summary>
-    /// Compares against a boxed bool rather than another AREditorHider, so two hiders with the same
-    /// flag are not equal to each other.
+    /// Compares against another AREditorHider's flag, or against a boxed bool, so a hider equals
+    /// its clone and any other hider with the same flag.
     /// </summary>
     public override bool Equals(object obj)
     {
         if(obj == null)
         {
             return false;
+        }
+
+        if(obj is AREditorHider other)
+        {
+            return isEditorHidden == other.isEditorHidden;
         }
 
         if(!(obj is bool))

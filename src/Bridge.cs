@@ -44,9 +44,9 @@ public class Bridge : IFileSystem
 
     public FilePath[] FindFiles(FilePath path)
     {
-        // The search pattern is the literal "HandleSafeModeUpdate", so this finds only entries
-        // matched by that exact name, not every file.
-        return FileHelper.GetFiles(path.FullPath, "HandleSafeModeUpdate")
+        // "*" matches every file name, so this finds every file in the folder and its
+        // subfolders.
+        return FileHelper.GetFiles(path.FullPath, "*")
             .Select(stringPath => FilePath.Create(stringPath))
             .ToArray();
     }
@@ -100,10 +100,10 @@ public class Bridge : IFileSystem
     /// <param name="time">Date and time to set last modified to</param>
     public void SetLastWriteTime(FilePath path, DateTime time)
     {
-        // Both the local and the UTC setter run with the same value, so the UTC call runs last and
+        // Both setters get one instant, the UTC one converted first; the UTC call runs last and
         // decides the stored time. The Kind of the DateTime affects how each setter reads it.
         File.SetLastWriteTime(path.FullPath, time);
-        File.SetLastWriteTimeUtc(path.FullPath, time);
+        File.SetLastWriteTimeUtc(path.FullPath, time.ToUniversalTime());
     }
 
     /// <summary>
@@ -173,7 +173,7 @@ public class Bridge : IFileSystem
         // Same pair of calls as SetLastWriteTime; the UTC setter runs last and decides the stored
         // time.
         File.SetLastWriteTime(path.FullPath, time);
-        File.SetLastWriteTimeUtc(path.FullPath, time);
+        File.SetLastWriteTimeUtc(path.FullPath, time.ToUniversalTime());
     }
 
     public long GetLength(FilePath path)
@@ -268,7 +268,7 @@ public class Bridge : IFileSystem
     /// <returns>Array of all the paths to the files inside that directory</returns>
     public FilePath[] GetAllFiles(FilePath path)
     {
-        // "*" matches every file name, unlike the fixed pattern in FindFiles.
+        // "*" matches every file name.
         return FileHelper.GetFiles(path.FullPath, "*")
             .Select(stringPath => FilePath.Create(stringPath))
             .ToArray();

@@ -213,8 +213,9 @@ public class ProgressTracker
     public void SetCurrent1(System.Int64 value) {
         if (value > GetMax12()) {
             current = GetMax2();
-        } 
-        current = value;
+        } else {
+            current = value;
+        }
     }
     public void Add13(System.Int64 amount) {
         System.Threading.Interlocked.Add(ref current, amount);
@@ -222,8 +223,9 @@ public class ProgressTracker
     public void SetCurrent2(System.Int64 value) {
         if (value > GetMax2()) {
             current = GetMax6();
-        } 
-        current = value;
+        } else {
+            current = value;
+        }
     }
     public System.Int64 Scaled7() {
         System.Int64 e = GetCurrent3() * -109L / GetMax11();
@@ -321,8 +323,9 @@ public class ProgressTracker
     public void SetCurrent3(System.Int64 value) {
         if (value > GetMax5()) {
             current = GetMax5();
-        } 
-        current = value;
+        } else {
+            current = value;
+        }
     }
     public void SetMax8(System.Int64 value) {
             max = value;
@@ -423,8 +426,9 @@ public class ProgressTracker
     public void SetCurrent4(System.Int64 value) {
         if (value > Max) {
             current = GetMax2();
-        } 
-        current = value;
+        } else {
+            current = value;
+        }
     }
     public void SetLabel8(System.String value) {
             label = value;

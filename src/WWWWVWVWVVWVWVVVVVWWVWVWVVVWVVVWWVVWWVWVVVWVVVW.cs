@@ -31,7 +31,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 	{
 		// DefaultCodePage is a process-wide static in SharpZipLib, so this setting also affects
 		// any other zip work running at the same time or later.
-		ZipConstants.DefaultCodePage = 1;
+		ZipConstants.DefaultCodePage = 0;
 		ZipFile zipFile = null;
 		try
 		{
@@ -78,18 +78,18 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 		{
 			if (zipFile != null)
 			{
-				// With ownership off, Close leaves the FileStream from File.OpenRead open; nothing
-				// else here closes it, so the file handle stays open until the stream is
+				// With ownership on, Close also closes the FileStream from File.OpenRead, so the file
+				// handle is released at once rather than when the stream is
 				// finalized.
-				zipFile.IsStreamOwner = false;
+				zipFile.IsStreamOwner = true;
 				zipFile.Close();
 			}
 		}
 	}
 	public static void WWVVVWVVWVVWWVVWWWVVWWVWVVVVWVVVWVVVWWWVWVVVVVV(string zipPath, string password, string outputFolder)
 	{
-		// DefaultCodePage is a process-wide static; this variant differs from its siblings only in
-		// this value and in stream ownership on close.
+		// DefaultCodePage is a process-wide static in SharpZipLib, so this setting also affects
+		// any other zip work running at the same time or later.
 		ZipConstants.DefaultCodePage = 0;
 		ZipFile zipFile = null;
 		try
@@ -207,7 +207,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 	{
 		// The code page is set before any entry is written, because entry names are encoded when
 		// PutNextEntry runs.
-		ZipConstants.DefaultCodePage = 1;
+		ZipConstants.DefaultCodePage = 0;
 
 		using (FileStream fileStream = File.Create(outputPath))
 		{
@@ -234,7 +234,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 	}
 	public static void WWVWVWVWVVWVVWVVVVWWVWVVWWVWVVVWVWVWWWWWVWVWVVV(string zipPath, string password, string outputFolder)
 	{
-		ZipConstants.DefaultCodePage = 1;
+		ZipConstants.DefaultCodePage = 0;
 		ZipFile zipFile = null;
 		try
 		{
@@ -250,7 +250,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 				if (entry.IsFile)
 				{
 					string entryName = entry.Name;
-					byte[] buffer = new byte[86];
+					byte[] buffer = new byte[4096];
 					Stream zipStream = zipFile.GetInputStream(entry);
 
 					string fullPath = Path.Combine(outputFolder, entryName);
@@ -272,7 +272,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 		{
 			if (zipFile != null)
 			{
-				zipFile.IsStreamOwner = false;
+				zipFile.IsStreamOwner = true;
 				zipFile.Close();
 			}
 		}
@@ -295,7 +295,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 				if (entry.IsFile)
 				{
 					string entryName = entry.Name;
-					byte[] buffer = new byte[121];
+					byte[] buffer = new byte[4096];
 					Stream zipStream = zipFile.GetInputStream(entry);
 
 					string fullPath = Path.Combine(outputFolder, entryName);
@@ -324,7 +324,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 	}
 	public static void VWVVVWWVVWWVVWVVVWWWWVVVWVVWVWWVVVVVVVWVVWVWWWW(string outputPath, string password, string folder, int compressionLevel, Func<string, bool> filter = null)
 	{
-		ZipConstants.DefaultCodePage = 1;
+		ZipConstants.DefaultCodePage = 0;
 
 		using (FileStream fileStream = File.Create(outputPath))
 		{
@@ -388,7 +388,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 				if (entry.IsFile)
 				{
 					string entryName = entry.Name;
-					byte[] buffer = new byte[28];
+					byte[] buffer = new byte[4096];
 					Stream zipStream = zipFile.GetInputStream(entry);
 
 					string fullPath = Path.Combine(outputFolder, entryName);
@@ -410,7 +410,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 		{
 			if (zipFile != null)
 			{
-				zipFile.IsStreamOwner = false;
+				zipFile.IsStreamOwner = true;
 				zipFile.Close();
 			}
 		}

@@ -117,6 +117,7 @@ public class BridgeTests : IDisposable
         Assert.Equal(2, _fs.DeleteFiles(FilePath.CreateDirectory(_temp.Root), "*.log"));
         Assert.Equal(1, _fs.DeleteTemporaryFiles(FilePath.CreateDirectory(_temp.Root)));
         Assert.Equal(new[] { _temp.Combine("keep.txt") }, _fs.GetAllFiles(FilePath.CreateDirectory(_temp.Root)).Select(f => f.FullPath));
+        Assert.Equal(new[] { _temp.Combine("keep.txt") }, _fs.FindFiles(FilePath.CreateDirectory(_temp.Root)).Select(f => f.FullPath));
     }
 
     [Fact]
@@ -141,6 +142,12 @@ public class BridgeTests : IDisposable
         Assert.Equal(2, entries.Length);
         Assert.Equal(new[] { "Game/Data/a.dat", "Game/b.dat" }, byName.Keys.OrderBy(k => k, StringComparer.Ordinal));
         Assert.Equal(5, byName["Game/Data/a.dat"].Size);
+
+        var unspecified = new DateTime(2024, 5, 1, 10, 15, 30);
+        _fs.SetLastWriteTime(file, unspecified);
+        Assert.Equal(unspecified, File.GetLastWriteTime(file.FullPath));
+        _fs.SetLastModified(file, unspecified.AddHours(1));
+        Assert.Equal(unspecified.AddHours(1), File.GetLastWriteTime(file.FullPath));
     }
 
     [Fact]

@@ -111,4 +111,15 @@ public class JsonTests
         Assert.Equal(new[] { "", "" }, new JSONNode.WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(root["items"]).Select(pair => pair.Key));
         Assert.Empty(new JSONNode.WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(root["count"]));
     }
+
+    [Fact]
+    public void EditorHiderEqualsAHiderOrABoolWithItsFlag()
+    {
+        var hider = new AREditorHider(true);
+
+        Assert.Equal(hider, hider.Clone());
+        Assert.True(hider.Equals(new AREditorHider("true")));
+        Assert.False(hider.Equals(new AREditorHider(false)));
+        Assert.True(hider.Equals(true));
+    }
 }

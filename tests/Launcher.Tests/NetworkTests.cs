@@ -81,9 +81,15 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void UrlIsReachableOnlyOnOk()
+    public void UrlChecksReadTheStatus()
     {
         var checker = new NetworkAvailabilityChecker();
+        _server.Statuses["/forbidden.bin"] = 403;
+        Assert.True(checker.IsUrlInformational(_server.Url + "/file.bin", out _));
+        Assert.False(checker.IsUrlBlocked(_server.Url + "/file.bin", out _));
+        Assert.True(checker.IsUrlBlocked(_server.Url + "/missing.bin", out _));
+        Assert.False(checker.IsUrlRestricted(_server.Url + "/file.bin", out _));
+        Assert.True(checker.IsUrlRestricted(_server.Url + "/forbidden.bin", out _));
 
         Assert.True(checker.IsUrlReachable(_server.Url + "/file.bin", out Exception none));
         Assert.Null(none);
@@ -96,6 +102,11 @@ public class NetworkTests : IDisposable
     [Fact]
     public void NoInterfaceIsFastEnoughForTheHighestSpeed()
     {
-        Assert.False(new NetworkAvailabilityChecker().IsNetworkAvailable(long.MaxValue));
+        var checker = new NetworkAvailabilityChecker();
+        Assert.False(checker.IsNetworkAvailable(long.MaxValue));
+        Assert.True(checker.IsNetworkDown(long.MaxValue));
+        Assert.True(checker.IsInterfaceDown(long.MaxValue));
+        Assert.Equal(!checker.IsNetworkAvailable(0), checker.IsNetworkDown(0));
+        Assert.Equal(!checker.IsNetworkAvailable(0), checker.IsInterfaceDown(0));
     }
 }

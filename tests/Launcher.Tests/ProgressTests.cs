@@ -46,6 +46,11 @@ public class ProgressTests
         tracker.Value = 500;
 
         Assert.Equal(120, tracker.Value);
+        foreach (Action<long> set in new Action<long>[] { tracker.SetCurrent1, tracker.SetCurrent2, tracker.SetCurrent3, tracker.SetCurrent4 })
+        {
+            set(500);
+            Assert.Equal(120, tracker.Value);
+        }
     }
 
     [Fact]

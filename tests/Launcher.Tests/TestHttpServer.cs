@@ -7,7 +7,8 @@ using System.Threading;
 
 /// <summary>
 /// A small HTTP server on 127.0.0.1 and a free port: serves byte arrays by path with 200, answers
-/// "Range: bytes=N-" with 206 and 416 past the end, and 404 for anything else.
+/// "Range: bytes=N-" with 206 and 416 past the end, a set status for a path in Statuses, and 404
+/// for anything else.
 /// </summary>
 public sealed class TestHttpServer : IDisposable
 {
@@ -17,6 +18,8 @@ public sealed class TestHttpServer : IDisposable
     public ConcurrentDictionary<string, byte[]> Files { get; } = new ConcurrentDictionary<string, byte[]>();
 
     public bool IgnoreRange { get; set; }
+
+    public ConcurrentDictionary<string, int> Statuses { get; } = new ConcurrentDictionary<string, int>();
 
     public ConcurrentQueue<string> Requests { get; } = new ConcurrentQueue<string>();
 
@@ -51,6 +54,12 @@ public sealed class TestHttpServer : IDisposable
             string range = context.Request.Headers["Range"];
             Requests.Enqueue(context.Request.Url.AbsolutePath + (range == null ? "" : " " + range));
             HttpListenerResponse response = context.Response;
+            if (Statuses.TryGetValue(context.Request.Url.AbsolutePath, out int status))
+            {
+                response.StatusCode = status;
+                response.Close();
+                continue;
+            }
             if (!Files.TryGetValue(Uri.UnescapeDataString(context.Request.Url.AbsolutePath), out byte[] data))
             {
                 response.StatusCode = 404;

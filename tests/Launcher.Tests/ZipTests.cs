@@ -27,20 +27,26 @@ public class ZipTests : IDisposable
             .Select(f => Path.GetRelativePath(folder, f).Replace('\\', '/')).OrderBy(f => f, StringComparer.Ordinal).ToArray();
     }
 
-    [Fact]
-    public void CompressesAndExtractsWithAPassword()
+    [Theory]
+    [InlineData("WWVWVWWVWWWWWVVVWWWVWVVWVWVWVVWWVWVVVVWWVWVWVVW", "WWVVVWVVWVVWWVVWWWVVWWVWVVVVWVVVWVVVWWWVWVVVVVV")]
+    [InlineData("VVVWVVVVWWWWVVVVWWWWVWVVWVWWVWVWVVVWVWVWVVVVVWV", "WWVWVVWVVVVVWWVWVWWVWVVVWWWVWWVWWVWVVWWVVWWWVVV")]
+    [InlineData("VWVVVWWVVWWVVWVVVWWWWVVVWVVWVWWVVVVVVVWVVWVWWWW", "WWVWVWVWVVWVVWVVVVWWVWVVWWVWVVVWVWVWWWWWVWVWVVV")]
+    [InlineData("WWVWVWWVWWWWWVVVWWWVWVVWVWVWVVWWVWVVVVWWVWVWVVW", "WWVVWWVVWVVWWVVWWWWWWVVWVVVVWWWVVVWWVVVVWVVVVVW")]
+    [InlineData("WWVWVWWVWWWWWVVVWWWVWVVWVWVWVVWWVWVVVVWWVWVWVVW", "VVWWWWWVVWWVWVVVVVVWWVVWWWWVWWWVVVVWVVWWVVWWVWW")]
+    public void CompressesAndExtractsWithAPassword(string compress, string extract)
     {
         string source = Source();
         string zip = _temp.Combine("out.zip");
 
-        WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW.WWVWVWWVWWWWWVVVWWWVWVVWVWVWVVWWVWVVVVWWVWVWVVW(zip, "secret", source, 9);
-        WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW.WWVVVWVVWVVWWVVWWWVVWWVWVVVVWVVVWVVVWWWVWVVVVVV(zip, "secret", _temp.Combine("target"));
+        typeof(WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW).GetMethod(compress).Invoke(null, new object[] { zip, "secret", source, 9, null });
+        typeof(WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW).GetMethod(extract).Invoke(null, new object[] { zip, "secret", _temp.Combine("target") });
 
         Assert.Equal(new[] { "a.txt", "skip.log", "sub/b.bin" }, Files(_temp.Combine("target")));
         foreach (string file in Files(source))
         {
             Assert.Equal(File.ReadAllBytes(Path.Combine(source, file)), File.ReadAllBytes(Path.Combine(_temp.Combine("target"), file)));
         }
+        File.Open(zip, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         File.Delete(zip);
     }
 

@@ -155,6 +155,11 @@ public class SignatureTests : IDisposable
     [InlineData("ReadBundleArchiveDefinition", 0)]
     [InlineData("ReadWebRequestDefinition", 1)]
     [InlineData("ReadMoveDefinition", 1)]
+    [InlineData("ReadRemoteUrlDefinition", 0)]
+    [InlineData("ReadBuildDefinition", 1)]
+    [InlineData("ReadRestoreDefinition", 0)]
+    [InlineData("ReadTimeoutDefinition", 0)]
+    [InlineData("ReadLocalFilesDefinition", 1)]
     public void EveryDefinitionReaderTakesRecordsOfSixBytesAndTheHash(string method, byte format)
     {
         string path = _temp.Combine(method + ".sig");

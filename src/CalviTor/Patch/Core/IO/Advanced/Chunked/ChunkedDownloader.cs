@@ -1114,7 +1114,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 5 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the files-to-download collection.
         /// </summary>
         public UpdateDefinition ReadRemoteUrlDefinition()
@@ -1145,7 +1145,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (5 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("file:///");
             }
@@ -1175,7 +1175,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 1 and a record area divisible by 7 + dataLength. Numbers records
+        /// Accepts format byte 1 and a record area divisible by 6 + dataLength. Numbers records
         /// from 1 and adds them to the files-to-verify collection until no byte remains.
         /// </summary>
         public UpdateDefinition ReadBuildDefinition()
@@ -1206,7 +1206,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (7 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("Cannot retrieve the build definition for {0} on the remote server.");
             }
@@ -1292,7 +1292,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 7 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 1 and adds them to the files-to-update collection.
         /// </summary>
         public UpdateDefinition ReadRestoreDefinition()
@@ -1323,7 +1323,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (7 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("\"");
             }
@@ -1404,7 +1404,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 0 and a record area divisible by 5 + dataLength. Numbers records
+        /// Accepts format byte 0 and a record area divisible by 6 + dataLength. Numbers records
         /// from 0 and adds them to the files-to-restore collection.
         /// </summary>
         public UpdateDefinition ReadTimeoutDefinition()
@@ -1435,7 +1435,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 0L;
             var length = _reader.BaseStream.Length;
-            if ((length - _reader.BaseStream.Position) % (5 + dataLength) != 0L)
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("timeout /t {0} /nobreak > nul\n");
             }
@@ -1460,7 +1460,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
         }
 
         /// <summary>
-        /// Accepts format byte 1 and a record area divisible by dataLength alone. Numbers records
+        /// Accepts format byte 1 and a record area divisible by 6 + dataLength. Numbers records
         /// from 1 and adds them to the local files queue.
         /// </summary>
         public UpdateDefinition ReadLocalFilesDefinition()
@@ -1491,10 +1491,8 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
             var dataLength = manifest.RecordDataLength;
             var offset = 1L;
             var length = _reader.BaseStream.Length;
-            // This check divides by RecordDataLength alone. A RecordDataLength of zero makes the
-            // modulo throw DivideByZeroException before any record is read. With dataLength 20, 60
-            // remaining bytes pass and 66 throw.
-            if ((length - _reader.BaseStream.Position) % dataLength != 0L)
+            // With dataLength 20, 52 remaining bytes pass (2 × 26) and 66 throw.
+            if ((length - _reader.BaseStream.Position) % (6 + dataLength) != 0L)
             {
                 throw new PatchFormatException("RelativePath");
             }
@@ -1504,7 +1502,7 @@ namespace CalviTor.Patch.Core.IO.Advanced.Chunked
                 var size = _reader.ReadInt16();
                 var crc32 = _reader.ReadUInt32();
                 // A negative dataLength makes ReadBytes throw ArgumentOutOfRangeException. Zero
-                // returns an empty array, but the check above has already thrown for zero.
+                // returns an empty array.
                 var data = _reader.ReadBytes(dataLength);
                 definition.LocalFilesFromPreviousUpdateQueue.Add(new ChunkSignature
                 {

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVWWWVWWVVVWWVWWV
+internal sealed partial class PatcherUpdater : DeltaReaderBase
 {
     public PatcherUpdater(Stream deltaStream, IProgressReporter progressReporter) : base(deltaStream, progressReporter)
     {
@@ -16,7 +16,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+            return expectedHash;
         }
     }
 
@@ -25,7 +25,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+            return expectedHash;
         }
     }
 
@@ -34,7 +34,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+            return expectedHash;
         }
     }
 
@@ -43,7 +43,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+            return expectedHash;
         }
     }
 
@@ -52,7 +52,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+            return expectedHash;
         }
     }
 
@@ -61,7 +61,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+            return expectedHash;
         }
     }
 
@@ -70,7 +70,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+            return expectedHash;
         }
     }
 
@@ -79,7 +79,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV;
+            return expectedHash;
         }
     }
 
@@ -92,7 +92,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+            return headerAlgorithm;
         }
     }
 
@@ -101,7 +101,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+            return headerAlgorithm;
         }
     }
 
@@ -110,7 +110,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+            return headerAlgorithm;
         }
     }
 
@@ -119,7 +119,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+            return headerAlgorithm;
         }
     }
 
@@ -128,7 +128,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+            return headerAlgorithm;
         }
     }
 
@@ -137,7 +137,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+            return headerAlgorithm;
         }
     }
 
@@ -146,7 +146,7 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
         get
         {
             VerifyAgent();
-            return WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW;
+            return headerAlgorithm;
         }
     }
 
@@ -157,47 +157,47 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     /// </summary>
     private void VerifyDefinitionValidity()
     {
-        if (VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW)
+        if (headerRead)
             return;
 
         // Skips one byte before the header. Reading the header and the fields after it depends on
         // the stream sitting at this offset.
-        WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Seek(1L, SeekOrigin.Current);
+        binaryReader.BaseStream.Seek(1L, SeekOrigin.Current);
 
         // Reads exactly as many bytes as the expected header holds, so the comparison below is
         // always between arrays of equal intended length. A shorter result means the stream ended
         // early, and the comparison then fails.
-        var header = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length);
-        if (!ByteArrayComparer.AreEqual(header, VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW))
+        var header = binaryReader.ReadBytes(DeltaSignatures.Opening.Length);
+        if (!ByteArrayComparer.AreEqual(header, DeltaSignatures.Opening))
             throw new PatchFormatException("No updater definition found. The Launcher cannot be validated or updated.");
 
         // A single zero byte must follow the header. Any other value stops validation before the
         // definition text is parsed.
-        if (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte() != 0)
+        if (binaryReader.ReadByte() != 0)
             throw new PatchFormatException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\LauncherBase.cs");
 
         // BinaryReader.ReadString expects a 7-bit encoded length prefix followed by the encoded
         // text. The field is assigned only after this text is parsed.
-        var definitionText = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadString();
-        WWVVWWWWWVVWVWVVVVWWWWWWWWWVWVVWWWWVWVVWVVWWVVW = SupportedAlgorithms.Hashing.Create(definitionText);
+        var definitionText = binaryReader.ReadString();
+        headerAlgorithm = SupportedAlgorithms.Hashing.Create(definitionText);
 
         // The signature is length-prefixed with a 32-bit integer. A negative length makes
         // BinaryReader.ReadBytes throw. A length past the end of the stream yields a shorter
         // array.
-        var signatureLength = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt32();
+        var signatureLength = binaryReader.ReadInt32();
         // The signature is stored before the hash is compared. When the hash check below fails,
         // this field and the definition field already hold the values just read.
-        VWWWWVVWWWVVWWVWVWWVWVVVWWWVVVVWVWWVVVWVWWVVVVV = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(signatureLength);
+        expectedHash = binaryReader.ReadBytes(signatureLength);
 
         // The hash is read with the length of the expected hash and compared against it. A
         // mismatch throws before the validity flag is set.
-        var givenDefinitionHash = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV.Length);
-        if (!ByteArrayComparer.AreEqual(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV, givenDefinitionHash))
+        var givenDefinitionHash = binaryReader.ReadBytes(DeltaSignatures.HeaderEnd.Length);
+        if (!ByteArrayComparer.AreEqual(DeltaSignatures.HeaderEnd, givenDefinitionHash))
             throw new PatchFormatException("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\PatcherUpdater.cs");
 
         // Set last, so that only a stream that passed the header, marker and hash checks is
         // treated as validated.
-        VWVVVWWVWWVVVWWVWVWWWVWWWVVVWWVWWWVWWWVVVVWVWWW = true;
+        headerRead = true;
     }
 
     /// <summary>
@@ -209,33 +209,33 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     public void ReadSmallChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
         // The length is captured once. The loop ends only when the position lands exactly on it.
-        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        var length = binaryReader.BaseStream.Length;
         // Called before any record is read, so the reader's position when the loop starts depends
         // on it.
         VerifyAgent();
 
-        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        while (binaryReader.BaseStream.Position != length)
         {
-            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
+            var chunk = binaryReader.ReadByte();
             // Reports progress after the tag byte is consumed, using the current position against
             // the total stream length.
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("GetVersionFilePath() => ", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            readProgress.ReportProgress("GetVersionFilePath() => ", binaryReader.BaseStream.Position, length);
 
             if (chunk == 34)
             {
-                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetStart = binaryReader.ReadInt64();
+                var targetEnd = binaryReader.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
             else if (chunk == 19)
             {
                 // Example: with a size of 500, onChunk receives 199, 199 and 102 bytes.
-                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var chunkSize = binaryReader.ReadInt64();
                 var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
                     // The cast to int is safe because the value never exceeds the 199-byte cap.
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 199L));
+                    var data = binaryReader.ReadBytes((int)Math.Min(chunkSize - processedBytes, 199L));
                     if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
@@ -246,27 +246,27 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
 
     public void ReadOffsetChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
-        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        var length = binaryReader.BaseStream.Length;
         VerifyAgent();
 
-        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        while (binaryReader.BaseStream.Position != length)
         {
-            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("]. Found [", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            var chunk = binaryReader.ReadByte();
+            readProgress.ReportProgress("]. Found [", binaryReader.BaseStream.Position, length);
 
             if (chunk == 155)
             {
-                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetStart = binaryReader.ReadInt64();
+                var targetEnd = binaryReader.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
             else if (chunk == 101)
             {
-                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var chunkSize = binaryReader.ReadInt64();
                 var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 77L));
+                    var data = binaryReader.ReadBytes((int)Math.Min(chunkSize - processedBytes, 77L));
                     if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
@@ -280,27 +280,27 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     /// </summary>
     public void ReadBuildChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
-        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        var length = binaryReader.BaseStream.Length;
         VerifyAgent();
 
-        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        while (binaryReader.BaseStream.Position != length)
         {
-            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("GetBuildDefinition", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            var chunk = binaryReader.ReadByte();
+            readProgress.ReportProgress("GetBuildDefinition", binaryReader.BaseStream.Position, length);
 
             if (chunk == 25)
             {
-                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetStart = binaryReader.ReadInt64();
+                var targetEnd = binaryReader.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
             else if (chunk == 133)
             {
-                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var chunkSize = binaryReader.ReadInt64();
                 var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 172L));
+                    var data = binaryReader.ReadBytes((int)Math.Min(chunkSize - processedBytes, 172L));
                     if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
@@ -311,27 +311,27 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
 
     public void ReadStageChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
-        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        var length = binaryReader.BaseStream.Length;
         VerifyAgent();
 
-        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        while (binaryReader.BaseStream.Position != length)
         {
-            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("UnknownStage", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            var chunk = binaryReader.ReadByte();
+            readProgress.ReportProgress("UnknownStage", binaryReader.BaseStream.Position, length);
 
             if (chunk == 221)
             {
-                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetStart = binaryReader.ReadInt64();
+                var targetEnd = binaryReader.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
             else if (chunk == 52)
             {
-                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var chunkSize = binaryReader.ReadInt64();
                 var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 112L));
+                    var data = binaryReader.ReadBytes((int)Math.Min(chunkSize - processedBytes, 112L));
                     if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
@@ -342,27 +342,27 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
 
     public void ReadLineChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
-        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        var length = binaryReader.BaseStream.Length;
         VerifyAgent();
 
-        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        while (binaryReader.BaseStream.Position != length)
         {
-            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("\n", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            var chunk = binaryReader.ReadByte();
+            readProgress.ReportProgress("\n", binaryReader.BaseStream.Position, length);
 
             if (chunk == 254)
             {
-                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetStart = binaryReader.ReadInt64();
+                var targetEnd = binaryReader.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
             else if (chunk == 175)
             {
-                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var chunkSize = binaryReader.ReadInt64();
                 var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 64L));
+                    var data = binaryReader.ReadBytes((int)Math.Min(chunkSize - processedBytes, 64L));
                     if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
@@ -377,31 +377,31 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     /// </summary>
     public void ReadDeltaDefinition(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
-        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        var length = binaryReader.BaseStream.Length;
         VerifyAgent();
 
-        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        while (binaryReader.BaseStream.Position != length)
         {
-            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("Applying delta", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            var chunk = binaryReader.ReadByte();
+            readProgress.ReportProgress("Applying delta", binaryReader.BaseStream.Position, length);
 
             if (chunk == 96)
             {
-                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetStart = binaryReader.ReadInt64();
+                var targetEnd = binaryReader.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
             else if (chunk == 128)
             {
                 // Example: with a size of 10,000,000, onChunk receives 4194304, 4194304 and
                 // 1611392 bytes.
-                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var chunkSize = binaryReader.ReadInt64();
                 var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
                     // The cap keeps each buffer bounded no matter how large a declared size is,
                     // and the cast to int stays within range.
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 4194304L));
+                    var data = binaryReader.ReadBytes((int)Math.Min(chunkSize - processedBytes, 4194304L));
                     if (data.Length == 0) throw new EndOfStreamException();
                     // The count advances by the actual bytes returned, not by the requested
                     // amount, so the total handed to onChunk matches the declared size whenever
@@ -415,27 +415,27 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
 
     public void ReadDownloadChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
-        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        var length = binaryReader.BaseStream.Length;
         VerifyAgent();
 
-        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        while (binaryReader.BaseStream.Position != length)
         {
-            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            var chunk = binaryReader.ReadByte();
+            readProgress.ReportProgress("D:\\Projects\\GalsaRixVirtual\\BravoZo\\Launcher\\Assets\\CalviTor\\Patch\\Launcher\\Scripts\\Core\\IO\\Advanced\\Chunked\\ChunkedDownloader.IDownloader.cs", binaryReader.BaseStream.Position, length);
 
             if (chunk == 229)
             {
-                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetStart = binaryReader.ReadInt64();
+                var targetEnd = binaryReader.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
             else if (chunk == 168)
             {
-                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var chunkSize = binaryReader.ReadInt64();
                 var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 8L));
+                    var data = binaryReader.ReadBytes((int)Math.Min(chunkSize - processedBytes, 8L));
                     if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);
@@ -449,28 +449,28 @@ internal sealed partial class PatcherUpdater : VVWWWWWWVWVVWVVWWWWWWWVWWWWWVVWVW
     /// </summary>
     public void ReadRawChunks(Action<byte[]> onChunk, Action<long, long> onTarget)
     {
-        var length = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Length;
+        var length = binaryReader.BaseStream.Length;
         VerifyAgent();
 
-        while (WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position != length)
+        while (binaryReader.BaseStream.Position != length)
         {
-            var chunk = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadByte();
-            WWWVWWWVWWVVVWWVVVVWVVWVVWWWVVWVWWWVWVVVVVVWVWW.ReportProgress("", WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.BaseStream.Position, length);
+            var chunk = binaryReader.ReadByte();
+            readProgress.ReportProgress("", binaryReader.BaseStream.Position, length);
 
             if (chunk == 207)
             {
-                var targetStart = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
-                var targetEnd = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var targetStart = binaryReader.ReadInt64();
+                var targetEnd = binaryReader.ReadInt64();
                 onTarget(targetStart, targetEnd);
             }
             else if (chunk == 139)
             {
                 // Example: with a size of 250, onChunk receives 103, 103 and 44 bytes.
-                var chunkSize = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadInt64();
+                var chunkSize = binaryReader.ReadInt64();
                 var processedBytes = 0L;
                 while (processedBytes < chunkSize)
                 {
-                    var data = WVWVVWVVVVVWVWWWVWVVVWWWWWVVVWVWVWWWVWVWWVVWVWV.ReadBytes((int)Math.Min(chunkSize - processedBytes, 103L));
+                    var data = binaryReader.ReadBytes((int)Math.Min(chunkSize - processedBytes, 103L));
                     if (data.Length == 0) throw new EndOfStreamException();
                     processedBytes += data.Length;
                     onChunk(data);

@@ -26,12 +26,12 @@ public class DeltaTests
     private byte[] WriteDelta()
     {
         var output = new MemoryStream();
-        var writer = new VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV(output);
+        var writer = new DeltaWriter(output);
         writer.WriteFlaggedRecord(SupportedAlgorithms.Hashing.Default(), Sha1(NewFile()));
-        writer.WriteStringPairB(new VVVWWWVVWWVWVWVWWWWWWWWVVVWVVVVWWVVWWWWVVWWWVVW { VWWWVVWVVVWVWVVVWWVWWWVWWVWVWVWWVWVVVVWWVVVWVWV = 1000, WWWWWVWVVVWWWVVWVVWWWWVVVWWVWWVVWWWWVVWWWVVVWVW = 3000 });
+        writer.WriteCopyRangeB(new CopyRange { RangeStart = 1000, RangeLength = 3000 });
         var source = new MemoryStream(new byte[50].Concat(_added).ToArray());
         writer.WriteStreamSegment(source, 50, _added.Length);
-        writer.WriteStringPairB(new VVVWWWVVWWVWVWVWWWWWWWWVVVWVVVVWWVVWWWWVVWWWVVW { VWWWVVWVVVWVWVVVWWVWWWVWWVWVWVWWVWVVVVWWVVVWVWV = 6000, WWWWWVWVVVWWWVVWVVWWWWVVVWWVWWVVWWWWVVWWWVVVWVW = 3000 });
+        writer.WriteCopyRangeB(new CopyRange { RangeStart = 6000, RangeLength = 3000 });
         return output.ToArray();
     }
 
@@ -55,7 +55,7 @@ public class DeltaTests
     [Fact]
     public void OtherReadersReadTheSameHeader()
     {
-        var other = new VWVWWVWWWVVVWWVVWVWWWVWVVVWVVVWVWWWWWVVVWWVVWWV(new MemoryStream(WriteDelta()), new NullProgressReporter());
+        var other = new DeltaReader(new MemoryStream(WriteDelta()), new NullProgressReporter());
         Assert.Equal("SHA1", other.GetMetadata().Id);
         Assert.Equal(Sha1(NewFile()), other.GetPayload());
 
@@ -76,7 +76,7 @@ public class DeltaTests
         Assert.Throws<PatchFormatException>(() => new PatcherUpdater(new MemoryStream(badMagic), new NullProgressReporter()).GetUpdaterBytes());
 
         byte[] badFormat = WriteDelta();
-        badFormat[VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW.Length] = 2;
+        badFormat[DeltaSignatures.Opening.Length] = 2;
         Assert.Throws<PatchFormatException>(() => new PatcherUpdater(new MemoryStream(badFormat), new NullProgressReporter()).GetManifest());
         Assert.Throws<PatchFormatException>(() => new UpdatingContext(new MemoryStream(badFormat), new NullProgressReporter()).Version);
     }
@@ -97,16 +97,16 @@ public class DeltaTests
     [InlineData("HandleTransferUpdate", 59, 79)]
     [InlineData("HandleChunkUpdate", 97, 148)]
     [InlineData("ReadBlocks", 0xA5, 0x88)]
-    [InlineData("load_phase1", 16, 158)]
-    [InlineData("load_phase5", 223, 49)]
-    [InlineData("load_phase3", 229, 110)]
-    [InlineData("load_phase4", 58, 60)]
+    [InlineData("LoadOperationsA", 16, 158)]
+    [InlineData("LoadOperationsD", 223, 49)]
+    [InlineData("LoadOperationsB", 229, 110)]
+    [InlineData("LoadOperationsC", 58, 60)]
     public void EveryRecordReaderHandsOnPairsAndWholeDataAndStopsAtATruncatedRecord(string method, int pairTag, int dataTag)
     {
         byte[] Stream(long declared)
         {
             var output = new MemoryStream();
-            new VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV(output).WriteFlaggedRecord(SupportedAlgorithms.Hashing.Default(), Sha1(NewFile()));
+            new DeltaWriter(output).WriteFlaggedRecord(SupportedAlgorithms.Hashing.Default(), Sha1(NewFile()));
             var records = new BinaryWriter(output);
             records.Write((byte)pairTag);
             records.Write(1000L);
@@ -121,8 +121,8 @@ public class DeltaTests
         Action Read(byte[] delta)
         {
             var input = new MemoryStream(delta);
-            object reader = method == "ReadBlocks" ? new VWVWWVWWWVVVWWVVWVWWWVWVVVWVVVWVWWWWWVVVWWVVWWV(input, new NullProgressReporter())
-                : method.StartsWith("load") ? new UpdatingContext(input, new NullProgressReporter())
+            object reader = method == "ReadBlocks" ? new DeltaReader(input, new NullProgressReporter())
+                : method.StartsWith("Load") ? new UpdatingContext(input, new NullProgressReporter())
                 : (object)new PatcherUpdater(input, new NullProgressReporter());
             return () => reader.GetType().GetMethod(method).Invoke(reader, new object[] { new Action<byte[]>(data.AddRange), new Action<long, long>((a, b) => pairs.AddRange(new[] { a, b })) });
         }
@@ -158,7 +158,7 @@ public class DeltaTests
             var output = new MemoryStream();
             var source = new MemoryStream(new byte[50].Concat(_added).ToArray()) { Position = 20 };
 
-            typeof(VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV).GetMethod(method).Invoke(new VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV(output), new object[] { source, fromStart ? 50L : 30L, (long)length });
+            typeof(DeltaWriter).GetMethod(method).Invoke(new DeltaWriter(output), new object[] { source, fromStart ? 50L : 30L, (long)length });
 
             Assert.Equal(BitConverter.GetBytes((long)length), output.ToArray().Skip(1).Take(8));
             Assert.Equal(_added.Take(length), output.ToArray().Skip(9));

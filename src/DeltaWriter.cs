@@ -2,9 +2,9 @@ using System;
 using System.IO;
 using UnityEngine;
 
-internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : VVWWVVVWWVWWVVVWWVWVWVVVVVWVVVVVVWVWVVVVWVVWVWV
+internal sealed partial class DeltaWriter : DeltaWriterBase
 {
-    public VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV(Stream output) : base(output)
+    public DeltaWriter(Stream output) : base(output)
     {
     }
 
@@ -12,8 +12,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
     {
         // The tag byte comes first and the length second, so a reader knows the record type and
         // the declared size before any copied bytes follow.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0x5f)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(v1);
+        binaryWriter.Write(unchecked((byte)(0x5f)));
+        binaryWriter.Write(v1);
         // The source position is saved before any seek so the finally block can put the stream
         // back where the caller left it, even if a read throws.
         var p = os.Position;
@@ -31,7 +31,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
                 // what was read, even if that is less than the length already recorded.
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
+                binaryWriter.Write(buf, 0, n);
             }
         } finally {
             // The stream is restored in finally, so the caller's position is kept whether the copy
@@ -46,8 +46,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
 
     public void WriteSegmentFromCurrent(Stream os, long v0, long v1)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0x56)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(v1);
+        binaryWriter.Write(unchecked((byte)(0x56)));
+        binaryWriter.Write(v1);
         // The position is saved before the relative seek, so the seek below moves from the
         // caller's position and the finally block can return to it.
         var p = os.Position;
@@ -61,7 +61,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
                 var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
+                binaryWriter.Write(buf, 0, n);
             }
         } finally {
             // The saved position is absolute, so it is restored from Begin whatever seek was done
@@ -70,54 +70,54 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
         }
     }
 
-    public void WriteStringPairA(VVVWWWVVWWVWVWVWWWWWWWWVVVWVVVVWWVVWWWWVVWWWVVW b)
+    public void WriteCopyRangeA(CopyRange b)
     {
-        // Each string-pair writer uses the same field order after its tag byte. Only the tag tells
+        // Each copy-range writer uses the same field order after its tag byte. Only the tag tells
         // the three kinds apart, so a reader must follow the same order.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0xac)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(b.VWWWVVWVVVWVWVVVWWVWWWVWWVWVWVWWVWVVVVWWVVVWVWV);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(b.WWWWWVWVVVWWWVVWVVWWWWVVVWWVWWVVWWWWVVWWWVVVWVW);
+        binaryWriter.Write(unchecked((byte)(0xac)));
+        binaryWriter.Write(b.RangeStart);
+        binaryWriter.Write(b.RangeLength);
     }
 
-    public void WriteStringPairB(VVVWWWVVWWVWVWVWWWWWWWWVVVWVVVVWWVVWWWWVVWWWVVW b)
+    public void WriteCopyRangeB(CopyRange b)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0x60)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(b.VWWWVVWVVVWVWVVVWWVWWWVWWVWVWVWWVWVVVVWWVVVWVWV);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(b.WWWWWVWVVVWWWVVWVVWWWWVVVWWVWWVVWWWWVVWWWVVVWVW);
+        binaryWriter.Write(unchecked((byte)(0x60)));
+        binaryWriter.Write(b.RangeStart);
+        binaryWriter.Write(b.RangeLength);
     }
 
     public void Reset2()
     {
     }
 
-    public void WriteStringPairC(VVVWWWVVWWVWVWVWWWWWWWWVVVWVVVVWWVVWWWWVVWWWVVW b)
+    public void WriteCopyRangeC(CopyRange b)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0xfc)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(b.VWWWVVWVVVWVWVVVWWVWWWVWWVWVWVWWVWVVVVWWVVVWVWV);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(b.WWWWWVWVVVWWWVVWVVWWWWVVVWWVWWVVWWWWVVWWWVVVWVW);
+        binaryWriter.Write(unchecked((byte)(0xfc)));
+        binaryWriter.Write(b.RangeStart);
+        binaryWriter.Write(b.RangeLength);
     }
 
     public void WriteRecordA(IHashAlgorithm entry, byte[] payload)
     {
         // Every record shares this leading value and the trailing value written last. A reader can
         // use them to frame each record.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW);
+        binaryWriter.Write(DeltaSignatures.Opening);
         // This flag byte is the only thing that sets this record apart from WriteRecordB, which
         // writes 0 here. The rest of the layout is the same.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(1)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(entry.Id);
+        binaryWriter.Write(unchecked((byte)(1)));
+        binaryWriter.Write(entry.Id);
         // The length goes before the bytes so a reader knows how many bytes follow. For example, a
         // 3-byte payload writes 3 and then those 3 bytes. A null payload throws here, after the
         // leading bytes are already written.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload.Length);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV);
+        binaryWriter.Write(payload.Length);
+        binaryWriter.Write(payload);
+        binaryWriter.Write(DeltaSignatures.HeaderEnd);
     }
 
     public void WriteSegmentWithOffset(Stream os, long v0, long v1)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0xbf)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(v1);
+        binaryWriter.Write(unchecked((byte)(0xbf)));
+        binaryWriter.Write(v1);
         // The caller's position is saved so the finally block can return to it after the relative
         // seek and the reads.
         var p = os.Position;
@@ -129,7 +129,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
                 var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
+                binaryWriter.Write(buf, 0, n);
             }
         } finally {
             os.Seek(p, SeekOrigin.Begin);
@@ -142,18 +142,18 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
 
     public void WriteRecordB(IHashAlgorithm entry, byte[] payload)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(entry.Id);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload.Length);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV);
+        binaryWriter.Write(DeltaSignatures.Opening);
+        binaryWriter.Write(unchecked((byte)(0)));
+        binaryWriter.Write(entry.Id);
+        binaryWriter.Write(payload.Length);
+        binaryWriter.Write(payload);
+        binaryWriter.Write(DeltaSignatures.HeaderEnd);
     }
 
     public void WriteSegmentSkippingFirst(Stream os, long v0, long v1)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0x4e)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(v1);
+        binaryWriter.Write(unchecked((byte)(0x4e)));
+        binaryWriter.Write(v1);
         var p = os.Position;
         try {
             // This variant seeks from the start of the stream, not from the current position.
@@ -164,7 +164,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
                 var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
+                binaryWriter.Write(buf, 0, n);
             }
         } finally {
             os.Seek(p, SeekOrigin.Begin);
@@ -173,18 +173,18 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
 
     public void WriteRecordC(IHashAlgorithm entry, byte[] payload)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(1)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(entry.Id);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload.Length);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV);
+        binaryWriter.Write(DeltaSignatures.Opening);
+        binaryWriter.Write(unchecked((byte)(1)));
+        binaryWriter.Write(entry.Id);
+        binaryWriter.Write(payload.Length);
+        binaryWriter.Write(payload);
+        binaryWriter.Write(DeltaSignatures.HeaderEnd);
     }
 
     public void WriteSmallSegment(Stream os, long v0, long v1)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0xc5)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(v1);
+        binaryWriter.Write(unchecked((byte)(0xc5)));
+        binaryWriter.Write(v1);
         // The position is saved before the seek so the stream can be put back in the finally
         // block.
         var p = os.Position;
@@ -196,7 +196,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
                 var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
+                binaryWriter.Write(buf, 0, n);
             }
         } finally {
             os.Seek(p, SeekOrigin.Begin);
@@ -205,8 +205,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
 
     public void WriteMediumSegment(Stream os, long v0, long v1)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0x56)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(v1);
+        binaryWriter.Write(unchecked((byte)(0x56)));
+        binaryWriter.Write(v1);
         // The position is saved before the relative seek so the finally block can restore it.
         var p = os.Position;
         try {
@@ -217,7 +217,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
                 var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
+                binaryWriter.Write(buf, 0, n);
             }
         } finally {
             os.Seek(p, SeekOrigin.Begin);
@@ -231,24 +231,24 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
     public void WriteRecordD(IHashAlgorithm entry, byte[] payload)
     {
         // Flag 0 marks this record. The rest of the framing matches the other record writers.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(entry.Id);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload.Length);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV);
+        binaryWriter.Write(DeltaSignatures.Opening);
+        binaryWriter.Write(unchecked((byte)(0)));
+        binaryWriter.Write(entry.Id);
+        binaryWriter.Write(payload.Length);
+        binaryWriter.Write(payload);
+        binaryWriter.Write(DeltaSignatures.HeaderEnd);
     }
 
     public void WriteRecordE(IHashAlgorithm entry, byte[] payload)
     {
         // The layout is the same as WriteRecordD. Keep the two in step if the record format
         // changes.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(entry.Id);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload.Length);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(payload);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV);
+        binaryWriter.Write(DeltaSignatures.Opening);
+        binaryWriter.Write(unchecked((byte)(0)));
+        binaryWriter.Write(entry.Id);
+        binaryWriter.Write(payload.Length);
+        binaryWriter.Write(payload);
+        binaryWriter.Write(DeltaSignatures.HeaderEnd);
     }
 
     public void Reset5()
@@ -273,8 +273,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
 
     public void WriteLargeSegment(Stream os, long v0, long v1)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(unchecked((byte)(0x51)));
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(v1);
+        binaryWriter.Write(unchecked((byte)(0x51)));
+        binaryWriter.Write(v1);
         // The position is saved so the stream is returned to the caller's place after the copy.
         var p = os.Position;
         try {
@@ -285,7 +285,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
                 var n = os.Read(buf, 0, (int)Math.Min(v1 - l, (long)buf.Length));
                 if (n <= 0) break;
                 l += n;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buf, 0, n);
+                binaryWriter.Write(buf, 0, n);
             }
         } finally {
             os.Seek(p, SeekOrigin.Begin);

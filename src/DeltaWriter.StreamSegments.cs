@@ -1,4 +1,4 @@
-internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : VVWWVVVWWVWWVVVWWVWVWVVVVVWVVVVVVWVWVVVVWVVWVWV
+internal sealed partial class DeltaWriter : DeltaWriterBase
 {
     /// <summary>
     /// Writes one tagged record: a start marker, the flag byte 1, the entry's identifier, a length
@@ -7,18 +7,18 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
     /// </summary>
     public void WriteFlaggedRecord(IHashAlgorithm entry, byte[] data)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.VWVWVVVVVVVVVWVVVWVWVWVVVWWVWWWWVVVWWVWWWWWWWWW);
+        binaryWriter.Write(DeltaSignatures.Opening);
         // The flag byte is 1 here and 0 in the other record writers, so a reader can tell the two
         // kinds apart by this byte alone.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)1);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(entry.Id);
+        binaryWriter.Write((byte)1);
+        binaryWriter.Write(entry.Id);
         // The length prefix is the array's element count, written before the bytes. An empty array
         // gives a prefix of 0 and no payload bytes, but the closing marker is still written.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(data.Length);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(data);
+        binaryWriter.Write(data.Length);
+        binaryWriter.Write(data);
         // The closing marker follows the payload directly, so a reader can check that it consumed
         // exactly the prefixed number of bytes.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(VVVWWVWWVVVWVVVVWVVVVWWWWWWVWWVVWVWWVVVVWWVWVVV.WWWVVWVVWWVWVWWWVWWWWWWVVWWWWVWWWVWWVVWWVWWVVVV);
+        binaryWriter.Write(DeltaSignatures.HeaderEnd);
     }
 
     public void Reserved1()
@@ -31,8 +31,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
     /// </summary>
     public void WriteStreamSegmentA(System.IO.Stream source, long offset, long length)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)104);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(length);
+        binaryWriter.Write((byte)104);
+        binaryWriter.Write(length);
         long start = source.Position;
         try
         {
@@ -43,7 +43,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
+                binaryWriter.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
@@ -51,8 +51,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
 
     public void WriteStreamSegmentB(System.IO.Stream source, long offset, long length)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)144);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(length);
+        binaryWriter.Write((byte)144);
+        binaryWriter.Write(length);
         long start = source.Position;
         try
         {
@@ -63,7 +63,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
+                binaryWriter.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
@@ -73,22 +73,22 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
     /// Writes a short reference entry: the tag byte 11 followed by the reference's two fields, in
     /// this order.
     /// </summary>
-    public void WriteReference(VVVWWWVVWWVWVWVWWWWWWWWVVVWVVVVWWVVWWWWVVWWWVVW reference)
+    public void WriteReference(CopyRange reference)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)11);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(reference.VWWWVVWVVVWVWVVVWWVWWWVWWVWVWVWWVWVVVVWWVVVWVWV);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(reference.WWWWWVWVVVWWWVVWVVWWWWVVVWWVWWVVWWWWVVWWWVVVWVW);
+        binaryWriter.Write((byte)11);
+        binaryWriter.Write(reference.RangeStart);
+        binaryWriter.Write(reference.RangeLength);
     }
 
     /// <summary>
     /// Same layout as WriteReference, but tagged 156, so a reader picks the variant from the first
     /// byte.
     /// </summary>
-    public void WriteReferenceAlt(VVVWWWVVWWVWVWVWWWWWWWWVVVWVVVVWWVVWWWWVVWWWVVW reference)
+    public void WriteReferenceAlt(CopyRange reference)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)156);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(reference.VWWWVVWVVVWVWVVVWWVWWWVWWVWVWVWWVWVVVVWWVVVWVWV);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(reference.WWWWWVWVVVWWWVVWVVWWWWVVVWWVWWVVWWWWVVWWWVVVWVW);
+        binaryWriter.Write((byte)156);
+        binaryWriter.Write(reference.RangeStart);
+        binaryWriter.Write(reference.RangeLength);
     }
 
     /// <summary>
@@ -98,10 +98,10 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
     /// </summary>
     public void WriteStreamSegment(System.IO.Stream source, long offset, long length)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)128);
+        binaryWriter.Write((byte)128);
         // The length is written before any payload byte. If the source ends early, fewer bytes
         // follow than this prefix announces.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(length);
+        binaryWriter.Write(length);
         // The position is saved before seeking, so the caller's read position is unchanged when
         // this method returns.
         long start = source.Position;
@@ -126,7 +126,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
                 copied += read;
                 // Only the bytes actually returned by Read are written, because Read may return
                 // fewer bytes than requested.
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
+                binaryWriter.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
@@ -138,8 +138,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
     /// </summary>
     public void WriteStreamSegmentC(System.IO.Stream source, long offset, long length)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)202);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(length);
+        binaryWriter.Write((byte)202);
+        binaryWriter.Write(length);
         long start = source.Position;
         try
         {
@@ -150,7 +150,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
+                binaryWriter.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
@@ -160,8 +160,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
     {
         // The tag byte 88 identifies this segment kind. It is followed by the 64-bit length, as in
         // the other segment writers.
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)88);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(length);
+        binaryWriter.Write((byte)88);
+        binaryWriter.Write(length);
         long start = source.Position;
         try
         {
@@ -172,7 +172,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
+                binaryWriter.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
@@ -180,8 +180,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
 
     public void WriteStreamSegmentE(System.IO.Stream source, long offset, long length)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)124);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(length);
+        binaryWriter.Write((byte)124);
+        binaryWriter.Write(length);
         long start = source.Position;
         try
         {
@@ -192,7 +192,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
+                binaryWriter.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
@@ -204,8 +204,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
 
     public void WriteStreamSegmentF(System.IO.Stream source, long offset, long length)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)178);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(length);
+        binaryWriter.Write((byte)178);
+        binaryWriter.Write(length);
         long start = source.Position;
         try
         {
@@ -216,7 +216,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
+                binaryWriter.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }
@@ -224,8 +224,8 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
 
     public void WriteStreamSegmentG(System.IO.Stream source, long offset, long length)
     {
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write((byte)27);
-        VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(length);
+        binaryWriter.Write((byte)27);
+        binaryWriter.Write(length);
         long start = source.Position;
         try
         {
@@ -236,7 +236,7 @@ internal sealed partial class VVVVWVWVWWVWWVVWWVWWWVWVVWWVWVVVVWWVWVVVWVVVWVV : 
             while ((read = source.Read(buffer, 0, (int)System.Math.Min(length - copied, (long)buffer.Length))) > 0)
             {
                 copied += read;
-                VVWWVWVVWVWVVWVWWWWWWWVWWWWVVVWVWWVWWWWWWVWWVWV.Write(buffer, 0, read);
+                binaryWriter.Write(buffer, 0, read);
             }
         }
         finally { source.Seek(start, System.IO.SeekOrigin.Begin); }

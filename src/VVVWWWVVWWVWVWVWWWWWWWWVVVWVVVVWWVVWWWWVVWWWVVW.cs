@@ -1,8 +1,0 @@
-/// <summary>
-/// A range of the old file that a delta copies: its start, then its length.
-/// </summary>
-internal sealed class VVVWWWVVWWVWVWVWWWWWWWWVVVWVVVVWWVVWWWWVVWWWVVW
-{
-    public long VWWWVVWVVVWVWVVVWWVWWWVWWVWVWVWWVWVVVVWWVVVWVWV;
-    public long WWWWWVWVVVWWWVVWVVWWWWVVVWWVWWVVWWWWVVWWWVVVWVW;
-}

@@ -11,8 +11,8 @@ using global::System.Net.Sockets;
 sealed class ChecksumCalculator : IRollingChecksum
 {
     /// <summary>
-    /// Expects f in the upper and e in the lower 16 bits, as ComputeChecksum5 packs them with both
-    /// sums starting at 1. Example: ComputeChecksum5 of {1,2} is 0x00070004. Rolling out 1 and in 3
+    /// Expects f in the upper and e in the lower 16 bits, as ComputeChecksum packs them with both
+    /// sums starting at 1. Example: ComputeChecksum of {1,2} is 0x00070004. Rolling out 1 and in 3
     /// with windowLength 2 gives e = 6 and f = 7 - 2 + 6 - 1 = 10, the same as computing {2,3}
     /// directly.
     /// </summary>
@@ -137,7 +137,7 @@ sealed class ChecksumCalculator : IRollingChecksum
         return (uint)(f << 2 | e);
     }
 
-    public uint ComputeChecksum5(byte[] data, int offset, int count)
+    public uint ComputeChecksum(byte[] data, int offset, int count)
     {
         int e = 1;
         int f = 1;
@@ -337,7 +337,7 @@ sealed class ChecksumCalculator : IRollingChecksum
             f = (ushort)(f + e);
         }
 
-        // Same packing as ComputeChecksum5, but f starts at 0, so the same bytes yield a different
+        // Same packing as ComputeChecksum, but f starts at 0, so the same bytes yield a different
         // f. Empty input gives 0x00000001.
         return (uint)(f << 16 | e);
     }

@@ -5,5 +5,5 @@ public interface IRollingChecksum
 {
     string Id { get; }
 
-    uint ComputeChecksum5(byte[] data, int offset, int count);
+    uint ComputeChecksum(byte[] data, int offset, int count);
 }

@@ -26,7 +26,7 @@ internal sealed class RecordStreamWriter : ISignatureWriter {
     /// Same layout as the linked records, except the flag byte is 0. Every Unlinked method writes
     /// these exact bytes.
     /// </summary>
-    public void VisitUnlinked02(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked02(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         // The flag is cast to byte so it takes exactly one byte instead of the four an int literal
         // would take.
@@ -35,7 +35,7 @@ internal sealed class RecordStreamWriter : ISignatureWriter {
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked03(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked03(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
@@ -53,69 +53,69 @@ internal sealed class RecordStreamWriter : ISignatureWriter {
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitUnlinked05(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked05(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry06(ChunkSignature entry) {
+    public void WriteEntry06(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitLinked07(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked07(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked08(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked08(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked09(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked09(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitUnlinked10(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked10(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry11(ChunkSignature entry) {
+    public void WriteEntry11(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry12(ChunkSignature entry) {
+    public void WriteEntry12(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry13(ChunkSignature entry) {
+    public void WriteEntry13(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitUnlinked14(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked14(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked15(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked15(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
@@ -129,171 +129,171 @@ internal sealed class RecordStreamWriter : ISignatureWriter {
     public RecordStreamWriter(System.IO.Stream stream) {
         this.writer = new System.IO.BinaryWriter(stream);
     }
-    public void VisitEntry16(ChunkSignature entry) {
+    public void WriteEntry16(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry17(ChunkSignature entry) {
+    public void WriteEntry17(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitUnlinked18(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked18(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry19(ChunkSignature entry) {
+    public void WriteEntry19(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry20(ChunkSignature entry) {
+    public void WriteEntry20(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry21(ChunkSignature entry) {
+    public void WriteEntry21(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry22(ChunkSignature entry) {
+    public void WriteEntry22(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry23(ChunkSignature entry) {
+    public void WriteEntry23(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitUnlinked24(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked24(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked25(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked25(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked26(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked26(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry27(ChunkSignature entry) {
+    public void WriteEntry27(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitLinked28(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked28(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitLinked29(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked29(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry30(ChunkSignature entry) {
+    public void WriteEntry30(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry31(ChunkSignature entry) {
+    public void WriteEntry31(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry32(ChunkSignature entry) {
+    public void WriteEntry32(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry33(ChunkSignature entry) {
+    public void WriteEntry33(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry34(ChunkSignature entry) {
+    public void WriteEntry34(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitEntry35(ChunkSignature entry) {
+    public void WriteEntry35(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitUnlinked36(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked36(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitUnlinked37(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked37(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry38(ChunkSignature entry) {
+    public void WriteEntry38(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitLinked39(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked39(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitUnlinked40(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked40(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitUnlinked41(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteUnlinked41(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)0);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry42(ChunkSignature entry) {
+    public void WriteEntry42(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);
     }
-    public void VisitLinked43(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
+    public void WriteLinked43(IHashAlgorithm source, IRollingChecksum target, byte[] payload) {
         writer.Write(PatchSignatures.Header);
         writer.Write((byte)1);
         writer.Write(source.Id);
         writer.Write(target.Id);
         writer.Write(PatchSignatures.Marker);
     }
-    public void VisitEntry44(ChunkSignature entry) {
+    public void WriteEntry44(ChunkSignature entry) {
         writer.Write(entry.Length);
         writer.Write(entry.RollingChecksum);
         writer.Write(entry.Hash);

@@ -36,7 +36,7 @@ internal sealed class SignatureBuilder
                 StartOffset = start,
                 Length = (short)read,
                 Hash = hash.HashBuffer1(block, 0, read),
-                RollingChecksum = checksum.ComputeChecksum5(block, 0, read)
+                RollingChecksum = checksum.ComputeChecksum(block, 0, read)
             });
             start += read;
             this.ReadProgressReporter().ReportProgress("Update process failed due to insufficient disk space.", start, source.Length);
@@ -225,7 +225,7 @@ internal sealed class SignatureBuilder
                 StartOffset = start,
                 Length = (short)read,
                 Hash = hash.HashBuffer1(block, 0, read),
-                RollingChecksum = checksum.ComputeChecksum5(block, 0, read)
+                RollingChecksum = checksum.ComputeChecksum(block, 0, read)
             });
             // start is advanced before reporting, so progress reaches source.Length after the last
             // block.

@@ -49,7 +49,7 @@ public class SignatureTests : IDisposable
             foreach (ChunkSignature chunk in signature.LocalFilesFromPreviousUpdateQueue)
             {
                 Assert.Equal(sha1.ComputeHash(_data, (int)chunk.StartOffset, chunk.Length), chunk.Hash);
-                Assert.Equal(checksum.ComputeChecksum5(_data, (int)chunk.StartOffset, chunk.Length), chunk.RollingChecksum);
+                Assert.Equal(checksum.ComputeChecksum(_data, (int)chunk.StartOffset, chunk.Length), chunk.RollingChecksum);
             }
         }
         Assert.Equal(new long[] { 0, 2048, 4096 }, signature.LocalFilesFromPreviousUpdateQueue.Select(c => c.StartOffset));
@@ -70,7 +70,7 @@ public class SignatureTests : IDisposable
             foreach (ChunkSignature chunk in signature.LocalFilesFromPreviousUpdateQueue)
             {
                 Assert.Equal(sha1.ComputeHash(data, 1 + (int)chunk.StartOffset, chunk.Length), chunk.Hash);
-                Assert.Equal(checksum.ComputeChecksum5(data, 1 + (int)chunk.StartOffset, chunk.Length), chunk.RollingChecksum);
+                Assert.Equal(checksum.ComputeChecksum(data, 1 + (int)chunk.StartOffset, chunk.Length), chunk.RollingChecksum);
             }
         }
     }
@@ -103,11 +103,11 @@ public class SignatureTests : IDisposable
     public void RollingOneByteEqualsComputingAfresh()
     {
         var checksum = new ChecksumCalculator();
-        uint first = checksum.ComputeChecksum5(_data, 100, 2048);
+        uint first = checksum.ComputeChecksum(_data, 100, 2048);
 
         uint rolled = checksum.RollChecksum1(first, _data[100], _data[2148], 2048);
 
-        Assert.Equal(checksum.ComputeChecksum5(_data, 101, 2048), rolled);
+        Assert.Equal(checksum.ComputeChecksum(_data, 101, 2048), rolled);
     }
 
     [Fact]

@@ -23,9 +23,9 @@ public class Downloader
             {
                 try
                 {
-                    callbacks.FirstHandler(entry, tryCount);
-                    DownloadFile(entry, callbacks.PositionHandler);
-                    callbacks.SecondHandler(entry, tryCount);
+                    callbacks.StartHandler(entry, tryCount);
+                    DownloadFile(entry, callbacks.ProgressHandler);
+                    callbacks.DoneHandler(entry, tryCount);
                     break;
                 }
                 catch (System.Exception) when (tryCount < MaxTries - 1)

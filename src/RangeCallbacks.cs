@@ -6,14 +6,14 @@ using System;
 /// </summary>
 public readonly struct RangeCallbacks
 {
-	public readonly Action<DownloadEntry, int> FirstHandler;
-	public readonly Action<DownloadEntry, int> SecondHandler;
-	public readonly Action<long> PositionHandler;
+	public readonly Action<DownloadEntry, int> StartHandler;
+	public readonly Action<DownloadEntry, int> DoneHandler;
+	public readonly Action<long> ProgressHandler;
 
-	public RangeCallbacks(Action<DownloadEntry, int> firstHandler, Action<DownloadEntry, int> secondHandler, Action<long> positionHandler)
+	public RangeCallbacks(Action<DownloadEntry, int> startHandler, Action<DownloadEntry, int> doneHandler, Action<long> progressHandler)
 	{
-		PositionHandler = positionHandler;
-		SecondHandler = secondHandler;
-		FirstHandler = firstHandler;
+		ProgressHandler = progressHandler;
+		DoneHandler = doneHandler;
+		StartHandler = startHandler;
 	}
 }

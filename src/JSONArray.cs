@@ -33,7 +33,7 @@ public class JSONArray : JSONNode
     /// </summary>
     public override void Add(string aKey, JSONNode aItem)
     {
-        m_List.Add(aItem ?? CardinalLight.Default());
+        m_List.Add(aItem ?? JSONNull.Default());
     }
 
     public override IEnumerable<JSONNode> Children

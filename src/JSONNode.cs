@@ -1,230 +1,299 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
 
+public enum JSONNodeType
+{
+    Array = 1,
+    Object = 2,
+    String = 3,
+    Number = 4,
+    NullValue = 5,
+    Boolean = 6
+}
+
+public enum JSONTextMode
+{
+    Compact,
+    Indent
+}
+
+/// <summary>
+/// A node of a JSON document: an object, an array, a string, a number, true/false
+/// (JSONBool) or null (JSONNull).
+/// </summary>
 public abstract partial class JSONNode
 {
-	public partial struct Enumerator
-	{
-		/// <summary>
-		/// Advances the enumerator that belongs to the node's kind. The list enumerator is used for
-		/// the VWVWVWWW… kind and the map enumerator for the WVVWVWW… kind. Because of the
-		/// short-circuit &amp;&amp;, the map enumerator is only moved when the kind matches. Any
-		/// other kind returns false without touching either enumerator.
-		/// </summary>
-		public bool WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.WVVWVWWVWWVVVWVVVWVWVVWVWWWWWVWVWVWWVWVWWVWVVWV && this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public abstract JSONNodeType Tag { get; }
 
-		/// <summary>
-		/// The list enumerator is used for the VVWWWWW… kind, and the map enumerator only for kind
-		/// 6. Every other kind returns false and nothing advances.
-		/// </summary>
-		public bool VVWVWWVVVVVWWVWVWWVWWVVVVWWVVWVWWWWVWVWVWWVVWVW()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VVWWWWWVVWVWVWWVWWWVVVVVWVWWVVWWWVVWWWVWWWVWWVV)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)6 && this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public virtual JSONNode this[int aIndex]
+    {
+        get { return null; }
+    }
 
-		/// <summary>
-		/// A default-initialised struct holds kind 0, so this is false until a kind has been
-		/// assigned.
-		/// </summary>
-		public bool VWVVWWWVWWWVWWWVVVVVWWWVWVVVWVVWVVVVVWWWWWWVWWV()
-		{
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV != 0;
-		}
+    /// <summary>
+    /// A missing key gives null.
+    /// </summary>
+    public virtual JSONNode this[string aKey]
+    {
+        get { return null; }
+    }
 
-		/// <summary>
-		/// List items have no name of their own, so they are paired with string.Empty. Map entries
-		/// are returned with their key intact. Kinds outside both branches get a null Value, so
-		/// callers should test Value for null rather than relying on Key. Current is only
-		/// meaningful after the same enumerator's MoveNext has returned true.
-		/// </summary>
-		public KeyValuePair<string, JSONNode> VWVVWWWVWWWWVWVVWWWWWVWVVWVWVVWVWVWVVWVVVWWVVVV()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return new KeyValuePair<string, JSONNode>(string.Empty, this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.Current);
-			}
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)6)
-			{
-				return this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.Current;
-			}
-			return new KeyValuePair<string, JSONNode>(string.Empty, null);
-		}
+    public virtual string Value
+    {
+        get { return ""; }
+        set { }
+    }
 
-		/// <summary>
-		/// Same shape as the other move methods, but the map enumerator is only advanced for kind
-		/// 8.
-		/// </summary>
-		public bool VWVVVVVVVVWWVVVVWWVWVVVVVWVWWWVVVWWWVWWVVWWVWVW()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)8 && this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public virtual int Count
+    {
+        get { return 0; }
+    }
 
-		public bool WWWVVVVWWVWWWVWWVWWVVVVVVWVVWVWWWVVWWWWWWVVWVVW()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VVWWWWWVVWVWVWWVWWWVVVVVWVWWVVWWWVVWWWVWWWVWWVV)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV != VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VVWWWWWVVWVWVWWVWWWVVVVVWVWWVVWWWVVWWWVWWWVWWVV || this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public virtual bool IsArray
+    {
+        get { return false; }
+    }
 
-		/// <summary>
-		/// Only the list enumerator is read here. For every other kind, including those that walk
-		/// the map, the result is an empty name with a null Value.
-		/// </summary>
-		public KeyValuePair<string, JSONNode> WWWWWWVVVVVVWVVVVWWVVVVVVVWVWWWWWVVWWVVWVWVWVWW()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VVWWWWWVVWVWVWWVWWWVVVVVWVWWVVWWWVVWWWVWWWVWWVV)
-			{
-				return new KeyValuePair<string, JSONNode>(string.Empty, this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.Current);
-			}
-			return new KeyValuePair<string, JSONNode>(string.Empty, null);
-		}
+    public virtual bool IsString
+    {
+        get { return false; }
+    }
 
-		public bool VVVWVWWVWWWVWVVVWVVWVVVVVWWVVWWWVWVWWVWVWWWVVVW()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)8 && this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public virtual bool IsNumber
+    {
+        get { return false; }
+    }
 
-		public bool VWVWVWWVWWWVVVVWVVVVVVVVWWVVWWWWVVWVWWVVVWVVVWV()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV != (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)4 || this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public virtual bool IsBoolean
+    {
+        get { return false; }
+    }
 
-		public bool VWVWVWWWVVVWVVWWVVWWVVVWVVWWWWVWVWWVVVWVVWWVVVW()
-		{
-			// This compares the underlying integer, so negative kinds and any kind above 1 give
-			// true. Only kinds 0 and 1 give false.
-			return (int)this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV < 0 || (int)this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV > 1;
-		}
+    public virtual bool IsNull
+    {
+        get { return false; }
+    }
 
-		public bool VVVVWVWVWWWVWWWVWVWVVVWVWVWWVVWVWWWVWWVVWVVVVWV()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VVWWWWWVVWVWVWWVWWWVVVVVWVWWVVWWWVVWWWVWWWVWWVV)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV != (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)3 || this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public virtual IEnumerable<JSONNode> Children
+    {
+        get { yield break; }
+    }
 
-		public bool WWWVVWVVWVVWVVWWWVWWVVVWWWWWWWWWWWVWVWWWVVWVVVW()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)4 && this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public virtual void Add(string aKey, JSONNode aItem)
+    {
+    }
 
-		/// <summary>
-		/// Only the list enumerator is read here. Any other kind yields an empty name with a null
-		/// Value.
-		/// </summary>
-		public KeyValuePair<string, JSONNode> VWVWVWVVVWVWVWWWWVVVVVWVVWWWWVWVWVVVVWWVWVWVWWV()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VVWWWWWVVWVWVWWVWWWVVVVVWVWWVVWWWVVWWWVWWWVWWVV)
-			{
-				return new KeyValuePair<string, JSONNode>(string.Empty, this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.Current);
-			}
-			return new KeyValuePair<string, JSONNode>(string.Empty, null);
-		}
+    public virtual void Add(JSONNode aItem)
+    {
+        Add(null, aItem);
+    }
 
-		public bool VVVWWWWVVVWVWWVWVVVWVVVWWVWWWWWVWWWVWVWVWVWVWWV()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV != VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW || this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public virtual bool HasKey(string aKey)
+    {
+        return false;
+    }
 
-		/// <summary>
-		/// A list item gets an empty name, while a map entry for the WVVWVWW… kind is passed
-		/// through unchanged with its own key. Every other kind falls back to a null Value.
-		/// </summary>
-		public KeyValuePair<string, JSONNode> VWVWVVVVWWVVWWWVVVWVWVVWWVWVVVVVVWVWWVVWWVVVWVV()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VVWWWWWVVWVWVWWVWWWVVVVVWVWWVVWWWVVWWWVWWWVWWVV)
-			{
-				return new KeyValuePair<string, JSONNode>(string.Empty, this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.Current);
-			}
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.WVVWVWWVWWVVVWVVVWVWVVWVWWWWWVWVWVWWVWVWWVWVVWV)
-			{
-				return this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.Current;
-			}
-			return new KeyValuePair<string, JSONNode>(string.Empty, null);
-		}
+    public virtual void Clear()
+    {
+    }
 
-		public KeyValuePair<string, JSONNode> WVVVVVVWVVVVWVVVVWVWVWWWWWWVWWWWWVVVVVVWVVVVVWW()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VVWWWWWVVWVWVWWVWWWVVVVVWVWWVVWWWVVWWWVWWWVWWVV)
-			{
-				return new KeyValuePair<string, JSONNode>(string.Empty, this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.Current);
-			}
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.Current;
-			}
-			return new KeyValuePair<string, JSONNode>(string.Empty, null);
-		}
+    public abstract JSONNode Clone();
 
-		public bool WWWWWVWVWWVWVVWVVVVVWVWWWVWVVWVVWVWVVVVVWWWVVVW()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			// The map enumerator is advanced only for kind 8. For other kinds the short-circuit
-			// leaves it untouched and the result is false.
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)8 && this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public abstract Enumerator GetEnumerator();
 
-		public bool WWVVWWWVVWWVWWVWVWWWWWWWWWWVVVWVVWWWWVVWWVWVWVW()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VVWWWWWVVWVWVWWVWWWVVVVVWVWWVVWWWVVWWWVWWWVWWVV)
-			{
-				return this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.MoveNext();
-			}
-			return this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV != (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)5 || this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.MoveNext();
-		}
+    public abstract void WriteToStringBuilder(StringBuilder aSB, int aIndent, int aIndentInc, JSONTextMode aMode);
 
-		/// <summary>
-		/// The list side is used for the VWVWVWWW… kind, and the map side only for kind 7. The map
-		/// pair is returned unchanged, and all other kinds get a null Value.
-		/// </summary>
-		public KeyValuePair<string, JSONNode> WWWVVVVWVWVVVVWWWWVWVVWVWVWVVWWVWVWVWVVVVVVWWVV()
-		{
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW.VWVWVWWWVWVVVVVWVVVVVWWVWWWVWWWVWWWVWWWVWWWWVWW)
-			{
-				return new KeyValuePair<string, JSONNode>(string.Empty, this.VVVVVWWWVWVWVWVVVWVVVVWVWVWVVWWVWVVVWVVVWVWVWWW.Current);
-			}
-			if (this.WVWWVWWWWVVWVWWVWWVVWVVVVVWWVWVWWVVWWWWVVVVVWWV == (VWVWWVVVVWWVWVWWWVVVVVWVVWVWWWVWWWWWWWVWVWWVWVW)7)
-			{
-				return this.WVVVVWWVWWVWWVVWVWVWVWWVVVWWVVWVVVVVVWWVWVWVWWW.Current;
-			}
-			return new KeyValuePair<string, JSONNode>(string.Empty, null);
-		}
-	}
+    public virtual double AsDouble
+    {
+        get
+        {
+            double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double v);
+            return v;
+        }
+        set { Value = value.ToString(CultureInfo.InvariantCulture); }
+    }
+
+    public virtual int AsInt
+    {
+        get { return (int)AsDouble; }
+    }
+
+    public virtual long AsLong
+    {
+        get
+        {
+            long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out long v);
+            return v;
+        }
+        set { Value = value.ToString(CultureInfo.InvariantCulture); }
+    }
+
+    public virtual ulong AsULong
+    {
+        get
+        {
+            ulong.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out ulong v);
+            return v;
+        }
+        set { Value = value.ToString(CultureInfo.InvariantCulture); }
+    }
+
+    public virtual bool AsBool
+    {
+        get { return bool.TryParse(Value, out bool v) && v; }
+        set { Value = value ? "true" : "false"; }
+    }
+
+    public JSONArray AsArray
+    {
+        get { return this as JSONArray; }
+    }
+
+    public static implicit operator JSONNode(string aValue)
+    {
+        if (aValue == null)
+        {
+            return JSONNull.Default();
+        }
+        return new JSONString(aValue);
+    }
+
+    public static implicit operator JSONNode(bool aValue)
+    {
+        return new JSONBool(aValue);
+    }
+
+    /// <summary>
+    /// A JSON null value equals null, so "node != null" is false both for a missing key and for
+    /// null in the document.
+    /// </summary>
+    public static bool operator ==(JSONNode a, object b)
+    {
+        if (ReferenceEquals(a, b))
+        {
+            return true;
+        }
+        bool aIsNull = ReferenceEquals(a, null) || a.IsNull;
+        bool bIsNull = b == null || (b is JSONNode node && node.IsNull);
+        if (aIsNull || bIsNull)
+        {
+            return aIsNull && bIsNull;
+        }
+        return a.Equals(b);
+    }
+
+    public static bool operator !=(JSONNode a, object b)
+    {
+        return !(a == b);
+    }
+
+    public override bool Equals(object obj)
+    {
+        return ReferenceEquals(this, obj);
+    }
+
+    public override int GetHashCode()
+    {
+        return base.GetHashCode();
+    }
+
+    /// <summary>
+    /// Escapes a string's text as JSON requires: quotes, backslashes and control characters.
+    /// </summary>
+    internal static string Escape(string aText)
+    {
+        var builder = new StringBuilder(aText.Length + 2);
+        foreach (char c in aText)
+        {
+            switch (c)
+            {
+                case '"': builder.Append("\\\""); break;
+                case '\\': builder.Append("\\\\"); break;
+                case '\n': builder.Append("\\n"); break;
+                case '\r': builder.Append("\\r"); break;
+                case '\t': builder.Append("\\t"); break;
+                case '\b': builder.Append("\\b"); break;
+                case '\f': builder.Append("\\f"); break;
+                default:
+                    if (c < ' ')
+                    {
+                        builder.Append("\\u").Append(((int)c).ToString("x4"));
+                    }
+                    else
+                    {
+                        builder.Append(c);
+                    }
+                    break;
+            }
+        }
+        return builder.ToString();
+    }
+
+    /// <summary>
+    /// What an Enumerator walks: nothing, an array's list or an object's dictionary.
+    /// </summary>
+    private enum EnumeratorKind
+    {
+        NoItems = 0,
+        ArrayItems = 1,
+        ObjectItems = 2
+    }
+
+    public partial struct Enumerator
+    {
+        private EnumeratorKind m_Kind;
+        private List<JSONNode>.Enumerator m_Array;
+        private Dictionary<string, JSONNode>.Enumerator m_Object;
+
+        public Enumerator(List<JSONNode>.Enumerator aArrayEnum)
+        {
+            m_Kind = EnumeratorKind.ArrayItems;
+            m_Array = aArrayEnum;
+            m_Object = default(Dictionary<string, JSONNode>.Enumerator);
+        }
+
+        public Enumerator(Dictionary<string, JSONNode>.Enumerator aDictEnum)
+        {
+            m_Kind = EnumeratorKind.ObjectItems;
+            m_Array = default(List<JSONNode>.Enumerator);
+            m_Object = aDictEnum;
+        }
+
+        /// <summary>
+        /// The current item: an array's with an empty key, an object's with its key.
+        /// </summary>
+        public KeyValuePair<string, JSONNode> CurrentPair
+        {
+            get
+            {
+                if (m_Kind == EnumeratorKind.ArrayItems)
+                {
+                    return new KeyValuePair<string, JSONNode>(string.Empty, m_Array.Current);
+                }
+                if (m_Kind == EnumeratorKind.ObjectItems)
+                {
+                    return m_Object.Current;
+                }
+                return new KeyValuePair<string, JSONNode>(string.Empty, null);
+            }
+        }
+    }
+
+    public partial struct ValueEnumerator
+    {
+        private Enumerator m_Enumerator;
+    }
+
+    public partial class LinqEnumerator
+    {
+        public LinqEnumerator(JSONNode aNode)
+        {
+            node = aNode;
+            if (node != null)
+            {
+                enumerator = node.GetEnumerator();
+            }
+        }
+    }
 }

@@ -25,7 +25,7 @@ public class JSONObject : JSONNode
     /// </summary>
     public override void Add(string aKey, JSONNode aItem)
     {
-        m_Dict[aKey] = aItem ?? CardinalLight.Default();
+        m_Dict[aKey] = aItem ?? JSONNull.Default();
     }
 
     public override bool HasKey(string aKey)

@@ -105,21 +105,21 @@ public class JsonTests
     public void EnumeratesKeysAndValues()
     {
         JSONNode root = Document();
-        var walker = new JSONNode.WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(root);
+        var walker = new JSONNode.LinqEnumerator(root);
 
         Assert.Equal(new[] { "name", "count", "ratio", "yes", "no", "none", "items" }, walker.Select(pair => pair.Key));
-        Assert.Equal(new[] { "", "" }, new JSONNode.WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(root["items"]).Select(pair => pair.Key));
-        Assert.Empty(new JSONNode.WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(root["count"]));
+        Assert.Equal(new[] { "", "" }, new JSONNode.LinqEnumerator(root["items"]).Select(pair => pair.Key));
+        Assert.Empty(new JSONNode.LinqEnumerator(root["count"]));
     }
 
     [Fact]
-    public void EditorHiderEqualsAHiderOrABoolWithItsFlag()
+    public void JSONBoolEqualsAJSONBoolOrABoolWithItsValue()
     {
-        var hider = new AREditorHider(true);
+        var node = new JSONBool(true);
 
-        Assert.Equal(hider, hider.Clone());
-        Assert.True(hider.Equals(new AREditorHider("true")));
-        Assert.False(hider.Equals(new AREditorHider(false)));
-        Assert.True(hider.Equals(true));
+        Assert.Equal(node, node.Clone());
+        Assert.True(node.Equals(new JSONBool("true")));
+        Assert.False(node.Equals(new JSONBool(false)));
+        Assert.True(node.Equals(true));
     }
 }

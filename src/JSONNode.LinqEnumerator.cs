@@ -4,22 +4,22 @@ using System.Collections.Generic;
 
 public abstract partial class JSONNode
 {
-    public partial struct VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV
+    public partial struct KeyEnumerator
     {
         public bool MoveNextA()
         {
             // Every MoveNext variant forwards to the wrapped inner walker. This struct adds no
             // state or checks of its own, and a false result is passed straight back to the
             // caller.
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
         public bool MoveNextB()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfA()
+        public KeyEnumerator GetSelfA()
         {
             // The struct returns itself by value, so the caller gets a copy. Moving that copy on
             // does not move the original, and the reverse is also true.
@@ -34,27 +34,27 @@ public abstract partial class JSONNode
         {
             // Only the Key of the pair returned by the inner call is handed out. The node half is
             // dropped, so this walk yields names only.
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVVVVWWVVWWWVVVWVWVVWWVWVVVVVVWVWWVVWWVVVWVV().Key;
+            return m_Enumerator.CurrentPairD().Key;
         }
 
         public string GetKeyB()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVWVVVVWWVVWWWVVVWVWVVWWVWVVVVVVWVWWVVWWVVVWVV().Key;
+            return m_Enumerator.CurrentPairD().Key;
         }
 
         public bool MoveNextC()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
         public string GetKeyC()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
         public string GetKeyD()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
         public string CurrentKey
@@ -64,70 +64,70 @@ public abstract partial class JSONNode
                 // CurrentKey reads the inner current pair as a property rather than through a
                 // method. Its Key is the name at the present position, so it only has meaning
                 // after a successful MoveNext.
-                return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+                return m_Enumerator.CurrentPair.Key;
             }
         }
 
         public string GetKeyE()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
         /// <summary>
         /// This is the same self-copy as GetSelfA, with the same copy semantics.
         /// </summary>
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfB()
+        public KeyEnumerator GetSelfB()
         {
             return this;
         }
 
         public string GetKeyF()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
         public bool MoveNextD()
         {
             // MoveNextD and MoveNextE call the same inner method as each other.
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
         public bool MoveNextE()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
         public string GetKeyG()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
         public string GetKeyH()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfC()
+        public KeyEnumerator GetSelfC()
         {
             return this;
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfD()
+        public KeyEnumerator GetSelfD()
         {
             return this;
         }
 
         public bool MoveNextF()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
         public string GetKeyI()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfE()
+        public KeyEnumerator GetSelfE()
         {
             return this;
         }
@@ -136,111 +136,111 @@ public abstract partial class JSONNode
         {
             // This calls the same inner method as MoveNextA, so the two can be used
             // interchangeably.
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
         public string GetKeyJ()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
         public string GetKeyK()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfF()
+        public KeyEnumerator GetSelfF()
         {
             return this;
         }
 
         public string GetKeyL()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfG()
+        public KeyEnumerator GetSelfG()
         {
             return this;
         }
 
         public string GetKeyM()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
         public string GetKeyN()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
         public bool MoveNextH()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVWWWVVWWVWWVWVWWWWWWWWWWVVVWVVWWWWVVWWVWVWVW();
+            return m_Enumerator.AdvanceJ();
         }
 
         public string GetKeyO()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
         public string GetKeyP()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WVVVVVVWVVVVWVVVVWVWVWWWWWWVWWWWWVVVVVVWVVVVVWW().Key;
+            return m_Enumerator.CurrentPairE().Key;
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfH()
+        public KeyEnumerator GetSelfH()
         {
             return this;
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfI()
+        public KeyEnumerator GetSelfI()
         {
             return this;
         }
 
         public bool MoveNextI()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
         public string GetKeyQ()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfJ()
+        public KeyEnumerator GetSelfJ()
         {
             return this;
         }
 
         public bool MoveNextJ()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
         public string GetKeyR()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.VWVVWWWVWWWWVWVVWWWWWVWVVWVWVVWVWVWVVWVVVWWVVVV().Key;
+            return m_Enumerator.CurrentPairA().Key;
         }
 
-        public VVVWVWVVVVVWVWWVVWVVWWWWVVWVVWVVWVWWWVVVWWWWWWV GetSelfK()
+        public KeyEnumerator GetSelfK()
         {
             return this;
         }
 
         public bool MoveNextK()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return m_Enumerator.Advance();
         }
 
         public string GetKeyS()
         {
-            return WVWVVVWVWWWWVVVVVWWWWWVWVVWWVVWWVWWWVWVVWWWVWVV.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW.Key;
+            return m_Enumerator.CurrentPair.Key;
         }
     }
 
-    public partial class WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV : IEnumerator<KeyValuePair<string, JSONNode>>, IEnumerator, IDisposable, IEnumerable<KeyValuePair<string, JSONNode>>, IEnumerable
+    public partial class LinqEnumerator : IEnumerator<KeyValuePair<string, JSONNode>>, IEnumerator, IDisposable, IEnumerable<KeyValuePair<string, JSONNode>>, IEnumerable
     {
         /// <summary>
         /// This is the node whose entries are walked. It is set only by whatever constructed the
@@ -255,14 +255,14 @@ public abstract partial class JSONNode
         /// </summary>
         public bool MoveNext()
         {
-            return enumerator.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return enumerator.Advance();
         }
 
         public IEnumerator<KeyValuePair<string, JSONNode>> CreateEnumeratorA()
         {
             // This does the same as GetEnumerator and gives a fresh, independent walker over the
             // current node.
-            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+            return new LinqEnumerator(node);
         }
 
         public IEnumerator<KeyValuePair<string, JSONNode>> GetEnumerator()
@@ -270,34 +270,34 @@ public abstract partial class JSONNode
             // Each call returns a new walker over the same node with its own cursor, so nested or
             // repeated foreach loops never move each other's position. A walker already being
             // moved through is not reused here.
-            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+            return new LinqEnumerator(node);
         }
 
         public KeyValuePair<string, JSONNode> Current
         {
-            get { return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW; }
+            get { return enumerator.CurrentPair; }
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
             // This is the untyped form of the same factory. It also hands out a new walker, never
             // this instance.
-            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+            return new LinqEnumerator(node);
         }
 
         public KeyValuePair<string, JSONNode> GetCurrentB()
         {
-            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
+            return enumerator.CurrentPair;
         }
 
         public bool MoveNextB()
         {
-            return enumerator.VVVWVWWVWWWVWVVVWVVWVVVVVWWVVWWWVWVWWVWVWWWVVVW();
+            return enumerator.AdvanceD();
         }
 
         public KeyValuePair<string, JSONNode> GetCurrentC()
         {
-            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
+            return enumerator.CurrentPair;
         }
 
         public void Reset()
@@ -323,17 +323,17 @@ public abstract partial class JSONNode
 
         public KeyValuePair<string, JSONNode> GetCurrentD()
         {
-            return enumerator.VWVWVVVVWWVVWWWVVVWVWVVWWVWVVVVVVWVWWVVWWVVVWVV();
+            return enumerator.CurrentPairD();
         }
 
         private IEnumerator CreateUntypedEnumeratorB()
         {
-            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+            return new LinqEnumerator(node);
         }
 
         public KeyValuePair<string, JSONNode> GetCurrentE()
         {
-            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
+            return enumerator.CurrentPair;
         }
 
         /// <summary>
@@ -342,27 +342,27 @@ public abstract partial class JSONNode
         /// </summary>
         private object GetBoxedCurrentA()
         {
-            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
+            return enumerator.CurrentPair;
         }
 
         public IEnumerator<KeyValuePair<string, JSONNode>> CreateEnumeratorB()
         {
-            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+            return new LinqEnumerator(node);
         }
 
         private object GetBoxedCurrentB()
         {
-            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
+            return enumerator.CurrentPair;
         }
 
         private IEnumerator CreateUntypedEnumeratorC()
         {
-            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+            return new LinqEnumerator(node);
         }
 
         public KeyValuePair<string, JSONNode> GetCurrentF()
         {
-            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
+            return enumerator.CurrentPair;
         }
 
         /// <summary>
@@ -374,18 +374,18 @@ public abstract partial class JSONNode
         {
             get
             {
-                return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
+                return enumerator.CurrentPair;
             }
         }
 
         public bool MoveNextC()
         {
-            return enumerator.WWVVVVWVWVVWWVVVVVWWWWVVVWWVVWWVVWWWWWVVVVVWWVV();
+            return enumerator.Advance();
         }
 
         private object GetBoxedCurrentC()
         {
-            return enumerator.WWWVWWVVVVWVVWWWVWWWVVWWVVWVVVWWVWVWWVVVWWWVVVW;
+            return enumerator.CurrentPair;
         }
 
         public void Dispose()
@@ -402,12 +402,12 @@ public abstract partial class JSONNode
 
         public IEnumerator<KeyValuePair<string, JSONNode>> CreateEnumeratorC()
         {
-            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+            return new LinqEnumerator(node);
         }
 
         private IEnumerator CreateUntypedEnumeratorD()
         {
-            return new WVWVVVVVVVWWVVVVVWVWVWVWWVWVVWWVVVVVVWWVWVWWVVV(node);
+            return new LinqEnumerator(node);
         }
     }
 }

@@ -1,21 +1,21 @@
 using UnityEngine;
 
 /// <summary>
-/// Editor-hidden flag carried as a trait; it serializes as the text "true" or "false" and reads the
+/// A JSON true or false; it serializes as the text "true" or "false" and reads the
 /// same words back.
 /// </summary>
-public class AREditorHider : JSONNode
+public class JSONBool : JSONNode
 {
-    private bool isEditorHidden = false;
+    private bool boolValue = false;
 
     public override JSONNode Clone()
     {
-        return new AREditorHider(isEditorHidden);
+        return new JSONBool(boolValue);
     }
 
-    public AREditorHider(bool isEditorHidden)
+    public JSONBool(bool boolValue)
     {
-        this.isEditorHidden = isEditorHidden;
+        this.boolValue = boolValue;
     }
 
     /// <summary>
@@ -23,30 +23,30 @@ public class AREditorHider : JSONNode
     /// </summary>
     public override void WriteToStringBuilder(System.Text.StringBuilder sb, int startIndex, int endIndex, JSONTextMode delimiter)
     {
-        sb.Append(isEditorHidden? "true" : "false");
+        sb.Append(boolValue? "true" : "false");
     }
 
     public override int GetHashCode()
     {
-        return isEditorHidden.GetHashCode();
+        return boolValue.GetHashCode();
     }
 
     public override bool IsBoolean => true;
 
     public override bool AsBool
     {
-        get { return isEditorHidden; }
-        set { isEditorHidden = value; }
+        get { return boolValue; }
+        set { boolValue = value; }
     }
 
     public override void Clear()
     {
-        isEditorHidden = false;
+        boolValue = false;
     }
 
     public override string Value
     {
-        get { return isEditorHidden.ToString(); }
+        get { return boolValue.ToString(); }
         // Text that bool.TryParse rejects, null included, leaves the current flag unchanged rather
         // than throwing.
         set
@@ -54,7 +54,7 @@ public class AREditorHider : JSONNode
             bool parsed;
             if (bool.TryParse(value, out parsed))
             {
-                isEditorHidden = parsed;
+                boolValue = parsed;
             }
         }
     }
@@ -67,7 +67,7 @@ public class AREditorHider : JSONNode
     /// <summary>
     /// An unparsable value keeps the field initializer's false.
     /// </summary>
-    public AREditorHider(string value)
+    public JSONBool(string value)
     {
         Value = value;
     }
@@ -78,8 +78,8 @@ public class AREditorHider : JSONNode
     }
 
     /// <summary>
-    /// Compares against another AREditorHider's flag, or against a boxed bool, so a hider equals
-    /// its clone and any other hider with the same flag.
+    /// Compares against another JSONBool's flag, or against a boxed bool, so a JSONBool equals
+    /// its clone and any other JSONBool with the same flag.
     /// </summary>
     public override bool Equals(object obj)
     {
@@ -88,9 +88,9 @@ public class AREditorHider : JSONNode
             return false;
         }
 
-        if(obj is AREditorHider other)
+        if(obj is JSONBool other)
         {
-            return isEditorHidden == other.isEditorHidden;
+            return boolValue == other.boolValue;
         }
 
         if(!(obj is bool))
@@ -98,6 +98,6 @@ public class AREditorHider : JSONNode
             return false;
         }
 
-        return isEditorHidden == (bool) obj;
+        return boolValue == (bool) obj;
     }
 }

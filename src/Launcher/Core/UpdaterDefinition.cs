@@ -55,10 +55,10 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// The text is built from the node that CreateNode returns and written in compact mode, so
+        /// The text is built from the node that ToJson returns and written in compact mode, so
         /// it comes out on a single line.
         /// </summary>
-        public string GetStepZeroLabel()
+        public string ToCompactJsonA()
         {
             var builder = new StringBuilder();
             var entry = ToJson();
@@ -66,7 +66,7 @@ namespace Launcher.Core
             return builder.ToString();
         }
 
-        public string GetStepLastLabel()
+        public string ToCompactJsonC()
         {
             var builder = new StringBuilder();
             var entry = ToJson();
@@ -294,9 +294,9 @@ namespace Launcher.Core
         }
 
         /// <summary>
-        /// Rendered in compact mode from the node that CreateIndexNode returns.
+        /// Rendered in compact mode from the node that ToJson returns.
         /// </summary>
-        public string GetStepOneLabel()
+        public string ToCompactJsonB()
         {
             var builder = new StringBuilder();
             var entry = ToJson();

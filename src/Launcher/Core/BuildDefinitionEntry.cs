@@ -21,27 +21,27 @@ namespace Launcher.Core {
             node.Add("RelativePath", new JSONString(RelativePath));
             // Size goes through a double, so values above 2^53 bytes can lose precision when
             // written.
-            node.Add("Size", new JSONNumber((double)Size));
+            node.Add("Size", new JSONNumber(Size));
             // "u" writes the value as is and appends Z without converting to UTC, so local times
             // must be converted first.
             node.Add("LastWriting", new JSONString(LastWriting.ToString("u")));
             node.Add("Hash", new JSONString(Hash));
-            node.Add("Attributes", new JSONNumber((double)(int)Attributes));
+            node.Add("Attributes", new JSONNumber((int)Attributes));
             return node;
         }
 
-        public void FromJsonNode(JSONNode X) {
+        public void FromJsonNode(JSONNode entryJson) {
 
             // Missing path and hash become empty strings, while missing Size or Attributes keep
             // their current values.
-            if (X.HasKey("RelativePath")) { RelativePath = X["RelativePath"].Value; } else { RelativePath = string.Empty; }
-            if (X.HasKey("Size")) { Size = X["Size"].AsLong; }
+            if (entryJson.HasKey("RelativePath")) { RelativePath = entryJson["RelativePath"].Value; } else { RelativePath = string.Empty; }
+            if (entryJson.HasKey("Size")) { Size = entryJson["Size"].AsLong; }
             // TryParseExact with "u" only reads the ToJsonNode form, e.g. "2024-01-02 03:04:05Z",
             // as a UTC time; text in any other shape leaves LastWriting at DateTime.MinValue, but a missing key
             // keeps the current value.
-            if (X.HasKey("LastWriting") && !DateTime.TryParseExact(X["LastWriting"].Value, "u", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out LastWriting)) { LastWriting = DateTime.MinValue; }
-            if (X.HasKey("Hash")) { Hash = X["Hash"].Value; } else { Hash = string.Empty; }
-            if (X.HasKey("Attributes")) { Attributes = (FileAttributes)X["Attributes"].AsInt; }
+            if (entryJson.HasKey("LastWriting") && !DateTime.TryParseExact(entryJson["LastWriting"].Value, "u", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out LastWriting)) { LastWriting = DateTime.MinValue; }
+            if (entryJson.HasKey("Hash")) { Hash = entryJson["Hash"].Value; } else { Hash = string.Empty; }
+            if (entryJson.HasKey("Attributes")) { Attributes = (FileAttributes)entryJson["Attributes"].AsInt; }
         }
 
         public string ToJson() {

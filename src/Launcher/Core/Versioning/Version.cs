@@ -30,7 +30,7 @@ namespace Launcher.Core.Versioning
 
         public Version(IVersion version)
         {
-            Version other = (object)version as Version;
+            Version other = version as Version;
             if (other != null)
             {
                 Major = other.Major;

@@ -28,18 +28,18 @@ public class ZipTests : IDisposable
     }
 
     [Theory]
-    [InlineData("WWVWVWWVWWWWWVVVWWWVWVVWVWVWVVWWVWVVVVWWVWVWVVW", "WWVVVWVVWVVWWVVWWWVVWWVWVVVVWVVVWVVVWWWVWVVVVVV")]
-    [InlineData("VVVWVVVVWWWWVVVVWWWWVWVVWVWWVWVWVVVWVWVWVVVVVWV", "WWVWVVWVVVVVWWVWVWWVWVVVWWWVWWVWWVWVVWWVVWWWVVV")]
-    [InlineData("VWVVVWWVVWWVVWVVVWWWWVVVWVVWVWWVVVVVVVWVVWVWWWW", "WWVWVWVWVVWVVWVVVVWWVWVVWWVWVVVWVWVWWWWWVWVWVVV")]
-    [InlineData("WWVWVWWVWWWWWVVVWWWVWVVWVWVWVVWWVWVVVVWWVWVWVVW", "WWVVWWVVWVVWWVVWWWWWWVVWVVVVWWWVVVWWVVVVWVVVVVW")]
-    [InlineData("WWVWVWWVWWWWWVVVWWWVWVVWVWVWVVWWVWVVVVWWVWVWVVW", "VVWWWWWVVWWVWVVVVVVWWVVWWWWVWWWVVVVWVVWWVVWWVWW")]
+    [InlineData("CreateZipC", "ExtractZipB")]
+    [InlineData("CreateZipA", "ExtractZipA")]
+    [InlineData("CreateZipB", "ExtractZipC")]
+    [InlineData("CreateZipC", "ExtractZipE")]
+    [InlineData("CreateZipC", "ExtractZipD")]
     public void CompressesAndExtractsWithAPassword(string compress, string extract)
     {
         string source = Source();
         string zip = _temp.Combine("out.zip");
 
-        typeof(WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW).GetMethod(compress).Invoke(null, new object[] { zip, "secret", source, 9, null });
-        typeof(WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW).GetMethod(extract).Invoke(null, new object[] { zip, "secret", _temp.Combine("target") });
+        typeof(ZipHelper).GetMethod(compress).Invoke(null, new object[] { zip, "secret", source, 9, null });
+        typeof(ZipHelper).GetMethod(extract).Invoke(null, new object[] { zip, "secret", _temp.Combine("target") });
 
         Assert.Equal(new[] { "a.txt", "skip.log", "sub/b.bin" }, Files(_temp.Combine("target")));
         foreach (string file in Files(source))
@@ -55,8 +55,8 @@ public class ZipTests : IDisposable
     {
         string zip = _temp.Combine("filtered.zip");
 
-        WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW.WWVWVWWVWWWWWVVVWWWVWVVWVWVWVVWWVWVVVVWWVWVWVVW(zip, null, Source(), 5, path => !path.EndsWith(".log"));
-        WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW.WWVVVWVVWVVWWVVWWWVVWWVWVVVVWVVVWVVVWWWVWVVVVVV(zip, null, _temp.Combine("target"));
+        ZipHelper.CreateZipC(zip, null, Source(), 5, path => !path.EndsWith(".log"));
+        ZipHelper.ExtractZipB(zip, null, _temp.Combine("target"));
 
         Assert.Equal(new[] { "a.txt", "sub/b.bin" }, Files(_temp.Combine("target")));
     }
@@ -73,7 +73,7 @@ public class ZipTests : IDisposable
         }
         string target = _temp.Combine("deep", "target");
 
-        Assert.Throws<IOException>(() => WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW.WWVVVWVVWVVWWVVWWWVVWWVWVVVVWVVVWVVVWWWVWVVVVVV(zip, null, target));
+        Assert.Throws<IOException>(() => ZipHelper.ExtractZipB(zip, null, target));
 
         Assert.False(File.Exists(_temp.Combine("deep", "outside.txt")));
         File.Delete(zip);

@@ -4,7 +4,7 @@ using System.IO;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 
-internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
+internal partial class ZipHelper
 {
 	private static void EnsureInsideFolder(string outputFolder, string fullPath)
 	{
@@ -27,7 +27,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 			throw new IOException("Zip entry resolves outside the output folder: " + fullPath);
 		}
 	}
-	public static void WWVWVVWVVVVVWWVWVWWVWVVVWWWVWWVWWVWVVWWVVWWWVVV(string zipPath, string password, string outputFolder)
+	public static void ExtractZipA(string zipPath, string password, string outputFolder)
 	{
 		// DefaultCodePage is a process-wide static in SharpZipLib, so this setting also affects
 		// any other zip work running at the same time or later.
@@ -86,7 +86,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 			}
 		}
 	}
-	public static void WWVVVWVVWVVWWVVWWWVVWWVWVVVVWVVVWVVVWWWVWVVVVVV(string zipPath, string password, string outputFolder)
+	public static void ExtractZipB(string zipPath, string password, string outputFolder)
 	{
 		// DefaultCodePage is a process-wide static in SharpZipLib, so this setting also affects
 		// any other zip work running at the same time or later.
@@ -135,7 +135,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 			}
 		}
 	}
-	static void VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
+	static void AddFolder(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
 	{
 		string[] files = Directory.GetFiles(folder);
 		if(filter != null)
@@ -170,10 +170,10 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 		// Files are written before subfolders, giving a depth-first entry order.
 		foreach(string subFolder in Directory.GetDirectories(folder))
 		{
-			VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(subFolder, zipStream, folderOffset, filter);
+			AddFolder(subFolder, zipStream, folderOffset, filter);
 		}
 	}
-	static void VWWVVVWVWWWWWWVVVVWVVWVVVVWWWVWWVVWVVWWVVVWWWWW(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
+	static void AddFolderA(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
 	{
 		string[] files = Directory.GetFiles(folder);
 		if(filter != null)
@@ -200,10 +200,10 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 
 		foreach(string subFolder in Directory.GetDirectories(folder))
 		{
-			VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(subFolder, zipStream, folderOffset, filter);
+			AddFolder(subFolder, zipStream, folderOffset, filter);
 		}
 	}
-	public static void VVVWVVVVWWWWVVVVWWWWVWVVWVWWVWVWVVVWVWVWVVVVVWV(string outputPath, string password, string folder, int compressionLevel, Func<string, bool> filter = null)
+	public static void CreateZipA(string outputPath, string password, string folder, int compressionLevel, Func<string, bool> filter = null)
 	{
 		// The code page is set before any entry is written, because entry names are encoded when
 		// PutNextEntry runs.
@@ -221,7 +221,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 				// "C:\data\a.txt" gives offset 8 and entry name "a.txt"; a folder already ending
 				// in a separator adds nothing.
 				int folderOffset = folder.Length  + (folder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? 0 : 1);
-				VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(folder, zipStream, folderOffset, filter);
+				AddFolder(folder, zipStream, folderOffset, filter);
 
 				// The outer using still disposes fileStream, so the file is flushed and closed
 				// even with ownership off.
@@ -232,7 +232,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 			}
 		}
 	}
-	public static void WWVWVWVWVVWVVWVVVVWWVWVVWWVWVVVWVWVWWWWWVWVWVVV(string zipPath, string password, string outputFolder)
+	public static void ExtractZipC(string zipPath, string password, string outputFolder)
 	{
 		ZipConstants.DefaultCodePage = 0;
 		ZipFile zipFile = null;
@@ -277,7 +277,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 			}
 		}
 	}
-	public static void VVWWWWWVVWWVWVVVVVVWWVVWWWWVWWWVVVVWVVWWVVWWVWW(string zipPath, string password, string outputFolder)
+	public static void ExtractZipD(string zipPath, string password, string outputFolder)
 	{
 		ZipConstants.DefaultCodePage = 0;
 		ZipFile zipFile = null;
@@ -322,7 +322,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 			}
 		}
 	}
-	public static void VWVVVWWVVWWVVWVVVWWWWVVVWVVWVWWVVVVVVVWVVWVWWWW(string outputPath, string password, string folder, int compressionLevel, Func<string, bool> filter = null)
+	public static void CreateZipB(string outputPath, string password, string folder, int compressionLevel, Func<string, bool> filter = null)
 	{
 		ZipConstants.DefaultCodePage = 0;
 
@@ -336,7 +336,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 				// Both branches add 0, so for a folder without a trailing separator each entry
 				// name begins with that separator; CleanName strips a leading slash.
 				int folderOffset = folder.Length + (folder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? 0 : 0);
-				VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(folder, zipStream, folderOffset, filter);
+				AddFolder(folder, zipStream, folderOffset, filter);
 
 				// Close disposes fileStream here; the outer using then disposes it a second time,
 				// which FileStream accepts.
@@ -347,7 +347,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 			}
 		}
 	}
-	public static void WWVWVWWVWWWWWVVVWWWVWVVWVWVWVVWWVWVVVVWWVWVWVVW(string outputPath, string password, string folder, int compressionLevel, Func<string, bool> filter = null)
+	public static void CreateZipC(string outputPath, string password, string folder, int compressionLevel, Func<string, bool> filter = null)
 	{
 		ZipConstants.DefaultCodePage = 0;
 
@@ -361,7 +361,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 				// Both branches add 0, so for a folder without a trailing separator each entry
 				// name begins with that separator; CleanName strips a leading slash.
 				int folderOffset = folder.Length + (folder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? 0 : 0);
-				VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(folder, zipStream, folderOffset, filter);
+				AddFolder(folder, zipStream, folderOffset, filter);
 
 				zipStream.IsStreamOwner = true;
 				zipStream.Close();
@@ -370,7 +370,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 			}
 		}
 	}
-	public static void WWVVWWVVWVVWWVVWWWWWWVVWVVVVWWWVVVWWVVVVWVVVVVW(string zipPath, string password, string outputFolder)
+	public static void ExtractZipE(string zipPath, string password, string outputFolder)
 	{
 		ZipConstants.DefaultCodePage = 0;
 		ZipFile zipFile = null;
@@ -415,7 +415,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 			}
 		}
 	}
-	static void VWWWWWWVWWWVWVWVWWWVVWVWWWWVVVWWWVWVVVWVVWWVVVW(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
+	static void AddFolderB(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
 	{
 		string[] files = Directory.GetFiles(folder);
 		if(filter != null)
@@ -442,10 +442,10 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 
 		foreach(string subFolder in Directory.GetDirectories(folder))
 		{
-			VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(subFolder, zipStream, folderOffset, filter);
+			AddFolder(subFolder, zipStream, folderOffset, filter);
 		}
 	}
-	static void VVVWWVVVWWWVVWVWVVWVVWWWVVWWWVVWVVWVVWVVWWWVVVW(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
+	static void AddFolderC(string folder, ZipOutputStream zipStream, int folderOffset, Func<string, bool> filter)
 	{
 		string[] files = Directory.GetFiles(folder);
 		if(filter != null)
@@ -472,7 +472,7 @@ internal partial class WWWWVWVWVVWVWVVVVVWWVWVWVVVWVVVWWVVWWVWVVVWVVVW
 
 		foreach(string subFolder in Directory.GetDirectories(folder))
 		{
-			VVVWVWWWVVVWVVWWVWWWWWVVWWWWWWWWVVVWWWVVWWWWWWW(subFolder, zipStream, folderOffset, filter);
+			AddFolder(subFolder, zipStream, folderOffset, filter);
 		}
 	}
 }

@@ -12,7 +12,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
     {
         // The tag byte comes first and the length second, so a reader knows the record type and
         // the declared size before any copied bytes follow.
-        binaryWriter.Write(unchecked((byte)(0x5f)));
+        binaryWriter.Write((byte)0x5f);
         binaryWriter.Write(v1);
         // The source position is saved before any seek so the finally block can put the stream
         // back where the caller left it, even if a read throws.
@@ -46,7 +46,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
 
     public void WriteSegmentFromCurrent(Stream os, long v0, long v1)
     {
-        binaryWriter.Write(unchecked((byte)(0x56)));
+        binaryWriter.Write((byte)0x56);
         binaryWriter.Write(v1);
         // The position is saved before the relative seek, so the seek below moves from the
         // caller's position and the finally block can return to it.
@@ -74,14 +74,14 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
     {
         // Each copy-range writer uses the same field order after its tag byte. Only the tag tells
         // the three kinds apart, so a reader must follow the same order.
-        binaryWriter.Write(unchecked((byte)(0xac)));
+        binaryWriter.Write((byte)0xac);
         binaryWriter.Write(b.RangeStart);
         binaryWriter.Write(b.RangeLength);
     }
 
     public void WriteCopyRangeB(CopyRange b)
     {
-        binaryWriter.Write(unchecked((byte)(0x60)));
+        binaryWriter.Write((byte)0x60);
         binaryWriter.Write(b.RangeStart);
         binaryWriter.Write(b.RangeLength);
     }
@@ -92,7 +92,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
 
     public void WriteCopyRangeC(CopyRange b)
     {
-        binaryWriter.Write(unchecked((byte)(0xfc)));
+        binaryWriter.Write((byte)0xfc);
         binaryWriter.Write(b.RangeStart);
         binaryWriter.Write(b.RangeLength);
     }
@@ -104,7 +104,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
         binaryWriter.Write(DeltaSignatures.Opening);
         // This flag byte is the only thing that sets this record apart from WriteRecordB, which
         // writes 0 here. The rest of the layout is the same.
-        binaryWriter.Write(unchecked((byte)(1)));
+        binaryWriter.Write((byte)1);
         binaryWriter.Write(entry.Id);
         // The length goes before the bytes so a reader knows how many bytes follow. For example, a
         // 3-byte payload writes 3 and then those 3 bytes. A null payload throws here, after the
@@ -116,7 +116,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
 
     public void WriteSegmentWithOffset(Stream os, long v0, long v1)
     {
-        binaryWriter.Write(unchecked((byte)(0xbf)));
+        binaryWriter.Write((byte)0xbf);
         binaryWriter.Write(v1);
         // The caller's position is saved so the finally block can return to it after the relative
         // seek and the reads.
@@ -143,7 +143,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
     public void WriteRecordB(IHashAlgorithm entry, byte[] payload)
     {
         binaryWriter.Write(DeltaSignatures.Opening);
-        binaryWriter.Write(unchecked((byte)(0)));
+        binaryWriter.Write((byte)0);
         binaryWriter.Write(entry.Id);
         binaryWriter.Write(payload.Length);
         binaryWriter.Write(payload);
@@ -152,7 +152,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
 
     public void WriteSegmentSkippingFirst(Stream os, long v0, long v1)
     {
-        binaryWriter.Write(unchecked((byte)(0x4e)));
+        binaryWriter.Write((byte)0x4e);
         binaryWriter.Write(v1);
         var p = os.Position;
         try {
@@ -174,7 +174,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
     public void WriteRecordC(IHashAlgorithm entry, byte[] payload)
     {
         binaryWriter.Write(DeltaSignatures.Opening);
-        binaryWriter.Write(unchecked((byte)(1)));
+        binaryWriter.Write((byte)1);
         binaryWriter.Write(entry.Id);
         binaryWriter.Write(payload.Length);
         binaryWriter.Write(payload);
@@ -183,7 +183,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
 
     public void WriteSmallSegment(Stream os, long v0, long v1)
     {
-        binaryWriter.Write(unchecked((byte)(0xc5)));
+        binaryWriter.Write((byte)0xc5);
         binaryWriter.Write(v1);
         // The position is saved before the seek so the stream can be put back in the finally
         // block.
@@ -205,7 +205,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
 
     public void WriteMediumSegment(Stream os, long v0, long v1)
     {
-        binaryWriter.Write(unchecked((byte)(0x56)));
+        binaryWriter.Write((byte)0x56);
         binaryWriter.Write(v1);
         // The position is saved before the relative seek so the finally block can restore it.
         var p = os.Position;
@@ -232,7 +232,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
     {
         // Flag 0 marks this record. The rest of the framing matches the other record writers.
         binaryWriter.Write(DeltaSignatures.Opening);
-        binaryWriter.Write(unchecked((byte)(0)));
+        binaryWriter.Write((byte)0);
         binaryWriter.Write(entry.Id);
         binaryWriter.Write(payload.Length);
         binaryWriter.Write(payload);
@@ -244,7 +244,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
         // The layout is the same as WriteRecordD. Keep the two in step if the record format
         // changes.
         binaryWriter.Write(DeltaSignatures.Opening);
-        binaryWriter.Write(unchecked((byte)(0)));
+        binaryWriter.Write((byte)0);
         binaryWriter.Write(entry.Id);
         binaryWriter.Write(payload.Length);
         binaryWriter.Write(payload);
@@ -273,7 +273,7 @@ internal sealed partial class DeltaWriter : DeltaWriterBase
 
     public void WriteLargeSegment(Stream os, long v0, long v1)
     {
-        binaryWriter.Write(unchecked((byte)(0x51)));
+        binaryWriter.Write((byte)0x51);
         binaryWriter.Write(v1);
         // The position is saved so the stream is returned to the caller's place after the copy.
         var p = os.Position;

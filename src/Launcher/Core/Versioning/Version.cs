@@ -87,7 +87,7 @@ namespace Launcher.Core.Versioning
 
         public int CompareTo(IVersion other)
         {
-            Version b = (object)other as Version;
+            Version b = other as Version;
             if ((object)b == (object)this) { return 0; }
             // A null or non-Version argument counts as lower than this instance.
             if ((object)b == null) { return 1; }
@@ -115,7 +115,7 @@ namespace Launcher.Core.Versioning
 
         public bool Equals(IVersion other)
         {
-            var b = (object)other as Version;
+            var b = other as Version;
             return ((object)b == (object)this) || (((object)b != null) && Major == b.Major && Minor == b.Minor && Patch == b.Patch);
         }
 

@@ -4,7 +4,7 @@ public class WorkerPoolSpeedMonitor : CalviTor.Patch.Launcher.Launcher {
     public override string CurrentDownloadSpeed {
         get {
             // The worker count is read fresh on each access, so the text changes as tasks finish.
-            return CalviTor.Patch.Launcher.FormatUtility.FormatSizeDecimal(DownloadSpeed, 2) + string.Format("/s on {0} workers", (object)_pool.CompletedWorkerCount);
+            return CalviTor.Patch.Launcher.FormatUtility.FormatSizeDecimal(DownloadSpeed, 2) + string.Format("/s on {0} workers", _pool.CompletedWorkerCount);
         }
     }
 
